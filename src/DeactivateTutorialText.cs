@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DeactivateTutorialText : MonoBehaviour {
+	
+	public IsTutorial TutorialToDiactivate;
+	
+	public void Deactivate ()
+	{
+		TutorialToDiactivate.Disable();
+	}
+}

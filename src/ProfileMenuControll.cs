@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ProfileMenuControll : MonoBehaviour {
+
+	/// <summary>
+	/// Empty Unity callbacks.
+	/// </summary>
+	void Start(){
+
+	}
+	
+	void Update(){
+	
+	}
+}
