@@ -15,7 +15,6 @@ public class LevelData {
 	public int Energy;
 	
 	[XmlAttribute]
-	[XmlArray("Level")]
 	public int[] DataArray;
 	
 	public ArrayList Content = new ArrayList();

@@ -1,0 +1,390 @@
+// Part of the stand-in for the engine's scripting API: Transform and the engine's components and assets
+// (renderer, material, texture, camera, light, animation, particles, text mesh, colliders, mesh), held as state.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class Transform : Component, IEnumerable
+	{
+		Vector3 lp, ls = Vector3.one;
+		Quaternion lr = Quaternion.identity;
+		internal Transform parentT;
+		internal readonly List<Transform> children = new List<Transform>();
+
+		public Vector3 localPosition { get => lp; set => lp = value; }
+		public Quaternion localRotation { get => lr; set => lr = value; }
+		public Vector3 localScale { get => ls; set => ls = value; }
+		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+		/// <summary>Setting it keeps the world position, rotation and (as far as it can) scale.</summary>
+		public Transform parent
+		{
+			get => parentT;
+			set
+			{
+				Vector3 p = position, s = lossyScale; Quaternion r = rotation;
+				SetParentRaw(value);
+				position = p; rotation = r;
+				Vector3 ps = value != null ? value.lossyScale : Vector3.one;
+				ls = new Vector3(ps.x != 0 ? s.x / ps.x : s.x, ps.y != 0 ? s.y / ps.y : s.y, ps.z != 0 ? s.z / ps.z : s.z);
+			}
+		}
+		internal void SetParentRaw(Transform p)
+		{
+			parentT?.children.RemoveAll(c => ReferenceEquals(c, this));
+			parentT = p;
+			p?.children.Add(this);
+		}
+		public int childCount => children.Count;
+		public Transform GetChild(int index) => children[index];
+		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+		/// <summary>A child by name, or a path of names separated by '/'.</summary>
+		public Transform Find(string name)
+		{
+			var t = this;
+			foreach (var part in name.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		internal string Path() => (parentT != null ? parentT.Path() : "") + "/" + name;
+
+		public Vector3 position
+		{
+			get => parentT == null ? lp : parentT.TransformPoint(lp);
+			set => lp = parentT == null ? value : parentT.InverseTransformPoint(value);
+		}
+		public Quaternion rotation
+		{
+			get => parentT == null ? lr : parentT.rotation * lr;
+			set => lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+		}
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 right => rotation * Vector3.right;
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 v = lp + lr * Vector3.Scale(ls, p);
+			return parentT == null ? v : parentT.TransformPoint(v);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			if (parentT != null) p = parentT.InverseTransformPoint(p);
+			p = Quaternion.Inverse(lr) * (p - lp);
+			return new Vector3(ls.x != 0 ? p.x / ls.x : 0, ls.y != 0 ? p.y / ls.y : 0, ls.z != 0 ? p.z / ls.z : 0);
+		}
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+			position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
+		public void Translate(Vector3 translation, Transform relativeTo) =>
+			position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
+		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
+		{
+			var q = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
+		}
+		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+		{
+			var q = Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
+		}
+	}
+
+	/// <summary>Each renderer has its own material; material and sharedMaterial both give it.</summary>
+	public class Renderer : Component
+	{
+		Material[] mats;
+		public bool enabled = true, castShadows = true, receiveShadows = true;
+		public Material material
+		{
+			get { if (mats == null || mats.Length == 0) mats = new[] { new Material((Shader)null) { name = "Default-Diffuse" } }; return mats[0]; }
+			set { if (mats == null || mats.Length == 0) mats = new Material[1]; mats[0] = value; }
+		}
+		public Material sharedMaterial { get => material; set => material = value; }
+		public Material[] materials { get { if (mats == null) _ = material; return mats; } set => mats = value; }
+		public Material[] sharedMaterials { get => materials; set => materials = value; }
+		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
+		{
+			var r = (Renderer)copy;
+			r.enabled = enabled; r.castShadows = castShadows; r.receiveShadows = receiveShadows;
+			r.mats = mats?.Select(m => m != null ? new Material(m) : null).ToArray();
+		}
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Material : Object
+	{
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		public Shader shader;
+		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+		public Material(Material source)
+		{
+			shader = source.shader; name = source.name;
+			colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
+			textures = new Dictionary<string, Texture>(source.textures);
+			offsets = new Dictionary<string, Vector2>(source.offsets);
+		}
+		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+		public void SetColor(string property, Color c) => colors[property] = c;
+		/// <summary>White until set, as the shaders' colour properties start.</summary>
+		public Color GetColor(string property) => colors.TryGetValue(property, out var c) ? c : Color.white;
+		public void SetFloat(string property, float v) => floats[property] = v;
+		public float GetFloat(string property) => floats.TryGetValue(property, out var v) ? v : 0f;
+		public void SetTexture(string property, Texture t) => textures[property] = t;
+		public Texture GetTexture(string property) => textures.TryGetValue(property, out var t) ? t : null;
+		public void SetTextureOffset(string property, Vector2 v) => offsets[property] = v;
+		public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out var v) ? v : Vector2.zero;
+	}
+
+	public sealed class Shader : Object
+	{
+		Shader() { }
+		public static Shader Find(string name) => new Shader { name = name };
+	}
+
+	public class Texture : Object
+	{
+		internal int w, h;
+		public virtual int width { get => w; set => w = value; }
+		public virtual int height { get => h; set => h = value; }
+	}
+
+	public sealed class Texture2D : Texture
+	{
+		Color[] pixels;
+		public Texture2D(int width, int height) { Resize(width, height); }
+		void Resize(int width, int height) { w = width; h = height; pixels = new Color[Math.Max(0, width * height)]; }
+		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
+		public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < w && y < h ? pixels[y * w + x] : Color.clear;
+		public void Apply() { }
+		/// <summary>Reads the size of a PNG or JPEG image; anything else leaves the engine's 8x8 placeholder and false.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			int width = 0, height = 0;
+			if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+				height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			}
+			else if (data != null && data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8)
+			{
+				for (int i = 2; i + 8 < data.Length;)
+				{
+					if (data[i] != 0xFF) { i++; continue; }
+					byte m = data[i + 1];
+					if (m == 0xD8 || m == 0x01 || (m >= 0xD0 && m <= 0xD7) || m == 0xFF) { i += m == 0xFF ? 1 : 2; continue; }
+					if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
+					{
+						height = data[i + 5] << 8 | data[i + 6];
+						width = data[i + 7] << 8 | data[i + 8];
+						break;
+					}
+					i += 2 + (data[i + 2] << 8 | data[i + 3]);
+				}
+			}
+			bool ok = width > 0 && height > 0;
+			Resize(ok ? width : 8, ok ? height : 8);
+			return ok;
+		}
+	}
+
+	public sealed class Camera : Behaviour
+	{
+		public float fieldOfView = 60, nearClipPlane = 0.3f, orthographicSize = 5;
+		public bool orthographic;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public DepthTextureMode depthTextureMode;
+		/// <summary>The first enabled camera of an active object tagged "MainCamera".</summary>
+		public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
+		public float pixelWidth => Screen.width * rect.width;
+		public float pixelHeight => Screen.height * rect.height;
+		public Rect pixelRect => new Rect(Screen.width * rect.x, Screen.height * rect.y, pixelWidth, pixelHeight);
+		public float aspect => pixelHeight > 0 ? pixelWidth / pixelHeight : 1;
+		float HalfHeight(float z) => orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+
+		/// <summary>Screen pixels from the bottom-left; z is the distance in front of the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 c = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float hh = HalfHeight(c.z), hw = hh * aspect;
+			Rect pr = pixelRect;
+			return new Vector3(pr.x + (c.x / hw + 1) / 2 * pr.width, pr.y + (c.y / hh + 1) / 2 * pr.height, c.z);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 s)
+		{
+			float hh = HalfHeight(s.z), hw = hh * aspect;
+			Rect pr = pixelRect;
+			var c = new Vector3(((s.x - pr.x) / pr.width * 2 - 1) * hw, ((s.y - pr.y) / pr.height * 2 - 1) * hh, s.z);
+			return transform.position + transform.rotation * c;
+		}
+		public Ray ScreenPointToRay(Vector3 s)
+		{
+			if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward);
+			return new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1)) - transform.position);
+		}
+	}
+
+	public sealed class Light : Behaviour
+	{
+		public float range = 10;
+	}
+
+	/// <summary>Clips as state: a played clip counts as playing for its length at its speed, then stops and rewinds.</summary>
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		bool autoPlayed;
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : null;
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			states[newName] = new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode };
+			if (this.clip == null) this.clip = clip;
+		}
+		public bool isPlaying => states.Values.Any(s => s.enabled);
+		public bool IsPlaying(string name) => this[name]?.enabled == true;
+		public bool Play() => clip != null && Play(Name(clip));
+		public bool Play(string name)
+		{
+			var s = this[name];
+			if (s == null) { Debug.LogWarning("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
+			foreach (var o in states.Values) if (o != s) o.Halt();
+			s.enabled = true;
+			return true;
+		}
+		public void CrossFade(string name) => Play(name);
+		public void CrossFade(string name, float fadeLength) => Play(name);
+		public void Stop() { foreach (var s in states.Values) s.Halt(); }
+		public void Stop(string name) => this[name]?.Halt();
+		string Name(AnimationClip c) => states.FirstOrDefault(p => p.Value.clip == c).Key ?? c.name;
+		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
+		internal void Advance(float dt)
+		{
+			if (!autoPlayed) { autoPlayed = true; if (playAutomatically && clip != null && !isPlaying) Play(); }
+			foreach (var s in states.Values.ToArray()) if (s.enabled) s.Advance(dt);
+		}
+		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
+		{
+			var a = (Animation)copy;
+			a.clip = clip; a.playAutomatically = playAutomatically; a.wrapMode = wrapMode;
+			foreach (var p in states) a.states[p.Key] = new AnimationState { name = p.Value.name, clip = p.Value.clip, speed = p.Value.speed, wrapMode = p.Value.wrapMode };
+		}
+	}
+
+	public sealed class AnimationState
+	{
+		public string name;
+		public AnimationClip clip;
+		public bool enabled;
+		public float time, speed = 1, weight = 1;
+		public int layer;
+		public WrapMode wrapMode;
+		public float length => clip != null ? clip.length : 0;
+		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
+		internal void Halt() { enabled = false; time = 0; }
+		internal void Advance(float dt)
+		{
+			time += dt * speed;
+			bool loop = wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
+			if (loop && length > 0) time = Mathf.Repeat(time, length);
+			else if ((speed >= 0 && time >= length) || (speed < 0 && time <= 0))
+			{
+				if (wrapMode == WrapMode.ClampForever) time = Mathf.Clamp(time, 0, length);
+				else Halt();
+			}
+		}
+	}
+
+	/// <summary>A clip; its length is set where the scene's clip gave it.</summary>
+	public sealed class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public float frameRate = 60;
+		public WrapMode wrapMode;
+	}
+
+	public struct Particle
+	{
+		public Vector3 position, velocity;
+		public float energy, startEnergy, size, rotation, angularVelocity;
+		public Color color;
+	}
+
+	/// <summary>Particles as state: Emit adds them, ClearParticles removes them; nothing moves by itself.</summary>
+	public class ParticleEmitter : Component
+	{
+		Particle[] list = new Particle[0];
+		public bool enabled = true, emit = true, useWorldSpace = true;
+		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50, emitterVelocityScale = 0.05f;
+		public Vector3 worldVelocity, localVelocity, rndVelocity;
+		public Particle[] particles { get => (Particle[])list.Clone(); set => list = value != null ? (Particle[])value.Clone() : new Particle[0]; }
+		public int particleCount => list.Length;
+		public void Emit() => Emit((int)Math.Round(Random.Range(minEmission, maxEmission)));
+		public void Emit(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				float e = Random.Range(minEnergy, maxEnergy);
+				Emit(transform.position, worldVelocity + transform.TransformDirection(localVelocity), Random.Range(minSize, maxSize), e, Color.white);
+			}
+		}
+		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color) =>
+			list = list.Append(new Particle { position = pos, velocity = velocity, size = size, energy = energy, startEnergy = energy, color = color }).ToArray();
+		public void ClearParticles() => list = new Particle[0];
+	}
+
+	public sealed class ParticleAnimator : Component
+	{
+		public Color[] colorAnimation = { Color.white, Color.white, Color.white, Color.white, Color.white };
+	}
+
+	public sealed class TextMesh : Component
+	{
+		public string text = "";
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+	}
+	public sealed class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+	public sealed class MeshCollider : Collider { public Mesh sharedMesh; public bool convex, smoothSphereCollisions; }
+
+	public sealed class Mesh : Object { }
+	public sealed class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+		public Mesh mesh { get => sharedMesh ?? (sharedMesh = new Mesh()); set => sharedMesh = value; }
+	}
+
+	/// <summary>No physics here: nothing is ever hit.</summary>
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
+	}
+
+	public static class Profiler
+	{
+		public static bool enabled { get; set; }
+		public static string logFile { get; set; }
+	}
+}

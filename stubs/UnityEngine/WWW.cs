@@ -1,0 +1,126 @@
+// Part of the stand-in for the engine's scripting API: WWW and WWWForm. A file:// URL reads the
+// file at once (a missing file gives an error); an http(s):// URL makes a real request in the
+// background (GET, or POST of the form's fields as application/x-www-form-urlencoded) and is done
+// when the answer is in. A coroutine that yields a WWW waits until it is done (IYieldWait).
+// The texture, audioClip and movie are made from the loaded bytes and named after the file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWWForm
+	{
+		readonly StringBuilder fields = new StringBuilder();
+
+		public void AddField(string fieldName, string value)
+		{
+			if (fields.Length > 0) fields.Append('&');
+			fields.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
+		}
+
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+
+		internal byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
+	}
+
+	public sealed class WWW : IYieldWait
+	{
+		static readonly HttpClient client = new HttpClient();
+
+		public string url { get; private set; }
+		readonly Task<(byte[] body, string error)> request;
+		byte[] body;
+		string failure;
+		bool done;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) ReadFile();
+			else request = Fetch(new HttpRequestMessage(HttpMethod.Get, url));
+		}
+
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, url);
+			message.Content = new ByteArrayContent(form.data);
+			message.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+			request = Fetch(message);
+		}
+
+		/// <summary>
+		/// "file://" is cut off; the rest is taken as it stands if that file exists, else without its
+		/// leading slashes, so "file:///C:/x", "file:////abs/x" and "file:///rel/x" all work.
+		/// </summary>
+		void ReadFile()
+		{
+			string path = url.Substring(5);
+			if (path.StartsWith("//")) path = path.Substring(2);
+			if (!File.Exists(path)) path = path.TrimStart('/');
+			try { body = File.ReadAllBytes(path); }
+			catch (Exception e) { failure = "Couldn't open file " + path + ": " + e.Message; }
+			done = true;
+		}
+
+		static async Task<(byte[], string)> Fetch(HttpRequestMessage message)
+		{
+			try
+			{
+				using (HttpResponseMessage response = await client.SendAsync(message).ConfigureAwait(false))
+				{
+					byte[] bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					return (bytes, response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase);
+				}
+			}
+			catch (Exception e)
+			{
+				return (null, e.Message);
+			}
+		}
+
+		public bool isDone
+		{
+			get
+			{
+				if (!done && request != null && request.IsCompleted)
+				{
+					(body, failure) = request.Result;
+					done = true;
+				}
+				return done;
+			}
+		}
+
+		bool IYieldWait.IsDone { get { return isDone; } }
+
+		/// <summary>Null while loading and after success; else what went wrong.</summary>
+		public string error { get { return isDone ? failure : null; } }
+
+		public byte[] bytes { get { return isDone && body != null ? body : new byte[0]; } }
+
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+		string FileName { get { return Path.GetFileNameWithoutExtension(url); } }
+
+		/// <summary>A texture of the image's size (core's Texture2D.LoadImage: PNG or JPEG, else 8x8).</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				Texture2D t = new Texture2D(2, 2);
+				t.LoadImage(bytes);
+				t.name = FileName;
+				return t;
+			}
+		}
+
+		public AudioClip audioClip { get { return AudioClip.FromFile(FileName, bytes.Length); } }
+
+		public MovieTexture movie { get { return new MovieTexture(audioClip); } }
+	}
+}

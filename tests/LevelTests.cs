@@ -1,0 +1,293 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Playing a level: the board from a level file, drawing and deleting shapes, reset and the
+/// editor's shape bar, through the level scene's objects built as the example host builds them.
+/// </summary>
+public class LevelTests : GameTest
+{
+	SlugballManager manager;
+	LevelBuilder builder;
+
+	// The level scene without its win sequence: no ProfileManager, so no win is recorded.
+	void Build(string levelFile, bool editor = false)
+	{
+		PlayerPrefs.SetString("LevelFile", levelFile);
+		GameObject sounds = new GameObject("GameplaySounds");
+		for (int i = 0; i < 2; i++) new GameObject("SetSound", typeof(AudioSource)).transform.parent = sounds.transform;
+		PlacingFX fx = new GameObject("PlacingFX").AddComponent<PlacingFX>();
+		fx.PlaceFX = Prefab("PlaceFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
+		fx.DeleteFX = Prefab("DeleteFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
+		GameObject board = new GameObject("SlugballManager") { active = false };
+		manager = board.AddComponent<SlugballManager>();
+		manager.shapeMatrixes = new GameObject("ShapeMatrixes").AddComponent<ShapeMatrixes>();
+		manager.placeFX = fx;
+		manager.GameplaySounds = sounds;
+		manager.as_DeleteSounds = new[] { new GameObject("DeleteSound").AddComponent<AudioSource>() };
+		manager.isInEditor = editor;
+		manager.bDeleteByClick = true;
+		foreach (var f in typeof(SlugballManager).GetFields().Where(f => f.Name.StartsWith("Halo")))
+			f.SetValue(manager, Prefab(f.Name, typeof(MeshRenderer)));
+		builder = new GameObject("LevelBuilder").AddComponent<LevelBuilder>();
+		builder.slugballManager = manager;
+		builder.Slugball = Prefab("Slugball", typeof(MeshRenderer), typeof(MeshCollider), typeof(Slugball));
+		builder.Counter = Prefab("Counter", typeof(MeshRenderer), typeof(TextMesh));
+		builder.currentLevelCounterTexture = new Texture2D(1, 1);
+		builder.Hash = new Texture2D(1, 1);
+		manager.levelBuilder = builder;
+		board.active = true;
+		EngineHost.Step();
+	}
+
+	static GameObject Prefab(string name, params System.Type[] components) => EngineHost.MakePrefab(new GameObject(name, components));
+
+	// A 4x4 board listing the given shape types once each.
+	static string Level4x4(params ShapeType[] types)
+	{
+		LevelData data = new LevelData { Name = "#TEST", Energy = 1, DataArray = new[] { 4 }.Concat(Enumerable.Repeat(1, 16)).ToArray() };
+		foreach (ShapeType t in types) data.Content.Add(new Shapes { shapeType = t, shapeQuantity = 1, shapeColor = new Color(0.5f, 0.25f, 1f, 1f) });
+		using (FileStream fs = new FileStream("Levels/Test.asl", FileMode.Create)) new XmlSerializer(typeof(LevelData)).Serialize(fs, data);
+		return "Levels/Test.asl";
+	}
+
+	Slugball[] Balls => manager.GetComponentsInChildren<Slugball>();
+	Slugball Ball(int r, int c) => Balls.Single(b => b.N == r && b.M == c);
+	DrawnShape[] Drawn => manager.drawnSlugballList.Cast<DrawnShape>().ToArray();
+	Color SlugColor(Slugball b) => b.renderer.material.GetColor("_SlugColor");
+
+	// What the counter of a type shows: its number, or # once the type is used up.
+	string Shown(ShapeType t)
+	{
+		TextMesh m = builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == t.ToString());
+		return m.renderer.material.mainTexture == builder.Hash ? "#" : m.text;
+	}
+
+	// One left-button drag: down on the first ball, over each ball in turn, release.
+	void Stroke(string cells)
+	{
+		Slugball[] path = cells.Split(' ').Select(x => Ball(int.Parse(x.Split(',')[0]), int.Parse(x.Split(',')[1]))).ToArray();
+		EngineHost.SetMouseOver(path[0].gameObject);
+		EngineHost.SetMouseButton(0, true);
+		EngineHost.Step();
+		foreach (Slugball b in path)
+		{
+			EngineHost.SetMouseOver(b.gameObject);
+			EngineHost.Step();
+		}
+		EngineHost.SetMouseButton(0, false);
+		EngineHost.Step();
+		EngineHost.SetMouseOver(null);
+		EngineHost.Steps(10);
+	}
+
+	static string Cells(Matrix4x4 m) =>
+		string.Join(" ", Enumerable.Range(0, 16).Where(i => m[i / 4, i % 4] == 1).Select(i => i / 4 + "" + i % 4));
+
+	// The cells turned clockwise: (r, c) goes to (c, lowest row count - 1 - r).
+	static string TurnedClockwise(Matrix4x4 m)
+	{
+		var cells = Enumerable.Range(0, 16).Where(i => m[i / 4, i % 4] == 1).Select(i => (r: i / 4, c: i % 4)).ToArray();
+		int maxRow = cells.Max(x => x.r);
+		Matrix4x4 turned = new Matrix4x4();
+		foreach (var x in cells) turned[x.c, maxRow - x.r] = 1;
+		return Cells(turned);
+	}
+
+	[Fact]
+	public void ShapeTableHoldsEachOrientationTurnedClockwise()
+	{
+		ArrayList list = new GameObject().AddComponent<ShapeMatrixes>().ShapesList;
+		Assert.Equal(34, list.Count);
+		Assert.Equal("01 10 11 12", Cells(((Shape)list[30]).Matrix));
+		Assert.Equal("00 10 11 20", Cells(((Shape)list[31]).Matrix));
+		// Every entry that Rotate makes is the entry before it turned clockwise.
+		foreach (int i in new[] { 7, 9, 11, 12, 13, 23, 24, 25, 27, 28, 29, 31, 32, 33 })
+			Assert.Equal(TurnedClockwise(((Shape)list[i - 1]).Matrix), Cells(((Shape)list[i]).Matrix));
+	}
+
+	[Theory]
+	[InlineData("Tutorial1.asl", "00 01 10 11")]
+	[InlineData("Tutorial4.asl", "00 01 02 03 10 11 12 20 21 22")]
+	public void BoardHasABallPerCellTwoUnitsApartAndCountersForTheListedShapes(string file, string cells)
+	{
+		Build("Levels/" + file);
+		Assert.Equal(cells, string.Join(" ", Balls.OrderBy(b => b.N * 4 + b.M).Select(b => b.N + "" + b.M)));
+		foreach (Slugball b in Balls)
+		{
+			Assert.Same(manager.transform, b.transform.parent);
+			Assert.Equal(new Vector3(2 * b.M, -2 * b.N, 0), b.transform.localPosition);
+			Assert.Equal(SlugballState.EMPTY, b.State);
+		}
+		foreach (Shapes s in builder.shapesInLevel)
+		{
+			Assert.Equal(s.shapeQuantity.ToString(), Shown(s.shapeType));
+			Assert.Equal(s.shapeColor, builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == s.shapeType.ToString()).renderer.material.color);
+		}
+	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	[InlineData(4)]
+	[InlineData(5)]
+	public void EachTutorialLevelIsFilledExactlyByItsShapes(int n)
+	{
+		Build("Levels/Tutorial" + n + ".asl");
+		Assert.Equal("#LEVEL#TUTORIAL#LEVEL" + n, builder.LevelName);
+		ArrayList shapes = manager.shapeMatrixes.ShapesList;
+		int held = builder.shapesInLevel.Sum(s => s.shapeQuantity * Cells(shapes.Cast<Shape>().First(x => x.Type == s.shapeType).Matrix).Split(' ').Length);
+		Assert.Equal(Balls.Length, held);
+	}
+
+	[Fact]
+	public void DrawingAListedShapePlacesIt()
+	{
+		Build("Levels/Tutorial2.asl");
+		Stroke("0,0 0,1 1,1 1,0");
+		Color quad = builder.shapesInLevel.Single(s => s.shapeType == ShapeType.QUAD).shapeColor;
+		DrawnShape shape = Drawn.Single();
+		Assert.Equal(ShapeType.QUAD, shape.type);
+		Assert.Equal(4, shape.drawnSlugballs.Length);
+		foreach (Slugball b in shape.drawnSlugballs)
+		{
+			Assert.Equal(SlugballState.TAKEN, b.State);
+			Assert.Equal(quad, SlugColor(b));
+			Assert.Equal(1f, b.renderer.material.GetFloat("_MaskRange"));
+		}
+		Assert.Equal("HaloQUAD(Clone)", shape.Halo.name);
+		Assert.Same(manager.transform, shape.Halo.transform.parent);
+		Assert.Equal(new Vector3(1, -1, -0.1f), shape.Halo.transform.localPosition);
+		Assert.Equal(quad, shape.Halo.renderer.material.GetColor("_Color"));
+		Assert.NotNull(GameObject.Find("PlaceFX(Clone)"));
+		Assert.Equal("#", Shown(ShapeType.QUAD));
+		Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0.2f), builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == "QUAD").renderer.material.color);
+		Assert.Equal("1", Shown(ShapeType.DOUBLE));
+		Assert.Equal(SlugballState.EMPTY, Ball(0, 2).State);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void DeletingAShapeFreesItsBallsAndCountsItBack(bool byRightClick)
+	{
+		Build("Levels/Tutorial2.asl");
+		Stroke("0,0 0,1 1,1 1,0");
+		GameObject halo = Drawn.Single().Halo;
+		if (byRightClick)
+		{
+			EngineHost.SetMouseOver(Ball(1, 1).gameObject);
+			EngineHost.SetMouseButton(1, true);
+			EngineHost.Step();
+			EngineHost.SetMouseButton(1, false);
+			EngineHost.Steps(3);
+		}
+		else Stroke("1,1 1,0 0,0 0,1");
+		Assert.Empty(Drawn);
+		Assert.False(halo);
+		Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
+		Assert.Equal("1", Shown(ShapeType.QUAD));
+		Assert.Equal(1f, builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == "QUAD").renderer.material.color.a);
+		Assert.NotNull(GameObject.Find("DeleteFX(Clone)"));
+	}
+
+	[Fact]
+	public void ResetEmptiesTheBoardAndRestoresTheCounters()
+	{
+		Build("Levels/Tutorial2.asl");
+		Reset reset = new GameObject("Reset") { active = false }.AddComponent<Reset>();
+		reset.lBuilder = builder;
+		reset.sManager = manager;
+		reset.gameObject.active = true;
+		Stroke("0,0 0,1 1,1 1,0");
+		Stroke("0,2 1,2");
+		GameObject[] halos = Drawn.Select(d => d.Halo).ToArray();
+		Assert.Equal(2, halos.Length);
+		reset.SendMessage("ResetAll");
+		EngineHost.Steps(3);
+		Assert.Empty(Drawn);
+		Assert.All(halos, h => Assert.False(h));
+		Assert.Equal(6, Balls.Length);
+		Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
+		Assert.Equal("1", Shown(ShapeType.QUAD));
+		Assert.Equal("1", Shown(ShapeType.DOUBLE));
+		Stroke("0,0 0,1 1,1 1,0");
+		Assert.Single(Drawn);
+	}
+
+	[Fact]
+	public void EditorShapeBarAddsRecoloursAndDeletesAShape()
+	{
+		Build("Levels/Tutorial1.asl", editor: true);
+		ShapeBar bar = new GameObject("ShapeBar").AddComponent<ShapeBar>();
+		bar.levelBuilder = builder;
+		bar.slugballManager = manager;
+		bar.sType = ShapeType.QUAD;
+		bar.AddShape(Color.red);
+		Stroke("0,0 0,1 1,1 1,0");
+		Shapes listed = builder.shapesInEditor.Cast<Shapes>().Single();
+		Assert.Equal(1, listed.shapeQuantity);
+		Assert.All(Balls, b => Assert.Equal(Color.red, SlugColor(b)));
+		GameObject halo = Drawn.Single().Halo;
+		bar.ChangeColor(Color.blue);
+		Assert.Equal(Color.blue, listed.shapeColor);
+		Assert.All(Balls, b => Assert.Equal(Color.blue, SlugColor(b)));
+		Assert.Equal(Color.blue, halo.renderer.material.GetColor("_Color"));
+		bar.DeleteShape(ShapeType.QUAD);
+		EngineHost.Step();
+		Assert.Empty(Drawn);
+		Assert.Empty(builder.shapesInEditor);
+		Assert.False(halo);
+		Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
+	}
+
+	public static TheoryData<int> Orientations = new TheoryData<int>(Enumerable.Range(0, 34));
+
+	[Theory]
+	[MemberData(nameof(Orientations))]
+	public void EveryOrientationCanBeDrawnAndPlacesItsHalo(int index)
+	{
+		Build(Level4x4((ShapeType[])System.Enum.GetValues(typeof(ShapeType))));
+		Shape shape = (Shape)manager.shapeMatrixes.ShapesList[index];
+		Stroke(string.Join(" ", Cells(shape.Matrix).Split(' ').Select(x => x[0] + "," + x[1])));
+		DrawnShape drawn = Drawn.Single();
+		Assert.Equal(shape.Type, drawn.type);
+		string mirrored = (int)shape.rotation % 90 == 1 ? "_M" : "";
+		Assert.Equal("Halo" + shape.Type + mirrored + "(Clone)", drawn.Halo.name);
+		// The halo sits over the traced balls.
+		Vector3 p = drawn.Halo.transform.localPosition;
+		Assert.InRange(p.x, 2 * drawn.drawnSlugballs.Min(b => b.M), 2 * drawn.drawnSlugballs.Max(b => b.M));
+		Assert.InRange(p.y, -2 * drawn.drawnSlugballs.Max(b => b.N), -2 * drawn.drawnSlugballs.Min(b => b.N));
+	}
+
+	[Theory]
+	[InlineData(0, "0,0 0,2")]                        // no shape
+	[InlineData(0, "0,0 0,1")]                        // a double, which the level doesn't list
+	[InlineData(1, "0,0 0,1 1,1 1,0", "2,0 2,1 3,1 3,0")] // the one square is used up
+	public void AWrongUnlistedOrUsedUpShapeIsRefused(int placed, params string[] strokes)
+	{
+		Build(Level4x4(ShapeType.QUAD));
+		foreach (string s in strokes) Stroke(s);
+		Assert.Equal(placed, Drawn.Length);
+		Assert.Equal(4 * placed, Balls.Count(b => b.State == SlugballState.TAKEN));
+		Assert.Equal(placed == 1 ? "#" : "1", Shown(ShapeType.QUAD));
+		Assert.Equal(1 - placed, builder.shapesInLevel[0].shapeQuantity);
+	}
+
+	[Fact]
+	public void ADeleteTraceThatMissesABallOfTheShapeDeletesNothing()
+	{
+		Build(Level4x4(ShapeType.QUAD));
+		Stroke("0,0 0,1 1,1 1,0");
+		Stroke("0,0 0,1 1,1");
+		Assert.Single(Drawn);
+		Assert.True(Drawn[0].Halo);
+		Assert.All(Drawn[0].drawnSlugballs, b => Assert.Equal(SlugballState.TAKEN, b.State));
+		Assert.Equal("#", Shown(ShapeType.QUAD));
+	}
+}

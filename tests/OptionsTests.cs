@@ -1,0 +1,268 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 12-14: start-up settings, the options menu, localised texts. The menu scene is built as the
+/// scene file joined it: StartupSettings, the menu music, the camera manager, the menu buttons and
+/// the options panel (inactive until MenuButtons.Options brings it in).
+/// </summary>
+public class OptionsTests : GameTest
+{
+	MenuButtons buttons;
+	OptionsMenu options;
+	AudioSource theme, effect;
+	GameObject startCollider, cam;
+
+	/// <summary>Application.systemLanguage follows the current UI culture on the stand-in.</summary>
+	static void WithCulture(string name, Action act)
+	{
+		CultureInfo old = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo(name);
+		try { act(); } finally { CultureInfo.CurrentUICulture = old; }
+	}
+
+	/// <summary>An object whose fields are set before its Awake, as a scene load does.</summary>
+	static T Inactive<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.active = false;
+		return go.AddComponent<T>();
+	}
+
+	void BuildMenu()
+	{
+		new GameObject("Startup").AddComponent<StartupSettings>();
+		cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		theme = new GameObject("Main_Theme").AddComponent<AudioSource>();
+		MenuMusicManager music = Inactive<MenuMusicManager>("Music");
+		music.Sources = new[] { theme };
+		music.AudioFiles = new[] { "Main_Theme.ogg" };
+		music.gameObject.active = true;
+
+		startCollider = new GameObject("StartCollider");
+		CameraAnimationManager cams = Inactive<CameraAnimationManager>("Cameras");
+		cams.MainCamera = cam;
+		cams.ZoneCamera = new GameObject("ZoneCamera");
+		cams.StartMenu = new GameObject("StartMenu");
+		cams.ButtonColliders = new[] { startCollider };
+		cams.gameObject.active = true;
+		buttons = new GameObject("Menu").AddComponent<MenuButtons>();
+		buttons.cameraAnimationManager = cams;
+
+		GameObject sounds = new GameObject("Audio"), own = new GameObject("OptionSounds");
+		effect = new GameObject("Click").AddComponent<AudioSource>();
+		effect.transform.parent = sounds.transform;
+		options = Inactive<OptionsMenu>("Options");
+		foreach (var f in typeof(OptionsMenu).GetFields())
+			if (f.FieldType == typeof(GUIStyle)) f.SetValue(options, new GUIStyle());
+			else if (f.FieldType == typeof(AudioSource)) f.SetValue(options, own.AddComponent<AudioSource>());
+		options.menuButtons = buttons;
+		options.Audio = sounds;
+		options.musicManager = music;
+		options.Schild = new Texture2D(134, 120);
+		options.schildPosition = new Rect(0, 0, 600, 500);
+		options.hasSpecialAlignment = true;
+		options.alignment = Alignment.MIDDLE_CENTER;
+		options.LanguageFlags = new Texture[11];
+		for (int i = 0; i < 11; i++) options.LanguageFlags[i] = new Texture2D(40, 30);
+		options.FlagStyle.fixedWidth = 40;
+		options.FlagStyle.fixedHeight = 30;
+		options.FlagStyle.margin.right = 4;
+		options.Selector.fixedHeight = 20;
+		buttons.oldOptionsMenu = options.gameObject;
+
+		buttons.Options();
+		EngineHost.Run(3.1f);   // the camera flies to the options
+		EngineHost.Run(0.8f);   // the panel swings in (90 degrees at 120 a second)
+	}
+
+	/// <summary>A click at (dx, dy) from the panel's corner: 600x500, centred on the screen.</summary>
+	static void Click(float dx, float dy)
+	{
+		EngineHost.ClickGUI(Screen.width / 2 - 300 + dx, Screen.height / 2 - 250 + dy);
+	}
+
+	/// <summary>Opens the resolution dropdown and picks row i of its list (rows 20 px high).</summary>
+	static void PickResolution(int row)
+	{
+		Click(255, 220);                    // arrow button at 0.13w + 0.3w - 0.03w, 0.41h
+		Click(100, 245 + 20 * row + 10);    // list 40 px below the header, grid 15 px in
+	}
+
+	// ---- job 12 ----
+
+	[Fact]
+	public void FirstStartWritesDefaultsAndTheSystemLanguage()
+	{
+		WithCulture("de-DE", () => new GameObject("Startup").AddComponent<StartupSettings>());
+
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstStartup"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Music"));
+		Assert.Equal(1f, PlayerPrefs.GetFloat("Sound_Volume"));
+		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
+		Assert.Equal(1024, PlayerPrefs.GetInt("Width"));
+		Assert.Equal(768, PlayerPrefs.GetInt("Height"));
+		Assert.True(Screen.fullScreen);
+	}
+
+	// ---- job 13 ----
+
+	[Fact]
+	public void OptionsSaveAtOnceAcceptScreenChangesAndBackHandsBackToTheMenu()
+	{
+		WithCulture("en-GB", BuildMenu);
+		Assert.Equal(-11f, cam.transform.position.x, 2);    // the camera looks at the options
+
+		Click(258 + 52.5f, 116);                            // music slider at a quarter
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("Music_Volume"), 3);
+		Assert.Equal(0.25f, theme.volume, 3);
+
+		Click(78, 141);                                     // sound off
+		Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+		Assert.Equal(0f, effect.volume);
+
+		Click(348, 275);                                    // second flag: German
+		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
+		// The sound checkbox is as wide as its text: "Sound" 30 px, German "Klänge" 36 px.
+		Click(105, 141);
+		Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
+		Assert.Equal(1f, effect.volume);
+
+		Click(388, 216);                                    // fullscreen off: waits for Accept
+		Assert.True(Screen.fullScreen);
+		Click(300, 420);                                    // Accept
+		Assert.False(Screen.fullScreen);
+		Assert.Equal(0, PlayerPrefs.GetInt("Fullscreen"));
+		Click(300, 420);                                    // Accept is gone again
+		Assert.False(Screen.fullScreen);
+
+		Click(300, 480);                                    // Back
+		EngineHost.Run(0.8f);
+		Assert.False(options.gameObject.active);
+		Assert.False(startCollider.active);                 // locked while the camera flies back
+		EngineHost.Run(3.1f);
+		Assert.True(startCollider.active);
+		Assert.Equal(2.55f, cam.transform.position.x, 2);
+	}
+
+	// ---- job 14 ----
+
+	[Fact]
+	public void LocalizerTestLogsTheGermanTextOfWhatIsTyped()
+	{
+		new GameObject("Test").AddComponent<LocalizerTest>();
+		TextWriter old = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			EngineHost.TypeText("#OPTIONS#BTN#BACK");
+			EngineHost.SetKey(KeyCode.K, true);
+			EngineHost.Step();
+		}
+		finally { Console.SetError(old); }
+		Assert.Contains("Zurück", log.ToString());
+	}
+
+	// ---- rules ----
+
+	[Fact]
+	public void LaterStartRestoresQualityAndStoredResolution()
+	{
+		WithCulture("de-DE", () => new GameObject("Startup").AddComponent<StartupSettings>());
+		EngineHost.Reset();                                 // next run: prefs come from the file
+		PlayerPrefs.SetInt("QualityLevel", 4);
+		PlayerPrefs.SetInt("Width", 1280);
+		PlayerPrefs.SetInt("Height", 720);
+		PlayerPrefs.SetInt("Fullscreen", 0);
+
+		WithCulture("fr-FR", () => new GameObject("Startup").AddComponent<StartupSettings>());
+
+		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
+		Assert.Equal(1280, Screen.width);
+		Assert.Equal(720, Screen.height);
+		Assert.False(Screen.fullScreen);
+		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
+	}
+
+	/// <summary>The stand-in's modes run 640x480 ... 1920x1200; 1366x768 is not in the game's list.</summary>
+	[Theory]
+	[InlineData(1280, 720, 1280, 720)]
+	[InlineData(1366, 768, 1920, 1200)]
+	public void FirstStartKeepsASupportedNativeSizeElseTakesTheLastSupportedMode(int w, int h, int ew, int eh)
+	{
+		Screen.SetResolution(w, h, false, 60);
+		new GameObject("Startup").AddComponent<StartupSettings>();
+
+		Assert.Equal(ew, Screen.width);
+		Assert.Equal(eh, Screen.height);
+		Assert.Equal(ew, PlayerPrefs.GetInt("Width"));
+		Assert.Equal(60, PlayerPrefs.GetInt("RefreshRate"));
+	}
+
+	/// <summary>640x480 is not offered, so the dropdown starts at 800x600.</summary>
+	[Theory]
+	[InlineData(0, 800, 600)]
+	[InlineData(3, 1280, 720)]
+	public void OptionsOfferOnlySupportedModesAndAcceptAppliesThePickedOne(int row, int w, int h)
+	{
+		WithCulture("en-GB", BuildMenu);
+
+		PickResolution(row);
+		Assert.Equal(1024, Screen.width);
+		Click(300, 420);                                    // Accept
+
+		Assert.Equal(w, Screen.width);
+		Assert.Equal(h, Screen.height);
+		Assert.Equal(w, PlayerPrefs.GetInt("Width"));
+		Assert.Equal(h, PlayerPrefs.GetInt("Screenmanager Resolution Height"));
+	}
+
+	[Fact]
+	public void LookupJoinsMultiLineEntriesAndAnswersEmptyForUnknownIds()
+	{
+		Assert.Equal("Jedes Level bringt dir Energie.\nSammle sie, um neue Gebiete zu öffnen.",
+			Localizer.GetTextByIdentifier("#TUT#ENERGY", Languages.DE));
+		Assert.Equal("Forêt 3", Localizer.GetTextByIdentifier("#LEVEL#WALD#LEVEL3", Languages.FR));
+		Assert.Equal(string.Empty, Localizer.GetTextByIdentifier("#NO#SUCH#ID", Languages.EN));
+	}
+
+	[Theory]
+	[InlineData(1, Languages.DE)]
+	[InlineData(9, Languages.BR)]
+	[InlineData(10, Languages.SE)]
+	[InlineData(11, Languages.EN)]
+	[InlineData(-1, Languages.EN)]
+	public void IntToLangMapsTheStoredIndexAndFallsBackToEnglish(int i, Languages lang)
+	{
+		Assert.Equal(lang, Localizer.IntToLang(i));
+	}
+
+	[Theory]
+	[InlineData(Languages.DE, "Title", "SignFont")]
+	[InlineData(Languages.RU, "Text", "TextFont_Cyrillic")]
+	[InlineData(Languages.EN, "Headline", "")]
+	public void FontNameComesFromTheLanguagesSettingsFile(Languages lang, string type, string font)
+	{
+		Assert.Equal(font, Localizer.getLanguageSpecificFontName(lang, type));
+	}
+
+	/// <summary>Every flag the player may pick answers every identifier the code asks for.</summary>
+	[Fact]
+	public void EveryLanguageFileAnswersTheCodesIdentifiers()
+	{
+		string[] ids = { "#OPTIONS#CBX#MUSIC", "#OPTIONS#CBX#SOUND", "#OPTIONS#CBX#FULLSCREEN", "#OPTIONS#BTN#BACK",
+			"#OPTIONS#BTN#ACCEPT", "#OPTIONS#LBL#LANGUAGE", "#PLAYSCREEN#BTN#MENU", "#PLAYSCREEN#BTN#RESET",
+			"#LEVELSELECTION#BTN#PLAY", "#TUT#ENERGY", "#WINSCREEN#TXT#PRAISE1", "#WINSCREEN#TXT#PRAISE18",
+			"#LEVEL#TUTORIAL#LEVEL5", "#LEVEL#WUESTE#LEVEL7", "#LEVEL#MINE#LEVEL8", "#LEVEL#EIS#LEVEL9" };
+		for (int i = 0; i < 11; i++)
+			foreach (string id in ids)
+				Assert.False(Localizer.GetTextByIdentifier(id, Localizer.IntToLang(i)) == "", id + " in language " + i);
+	}
+}
