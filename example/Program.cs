@@ -110,7 +110,14 @@ static class Program
 		return go;
 	}
 
-	static GameObject Prefab(string name, params Type[] components) => EngineHost.MakePrefab(new GameObject(name, components));
+	static GameObject Make(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Prefab(string name, params Type[] components) => EngineHost.MakePrefab(Make(name, components));
 
 	static AudioSource Sound(string name) => new GameObject(name).AddComponent<AudioSource>();
 
@@ -119,30 +126,30 @@ static class Program
 	{
 		GameObject go = new GameObject("LevelEnd") { active = false };
 		LevelEndController end = go.AddComponent<LevelEndController>();
-		end.ScreenFadePlane = new GameObject("ScreenFadePlane", typeof(MeshRenderer), typeof(BoxCollider));
+		end.ScreenFadePlane = Make("ScreenFadePlane", typeof(MeshRenderer), typeof(BoxCollider));
 		end.SignParticles = new GameObject("SignParticles");
 		Child("Particles", end.SignParticles).AddComponent<ParticleEmitter>();
 		end.Sign = new GameObject("Sign");
 		GameObject signText = Child("SignText", end.Sign);
 		signText.AddComponent<SpriteText>();
 		signText.AddComponent<TextLocalized>();
-		end.Bulb = new GameObject("Bulb", typeof(MeshRenderer));
+		end.Bulb = Make("Bulb", typeof(MeshRenderer));
 		end.BulpCap = new GameObject("BulbCap");
 		end.YouGotIt = new GameObject("YouGotIt");
 		end.pmSphere = new GameObject("Sphere").AddComponent<ParticleEmitter>();
 		end.pmLastSplash = new GameObject("LastSplash").AddComponent<ParticleEmitter>();
 		end.EnergySign = new GameObject("EnergySign");
 		end.Plus = new GameObject("Plus");
-		end.Number = new GameObject("Number", typeof(SpriteText));
+		end.Number = Make("Number", typeof(SpriteText));
 		end.Continue = new GameObject("Continue");
 		end.ResetButton = new GameObject("ResetButton");
 		end.MenuButton = new GameObject("MenuButton");
 		end.ReadyToStart = new GameObject("ReadyToStart");
-		end.FXCam = new GameObject("FXCam", typeof(Camera), typeof(BlurEffect)).camera;
+		end.FXCam = Make("FXCam", typeof(Camera), typeof(BlurEffect)).camera;
 		end.GuiPanels = new GameObject("GuiPanels");
 		Child("Panels", end.GuiPanels).AddComponent<UIPanelManager>();
 		end.uiManager = new GameObject("UIManager").AddComponent<UIManager>();
-		end.uiManager.uiCameras = new[] { new GameObject("GUICam", typeof(Camera)).camera };
+		end.uiManager.uiCameras = new[] { Make("GUICam", typeof(Camera)).camera };
 		end.as_WinLong = Sound("WinLong");
 		end.as_WinShort = Sound("WinShort");
 		end.as_FX = Enumerable.Range(0, 9).Select(i => Sound("FX" + i)).ToArray();

@@ -160,6 +160,7 @@ public class LevelPopup : MonoBehaviour
 	void OnEnable()
 	{
 		ChangeFonts();
+		zoneCheat.Activate(ReturnZone);
 		
 		EffectTimeStamp = Time.realtimeSinceStartup;
 		nextEffectTime = Random.Range(RandomEffectRange.x, RandomEffectRange.y);

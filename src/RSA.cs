@@ -110,7 +110,9 @@ public class RSA : MonoBehaviour
 	{
 		// The key depends only on the byte position, so Encode and Decode pick the same key for
 		// the same index; result is 0..keys.Length-1.
-		int num = Mathf.Abs(1 + (int)((float)(i * 10) * Mathf.Sin(i * 7 + 24) * (Mathf.Sin(i * 7 - 13) * (float)i - (float)(i * i) * Mathf.Cos(i * 7 - 13) + (float)(i * i * i) * Mathf.Tan(i * 7 - 13)))) % keys.Length;
+		float f = (float)(i * 10) * Mathf.Sin(i * 7 + 24) * (Mathf.Sin(i * 7 - 13) * (float)i - (float)(i * i) * Mathf.Cos(i * 7 - 13) + (float)(i * i * i) * Mathf.Tan(i * 7 - 13));
+		// The engine's runtime made a float outside the int range int.MinValue; .NET clamps it, and Abs(1 + int.MaxValue) throws.
+		int num = Mathf.Abs(1 + (f > -2147483648f && f < 2147483648f ? (int)f : int.MinValue)) % keys.Length;
 		return keys[num];
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -26,11 +27,10 @@ public abstract class GameTest : IDisposable
 		try { Directory.Delete(Dir, true); } catch (IOException) { }
 	}
 
-	static string FindRoot()
+	// The repository root: the folder above this source file's tests/ folder, wherever the build went.
+	static string FindRoot([CallerFilePath] string self = "")
 	{
-		var d = new DirectoryInfo(AppContext.BaseDirectory);
-		while (d != null && !File.Exists(Path.Combine(d.FullName, "Game.sln"))) d = d.Parent;
-		return d.FullName;
+		return Path.GetDirectoryName(Path.GetDirectoryName(self));
 	}
 
 	static void CopyDir(string from, string to)

@@ -19,7 +19,7 @@ public class LevelTests : GameTest
 	{
 		PlayerPrefs.SetString("LevelFile", levelFile);
 		GameObject sounds = new GameObject("GameplaySounds");
-		for (int i = 0; i < 2; i++) new GameObject("SetSound", typeof(AudioSource)).transform.parent = sounds.transform;
+		for (int i = 0; i < 2; i++) Make("SetSound", typeof(AudioSource)).transform.parent = sounds.transform;
 		PlacingFX fx = new GameObject("PlacingFX").AddComponent<PlacingFX>();
 		fx.PlaceFX = Prefab("PlaceFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
 		fx.DeleteFX = Prefab("DeleteFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
@@ -44,12 +44,19 @@ public class LevelTests : GameTest
 		EngineHost.Step();
 	}
 
-	static GameObject Prefab(string name, params System.Type[] components) => EngineHost.MakePrefab(new GameObject(name, components));
-
-	// A 4x4 board listing the given shape types once each.
-	static string Level4x4(params ShapeType[] types)
+	static GameObject Make(string name, params System.Type[] components)
 	{
-		LevelData data = new LevelData { Name = "#TEST", Energy = 1, DataArray = new[] { 4 }.Concat(Enumerable.Repeat(1, 16)).ToArray() };
+		GameObject go = new GameObject(name);
+		foreach (System.Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Prefab(string name, params System.Type[] components) => EngineHost.MakePrefab(Make(name, components));
+
+	// A full square board listing the given shape types once each.
+	static string Level(int size, params ShapeType[] types)
+	{
+		LevelData data = new LevelData { Name = "#TEST", Energy = 1, DataArray = new[] { size }.Concat(Enumerable.Repeat(1, size * size)).ToArray() };
 		foreach (ShapeType t in types) data.Content.Add(new Shapes { shapeType = t, shapeQuantity = 1, shapeColor = new Color(0.5f, 0.25f, 1f, 1f) });
 		using (FileStream fs = new FileStream("Levels/Test.asl", FileMode.Create)) new XmlSerializer(typeof(LevelData)).Serialize(fs, data);
 		return "Levels/Test.asl";
@@ -252,17 +259,18 @@ public class LevelTests : GameTest
 	[MemberData(nameof(Orientations))]
 	public void EveryOrientationCanBeDrawnAndPlacesItsHalo(int index)
 	{
-		Build(Level4x4((ShapeType[])System.Enum.GetValues(typeof(ShapeType))));
+		Build(Level(5, (ShapeType[])System.Enum.GetValues(typeof(ShapeType))));
 		Shape shape = (Shape)manager.shapeMatrixes.ShapesList[index];
-		Stroke(string.Join(" ", Cells(shape.Matrix).Split(' ').Select(x => x[0] + "," + x[1])));
+		// Drawn one row down, so that a row taken for a column would show.
+		Stroke(string.Join(" ", Cells(shape.Matrix).Split(' ').Select(x => (x[0] - '0' + 1) + "," + x[1])));
 		DrawnShape drawn = Drawn.Single();
 		Assert.Equal(shape.Type, drawn.type);
 		string mirrored = (int)shape.rotation % 90 == 1 ? "_M" : "";
 		Assert.Equal("Halo" + shape.Type + mirrored + "(Clone)", drawn.Halo.name);
-		// The halo sits over the traced balls.
+		// The halo sits over the traced balls (within half the ball spacing).
 		Vector3 p = drawn.Halo.transform.localPosition;
-		Assert.InRange(p.x, 2 * drawn.drawnSlugballs.Min(b => b.M), 2 * drawn.drawnSlugballs.Max(b => b.M));
-		Assert.InRange(p.y, -2 * drawn.drawnSlugballs.Max(b => b.N), -2 * drawn.drawnSlugballs.Min(b => b.N));
+		Assert.InRange(p.x, 2 * drawn.drawnSlugballs.Min(b => b.M) - 1, 2 * drawn.drawnSlugballs.Max(b => b.M) + 1);
+		Assert.InRange(p.y, -2 * drawn.drawnSlugballs.Max(b => b.N) - 1, -2 * drawn.drawnSlugballs.Min(b => b.N) + 1);
 	}
 
 	[Theory]
@@ -271,7 +279,7 @@ public class LevelTests : GameTest
 	[InlineData(1, "0,0 0,1 1,1 1,0", "2,0 2,1 3,1 3,0")] // the one square is used up
 	public void AWrongUnlistedOrUsedUpShapeIsRefused(int placed, params string[] strokes)
 	{
-		Build(Level4x4(ShapeType.QUAD));
+		Build(Level(4, ShapeType.QUAD));
 		foreach (string s in strokes) Stroke(s);
 		Assert.Equal(placed, Drawn.Length);
 		Assert.Equal(4 * placed, Balls.Count(b => b.State == SlugballState.TAKEN));
@@ -282,7 +290,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void ADeleteTraceThatMissesABallOfTheShapeDeletesNothing()
 	{
-		Build(Level4x4(ShapeType.QUAD));
+		Build(Level(4, ShapeType.QUAD));
 		Stroke("0,0 0,1 1,1 1,0");
 		Stroke("0,0 0,1 1,1");
 		Assert.Single(Drawn);

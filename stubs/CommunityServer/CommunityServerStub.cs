@@ -60,8 +60,7 @@ public static class CommunityServerStub
 			try { c = lis.GetContext(); } catch (Exception) { return; }
 			var req = c.Request;
 			var form = HttpUtility.ParseQueryString(req.HttpMethod == "POST" ? new StreamReader(req.InputStream).ReadToEnd() : "");
-			object answer;
-			lock (levels) answer = Handle(req.HttpMethod, req.Url.AbsolutePath.Trim('/').Split('/'), form);
+			object answer = Handle(req.HttpMethod, req.Url.AbsolutePath.Trim('/').Split('/'), form);
 			byte[] body = Encoding.UTF8.GetBytes(answer == null ? "null" : JsonSerializer.Serialize(answer, json));
 			c.Response.StatusCode = answer == null ? 404 : 200;
 			c.Response.ContentType = "application/json";

@@ -105,19 +105,14 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] mats;
-		public bool enabled = true, castShadows = true, receiveShadows = true;
-		public Material material
-		{
-			get { if (mats == null || mats.Length == 0) mats = new[] { new Material((Shader)null) { name = "Default-Diffuse" } }; return mats[0]; }
-			set { if (mats == null || mats.Length == 0) mats = new Material[1]; mats[0] = value; }
-		}
+		public bool enabled = true;
+		public Material material { get => materials[0]; set => materials[0] = value; }
 		public Material sharedMaterial { get => material; set => material = value; }
-		public Material[] materials { get { if (mats == null) _ = material; return mats; } set => mats = value; }
-		public Material[] sharedMaterials { get => materials; set => materials = value; }
+		public Material[] materials { get => mats ??= new[] { new Material((Shader)null) { name = "Default-Diffuse" } }; set => mats = value; }
 		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
 		{
 			var r = (Renderer)copy;
-			r.enabled = enabled; r.castShadows = castShadows; r.receiveShadows = receiveShadows;
+			r.enabled = enabled;
 			r.mats = mats?.Select(m => m != null ? new Material(m) : null).ToArray();
 		}
 	}
@@ -252,7 +247,6 @@ namespace UnityEngine
 		bool autoPlayed;
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : null;
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -284,7 +278,7 @@ namespace UnityEngine
 		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
 		{
 			var a = (Animation)copy;
-			a.clip = clip; a.playAutomatically = playAutomatically; a.wrapMode = wrapMode;
+			a.clip = clip; a.playAutomatically = playAutomatically;
 			foreach (var p in states) a.states[p.Key] = new AnimationState { name = p.Value.name, clip = p.Value.clip, speed = p.Value.speed, wrapMode = p.Value.wrapMode };
 		}
 	}
@@ -294,8 +288,7 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip clip;
 		public bool enabled;
-		public float time, speed = 1, weight = 1;
-		public int layer;
+		public float time, speed = 1;
 		public WrapMode wrapMode;
 		public float length => clip != null ? clip.length : 0;
 		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
@@ -317,14 +310,13 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public float frameRate = 60;
 		public WrapMode wrapMode;
 	}
 
 	public struct Particle
 	{
 		public Vector3 position, velocity;
-		public float energy, startEnergy, size, rotation, angularVelocity;
+		public float energy, startEnergy, size;
 		public Color color;
 	}
 
@@ -332,9 +324,9 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		Particle[] list = new Particle[0];
-		public bool enabled = true, emit = true, useWorldSpace = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50, emitterVelocityScale = 0.05f;
-		public Vector3 worldVelocity, localVelocity, rndVelocity;
+		public bool enabled = true, emit = true;
+		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50;
+		public Vector3 worldVelocity, localVelocity;
 		public Particle[] particles { get => (Particle[])list.Clone(); set => list = value != null ? (Particle[])value.Clone() : new Particle[0]; }
 		public int particleCount => list.Length;
 		public void Emit() => Emit((int)Math.Round(Random.Range(minEmission, maxEmission)));
@@ -363,9 +355,9 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
-	public sealed class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+	public sealed class BoxCollider : Collider { public Vector3 size = Vector3.one; }
 	public sealed class MeshCollider : Collider { public Mesh sharedMesh; public bool convex, smoothSphereCollisions; }
 
 	public sealed class Mesh : Object { }

@@ -19,7 +19,7 @@ namespace UnityEngine
 		static GameObject mouseOver, lastOver, pressed;
 
 		public static List<string> LoadedLevels { get; } = new List<string>();
-		public static bool QuitCalled { get; set; }
+		public static bool QuitCalled { get; internal set; }
 		public static List<string> OpenedUrls { get; } = new List<string>();
 
 		/// <summary>Drops every object without messages and puts time, input and the services back to their start.</summary>
