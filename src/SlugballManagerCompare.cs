@@ -33,7 +33,7 @@ public partial class SlugballManager
                         DrawnShape drawnShape = new DrawnShape();
                         drawnShape.drawnSlugballs = (Slugball[])selectedSlugballsList.ToArray(typeof(Slugball));
                         drawnShape.type = shape.Type;
-                        drawnShape.Halo = SetHalo(shape.Type, minRow, maxRow, minCol, maxCol, shape.rotation, shapeColor);
+                        drawnShape.Halo = SetHalo(shape.Type, minCol, maxCol, minRow, maxRow, shape.rotation, shapeColor);
                         drawnSlugballList.Add(drawnShape);
 
                         StartCoroutine(this.placeFX.PlayFX(ParticleType.PLACE_FX, selectedSlugballsList, shapeColor, 0.05f, -5f));

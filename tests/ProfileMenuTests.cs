@@ -314,10 +314,10 @@ public class ProfileMenuTests : GameTest
 		EngineHost.Click(exit);
 		Assert.True(EngineHost.QuitCalled);
 		Assert.Empty(EngineHost.LoadedLevels);
-		EngineHost.QuitCalled = false;
+		EngineHost.Reset();
 		EngineHost.Click(Make<GameExit>("Quit").gameObject);
 		Assert.True(EngineHost.QuitCalled);
-		EngineHost.QuitCalled = false;
+		EngineHost.Reset();
 		EngineHost.Click(Button("Buy", Make<Buy>("Shop", b => b.BuyURL = "http://127.0.0.1/buy"), "Popup", null));
 		Assert.Equal("http://127.0.0.1/buy", EngineHost.OpenedUrls.Single());
 		Assert.True(EngineHost.QuitCalled);
