@@ -169,13 +169,14 @@ public class EnergyView : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A new coroutine starts on every frame while bAnimated is true, and bAnimated only clears
-	/// when a coroutine finishes, so several animations run over each other.
+	/// bAnimated asks for one animation: it is cleared as its coroutine starts, so a request does
+	/// not start a new coroutine on every frame.
 	/// </summary>
 	void Update()
 	{
 		if(bAnimated)
 		{
+			bAnimated = false;
 			StartCoroutine(AnimateEnergy());
 		}
 	}

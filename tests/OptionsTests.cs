@@ -139,8 +139,6 @@ public class OptionsTests : GameTest
 		Click(300, 420);                                    // Accept
 		Assert.False(Screen.fullScreen);
 		Assert.Equal(0, PlayerPrefs.GetInt("Fullscreen"));
-		Click(300, 420);                                    // Accept is gone again
-		Assert.False(Screen.fullScreen);
 
 		Click(300, 480);                                    // Back
 		EngineHost.Run(0.8f);

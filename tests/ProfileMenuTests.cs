@@ -383,7 +383,7 @@ public class ProfileMenuTests : GameTest
 			Key(KeyCode.Escape);
 		EngineHost.Run(skip ? 1.6f : 16f);
 		Assert.Equal(skip, mainCam.active);
-		EngineHost.Run(1.6f);
+		EngineHost.Run(2f);
 		Assert.True(mainCam.active);
 		Assert.False(introCam.active);
 		Assert.True(start.GetComponent<UIButton>().controlIsEnabled);

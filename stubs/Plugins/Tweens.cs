@@ -17,6 +17,28 @@ public abstract class TweenComponent : MonoBehaviour
 	private bool begun;
 	private Action begin;
 	private Action<float> apply;
+	private string kind, values;
+
+	// Like the add-on: a tween that repeats a running one of its kind on the object with the same
+	// values is dropped; one with other values replaces it.
+	void Start()
+	{
+		foreach (TweenComponent other in GetComponents<TweenComponent>())
+			if (other != this && other.running && other.kind == kind)
+			{
+				TweenComponent gone = other.values == values ? this : other;
+				gone.running = false;
+				Destroy(gone);
+				if (gone == this)
+					return;
+			}
+	}
+
+	private void Kind(string k, params object[] v)
+	{
+		kind = k;
+		values = string.Join("|", v) + "|" + time + "|" + delay + "|" + onComplete;
+	}
 
 	protected void Update()
 	{
@@ -59,6 +81,7 @@ public abstract class TweenComponent : MonoBehaviour
 	// To (or from) the given axes; angles turn the short way.
 	internal void Vector(int channel, float? x, float? y, float? z, bool from)
 	{
+		Kind("vector" + channel, x, y, z, from);
 		Vector3 a = new Vector3(), d = new Vector3();
 		begin = () =>
 		{
@@ -80,6 +103,7 @@ public abstract class TweenComponent : MonoBehaviour
 	// Shakes the local position by up to the amount, less and less, and puts it back at the end.
 	internal void Shake(Vector3 amount)
 	{
+		Kind("shake", amount);
 		Vector3 origin = new Vector3();
 		begin = () => origin = transform.localPosition;
 		apply = t => transform.localPosition = t >= 1f ? origin : origin + new Vector3(
@@ -89,6 +113,7 @@ public abstract class TweenComponent : MonoBehaviour
 	// Turns by the amount in whole turns (1 = 360 degrees) about the world axes.
 	internal void TurnWorld(Vector3 turns)
 	{
+		Kind("turn", turns);
 		float done = 0f;
 		begin = () => { };
 		apply = t =>
@@ -101,6 +126,7 @@ public abstract class TweenComponent : MonoBehaviour
 	// Moves by the amount along the object's own axes.
 	internal void MoveBy(Vector3 by)
 	{
+		Kind("moveby", by);
 		float done = 0f;
 		begin = () => { };
 		apply = t =>
@@ -114,6 +140,7 @@ public abstract class TweenComponent : MonoBehaviour
 	// Fades the alpha of the material colour of the object's renderers and those below it.
 	internal void Fade(float alpha)
 	{
+		Kind("fade", alpha);
 		Renderer[] rs = new Renderer[0];
 		float[] a0 = new float[0];
 		begin = () =>
