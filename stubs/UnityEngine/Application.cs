@@ -69,7 +69,7 @@ namespace UnityEngine
 			return new AsyncOperation();
 		}
 
-		public static void Quit() { EngineHost.QuitCalled = true; }
+		public static void Quit() { EngineHost.Quit(); }
 
 		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); }
 	}

@@ -106,6 +106,7 @@ namespace UnityEngine
 	{
 		Material[] mats;
 		public bool enabled = true;
+		internal bool visible;
 		public Material material { get => materials[0]; set => materials[0] = value; }
 		public Material sharedMaterial { get => material; set => material = value; }
 		public Material[] materials { get => mats ??= new[] { new Material((Shader)null) { name = "Default-Diffuse" } }; set => mats = value; }

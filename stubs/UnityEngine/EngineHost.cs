@@ -62,6 +62,7 @@ namespace UnityEngine
 			}
 			foreach (var a in LiveOf<Animation>()) a.Advance(Time.deltaTime);
 			foreach (var m in Live()) if (m.started && Runs(m)) Call(m, "LateUpdate");
+			Visibility();
 			GUIDriver.Frame();
 			inEndOfFrame = true;
 			foreach (var c in routines.ToArray()) if (!c.done && c.kind == 2 && c.frame <= Time.frameCount) Advance(c);
@@ -108,7 +109,28 @@ namespace UnityEngine
 		}
 
 		/// <summary>OnGUI on every enabled, started behaviour of every active object (one GUI pass).</summary>
-		internal static void CallOnGUI() { foreach (var m in Live()) if (m.started && Runs(m)) Call(m, "OnGUI"); }
+		internal static void CallOnGUI() { foreach (var m in Live()) if (m.started && Runs(m)) { GUIDriver.BeginOnGUI(); Call(m, "OnGUI"); } }
+
+		/// <summary>Sends OnBecameVisible/OnBecameInvisible when a renderer of an active object is switched on or off
+		/// (there is no culling: an enabled renderer counts as seen).</summary>
+		static void Visibility()
+		{
+			foreach (var go in objects.ToArray())
+				foreach (var r in go.components.OfType<Renderer>().ToArray())
+				{
+					bool seen = r.enabled && go.activeFlag && r.Alive;
+					if (seen == r.visible) continue;
+					r.visible = seen;
+					if (go.activeFlag) go.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+				}
+		}
+
+		/// <summary>OnApplicationQuit on every script, as the engine sends before it quits.</summary>
+		internal static void Quit()
+		{
+			QuitCalled = true;
+			foreach (var m in Live()) if (Runs(m)) Call(m, "OnApplicationQuit");
+		}
 
 		// ---- scene and lifecycle ----
 		static bool Runs(Behaviour m) => m.Alive && m.enabledFlag && m.go.activeFlag && !m.go.prefab;
