@@ -61,6 +61,7 @@ public class MenuMusicManagerCheck : MonoBehaviour {
 			currentTask += input11 + "\n";
 
 			if(input2 + input3 + input4 +input5 + input6 + input7 + input8 + input9 > 1.0F) {
+				errors++;
 			}
 			current++;
 		}

@@ -994,7 +994,7 @@ public partial class SlugballManager : MonoBehaviour
                 new Vector3(0, 0, 0),
                         Quaternion.identity);
 
-                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -rotation - 1));
+                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -(rotation - 1)));
 
                 newHalo.transform.parent = gameObject.transform;
 
@@ -1012,7 +1012,7 @@ public partial class SlugballManager : MonoBehaviour
                 new Vector3(0, 0, 0),
                         Quaternion.identity);
 
-                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -rotation - 1));
+                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -(rotation - 1)));
 
                 newHalo.transform.parent = gameObject.transform;
 
@@ -1030,7 +1030,7 @@ public partial class SlugballManager : MonoBehaviour
                 new Vector3(0, 0, 0),
                         Quaternion.identity);
 
-                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -rotation - 1));
+                newHalo.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -(rotation - 1)));
 
                 newHalo.transform.parent = gameObject.transform;
 

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Job 21: the game's CommunityServer, through the engine's WWW, against the server stand-in on a free loopback port.
 /// </summary>
-public class CommunityServerTests : GameTest, IDisposable
+public class CommunityServerTests : GameTest
 {
 	readonly CommunityServer server;
 
@@ -22,7 +22,7 @@ public class CommunityServerTests : GameTest, IDisposable
 		server = CommunityServer.CommunityServerInstance("http://127.0.0.1:" + port);
 	}
 
-	public new void Dispose()
+	public override void Dispose()
 	{
 		CommunityServerStub.Stop();
 		base.Dispose();
@@ -57,46 +57,28 @@ public class CommunityServerTests : GameTest, IDisposable
 	float Rate(string id, int rating, string token) => Call<float>(f => server.RateLevel(f.Invoke, id, rating, token));
 
 	[Fact]
-	public void CreateAccountGivesToken()
+	public void CreateAccountGivesTokenAndRefusesATakenName()
 	{
 		AccountResult a = Account("ann");
 		Assert.Equal(201, a.status);
 		Assert.NotEqual("", a.userID);
 		Assert.Empty(GameObject.FindObjectsOfType(typeof(CommunityServerHelper)));
+		AccountResult again = Account("ann");
+		Assert.Equal(409, again.status);
+		Assert.Equal("", again.userID);
 	}
 
 	[Fact]
-	public void PostedLevelIsListed()
-	{
-		Assert.Equal(201, Post(Account("ann").userID, "First", new byte[] { 1, 2, 3 }));
-		Assert.Equal(new[] { "1" }, List(LevelFilter.ALL));
-	}
-
-	[Fact]
-	public void LevelInfoShowsPostedLevel()
-	{
-		Post(Account("ann").userID, "First", new byte[] { 1 });
-		LevelInfo info = Info("1");
-		Assert.Equal(("First", "about First", "ann", 5, 0, 0f), (info.name, info.description, info.username, info.energy, info.downloads, info.rating));
-		Assert.Equal(new byte[] { 137, 80, 78, 71 }, info.thumbnail);
-	}
-
-	[Fact]
-	public void LevelDataIsDownloaded()
+	public void PostedLevelGivesItsDataRatingAndInfo()
 	{
 		byte[] data = { 0, 62, 255, 251, 7 };
-		Post(Account("ann").userID, "First", data);
+		Assert.Equal(201, Post(Account("ann").userID, "First", data));
 		Assert.Equal(data, Data("1"));
-		Assert.Equal(1, Info("1").downloads);
-	}
-
-	[Fact]
-	public void RatingAnswersAverage()
-	{
-		Post(Account("ann").userID, "First", new byte[] { 1 });
 		Rate("1", 5, Account("bob").userID);
 		Assert.Equal(3.5f, Rate("1", 2, Account("cid").userID));
-		Assert.Equal(3.5f, Info("1").rating);
+		LevelInfo info = Info("1");
+		Assert.Equal(("First", "about First", "ann", 5, 1, 3.5f), (info.name, info.description, info.username, info.energy, info.downloads, info.rating));
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, info.thumbnail);
 	}
 
 	[Theory]
@@ -111,15 +93,6 @@ public class CommunityServerTests : GameTest, IDisposable
 		Data("2"); Data("2"); Data("3");
 		Rate("1", 3, token); Rate("2", 1, token); Rate("3", 5, token);
 		Assert.Equal(ids.Split(' '), List(filter));
-	}
-
-	[Fact]
-	public void TakenNameIsRefused()
-	{
-		Account("ann");
-		AccountResult again = Account("ann");
-		Assert.Equal(409, again.status);
-		Assert.Equal("", again.userID);
 	}
 
 	[Fact]

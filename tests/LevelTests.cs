@@ -18,40 +18,31 @@ public class LevelTests : GameTest
 	void Build(string levelFile, bool editor = false)
 	{
 		PlayerPrefs.SetString("LevelFile", levelFile);
-		GameObject sounds = new GameObject("GameplaySounds");
-		for (int i = 0; i < 2; i++) Make("SetSound", typeof(AudioSource)).transform.parent = sounds.transform;
-		PlacingFX fx = new GameObject("PlacingFX").AddComponent<PlacingFX>();
+		GameObject sounds = Obj("GameplaySounds");
+		for (int i = 0; i < 2; i++) Sound("SetSound", sounds);
+		PlacingFX fx = Obj("PlacingFX").AddComponent<PlacingFX>();
 		fx.PlaceFX = Prefab("PlaceFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
 		fx.DeleteFX = Prefab("DeleteFX", typeof(ParticleEmitter), typeof(ParticleAnimator));
-		GameObject board = new GameObject("SlugballManager") { active = false };
-		manager = board.AddComponent<SlugballManager>();
-		manager.shapeMatrixes = new GameObject("ShapeMatrixes").AddComponent<ShapeMatrixes>();
-		manager.placeFX = fx;
-		manager.GameplaySounds = sounds;
-		manager.as_DeleteSounds = new[] { new GameObject("DeleteSound").AddComponent<AudioSource>() };
-		manager.isInEditor = editor;
-		manager.bDeleteByClick = true;
-		foreach (var f in typeof(SlugballManager).GetFields().Where(f => f.Name.StartsWith("Halo")))
-			f.SetValue(manager, Prefab(f.Name, typeof(MeshRenderer)));
-		builder = new GameObject("LevelBuilder").AddComponent<LevelBuilder>();
-		builder.slugballManager = manager;
-		builder.Slugball = Prefab("Slugball", typeof(MeshRenderer), typeof(MeshCollider), typeof(Slugball));
-		builder.Counter = Prefab("Counter", typeof(MeshRenderer), typeof(TextMesh));
-		builder.currentLevelCounterTexture = new Texture2D(1, 1);
-		builder.Hash = new Texture2D(1, 1);
-		manager.levelBuilder = builder;
-		board.active = true;
+		manager = Make<SlugballManager>(m =>
+		{
+			m.shapeMatrixes = Obj("ShapeMatrixes").AddComponent<ShapeMatrixes>();
+			m.placeFX = fx;
+			m.GameplaySounds = sounds;
+			m.as_DeleteSounds = new[] { Sound("DeleteSound") };
+			m.isInEditor = editor;
+			m.bDeleteByClick = true;
+			foreach (var f in typeof(SlugballManager).GetFields().Where(f => f.Name.StartsWith("Halo")))
+				f.SetValue(m, Prefab(f.Name, typeof(MeshRenderer)));
+			builder = Obj("LevelBuilder").AddComponent<LevelBuilder>();
+			builder.slugballManager = m;
+			builder.Slugball = Prefab("Slugball", typeof(MeshRenderer), typeof(MeshCollider), typeof(Slugball));
+			builder.Counter = Prefab("Counter", typeof(MeshRenderer), typeof(TextMesh));
+			builder.currentLevelCounterTexture = new Texture2D(1, 1);
+			builder.Hash = new Texture2D(1, 1);
+			m.levelBuilder = builder;
+		});
 		EngineHost.Step();
 	}
-
-	static GameObject Make(string name, params System.Type[] components)
-	{
-		GameObject go = new GameObject(name);
-		foreach (System.Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	static GameObject Prefab(string name, params System.Type[] components) => EngineHost.MakePrefab(Make(name, components));
 
 	// A full square board listing the given shape types once each.
 	static string Level(int size, params ShapeType[] types)
@@ -67,30 +58,17 @@ public class LevelTests : GameTest
 	DrawnShape[] Drawn => manager.drawnSlugballList.Cast<DrawnShape>().ToArray();
 	Color SlugColor(Slugball b) => b.renderer.material.GetColor("_SlugColor");
 
+	TextMesh Counter(ShapeType t) => builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == t.ToString());
+
 	// What the counter of a type shows: its number, or # once the type is used up.
 	string Shown(ShapeType t)
 	{
-		TextMesh m = builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == t.ToString());
+		TextMesh m = Counter(t);
 		return m.renderer.material.mainTexture == builder.Hash ? "#" : m.text;
 	}
 
-	// One left-button drag: down on the first ball, over each ball in turn, release.
-	void Stroke(string cells)
-	{
-		Slugball[] path = cells.Split(' ').Select(x => Ball(int.Parse(x.Split(',')[0]), int.Parse(x.Split(',')[1]))).ToArray();
-		EngineHost.SetMouseOver(path[0].gameObject);
-		EngineHost.SetMouseButton(0, true);
-		EngineHost.Step();
-		foreach (Slugball b in path)
-		{
-			EngineHost.SetMouseOver(b.gameObject);
-			EngineHost.Step();
-		}
-		EngineHost.SetMouseButton(0, false);
-		EngineHost.Step();
-		EngineHost.SetMouseOver(null);
-		EngineHost.Steps(10);
-	}
+	// One drag over the balls at "row,column row,column ...".
+	void Stroke(string cells) => Drag(cells.Split(' ').Select(x => Ball(int.Parse(x.Split(',')[0]), int.Parse(x.Split(',')[1])).gameObject).ToArray());
 
 	static string Cells(Matrix4x4 m) =>
 		string.Join(" ", Enumerable.Range(0, 16).Where(i => m[i / 4, i % 4] == 1).Select(i => i / 4 + "" + i % 4));
@@ -118,11 +96,15 @@ public class LevelTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("Tutorial1.asl", "00 01 10 11")]
-	[InlineData("Tutorial4.asl", "00 01 02 03 10 11 12 20 21 22")]
-	public void BoardHasABallPerCellTwoUnitsApartAndCountersForTheListedShapes(string file, string cells)
+	[InlineData(1, "00 01 10 11")]
+	[InlineData(2, "00 01 02 10 11 12")]
+	[InlineData(3, "00 01 02 03 10 11 12 13 20 21 22 23")]
+	[InlineData(4, "00 01 02 03 10 11 12 20 21 22")]
+	[InlineData(5, "00 01 02 03 10 11 12 13 20 21 22 23 30 31 32 33")]
+	public void BoardHasABallPerCellTwoUnitsApartAndCountersForTheListedShapesThatFillIt(int n, string cells)
 	{
-		Build("Levels/" + file);
+		Build("Levels/Tutorial" + n + ".asl");
+		Assert.Equal("#LEVEL#TUTORIAL#LEVEL" + n, builder.LevelName);
 		Assert.Equal(cells, string.Join(" ", Balls.OrderBy(b => b.N * 4 + b.M).Select(b => b.N + "" + b.M)));
 		foreach (Slugball b in Balls)
 		{
@@ -133,20 +115,9 @@ public class LevelTests : GameTest
 		foreach (Shapes s in builder.shapesInLevel)
 		{
 			Assert.Equal(s.shapeQuantity.ToString(), Shown(s.shapeType));
-			Assert.Equal(s.shapeColor, builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == s.shapeType.ToString()).renderer.material.color);
+			Assert.Equal(s.shapeColor, Counter(s.shapeType).renderer.material.color);
 		}
-	}
-
-	[Theory]
-	[InlineData(1)]
-	[InlineData(2)]
-	[InlineData(3)]
-	[InlineData(4)]
-	[InlineData(5)]
-	public void EachTutorialLevelIsFilledExactlyByItsShapes(int n)
-	{
-		Build("Levels/Tutorial" + n + ".asl");
-		Assert.Equal("#LEVEL#TUTORIAL#LEVEL" + n, builder.LevelName);
+		// The level's shapes hold exactly its balls.
 		ArrayList shapes = manager.shapeMatrixes.ShapesList;
 		int held = builder.shapesInLevel.Sum(s => s.shapeQuantity * Cells(shapes.Cast<Shape>().First(x => x.Type == s.shapeType).Matrix).Split(' ').Length);
 		Assert.Equal(Balls.Length, held);
@@ -173,7 +144,7 @@ public class LevelTests : GameTest
 		Assert.Equal(quad, shape.Halo.renderer.material.GetColor("_Color"));
 		Assert.NotNull(GameObject.Find("PlaceFX(Clone)"));
 		Assert.Equal("#", Shown(ShapeType.QUAD));
-		Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0.2f), builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == "QUAD").renderer.material.color);
+		Assert.Equal(new Color(0.25f, 0.25f, 0.25f, 0.2f), Counter(ShapeType.QUAD).renderer.material.color);
 		Assert.Equal("1", Shown(ShapeType.DOUBLE));
 		Assert.Equal(SlugballState.EMPTY, Ball(0, 2).State);
 	}
@@ -199,7 +170,7 @@ public class LevelTests : GameTest
 		Assert.False(halo);
 		Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
 		Assert.Equal("1", Shown(ShapeType.QUAD));
-		Assert.Equal(1f, builder.GetComponentsInChildren<TextMesh>().Single(x => x.name == "QUAD").renderer.material.color.a);
+		Assert.Equal(1f, Counter(ShapeType.QUAD).renderer.material.color.a);
 		Assert.NotNull(GameObject.Find("DeleteFX(Clone)"));
 	}
 
@@ -207,10 +178,7 @@ public class LevelTests : GameTest
 	public void ResetEmptiesTheBoardAndRestoresTheCounters()
 	{
 		Build("Levels/Tutorial2.asl");
-		Reset reset = new GameObject("Reset") { active = false }.AddComponent<Reset>();
-		reset.lBuilder = builder;
-		reset.sManager = manager;
-		reset.gameObject.active = true;
+		Reset reset = Make<Reset>(r => { r.lBuilder = builder; r.sManager = manager; });
 		Stroke("0,0 0,1 1,1 1,0");
 		Stroke("0,2 1,2");
 		GameObject[] halos = Drawn.Select(d => d.Halo).ToArray();
@@ -231,7 +199,7 @@ public class LevelTests : GameTest
 	public void EditorShapeBarAddsRecoloursAndDeletesAShape()
 	{
 		Build("Levels/Tutorial1.asl", editor: true);
-		ShapeBar bar = new GameObject("ShapeBar").AddComponent<ShapeBar>();
+		ShapeBar bar = Obj("ShapeBar").AddComponent<ShapeBar>();
 		bar.levelBuilder = builder;
 		bar.slugballManager = manager;
 		bar.sType = ShapeType.QUAD;

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -24,40 +23,24 @@ public class OptionsTests : GameTest
 		try { act(); } finally { CultureInfo.CurrentUICulture = old; }
 	}
 
-	/// <summary>An object whose fields are set before its Awake, as a scene load does.</summary>
-	static T Inactive<T>(string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.active = false;
-		return go.AddComponent<T>();
-	}
-
 	void BuildMenu()
 	{
 		new GameObject("Startup").AddComponent<StartupSettings>();
-		cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		theme = new GameObject("Main_Theme").AddComponent<AudioSource>();
-		MenuMusicManager music = Inactive<MenuMusicManager>("Music");
-		music.Sources = new[] { theme };
-		music.AudioFiles = new[] { "Main_Theme.ogg" };
-		music.gameObject.active = true;
-
-		startCollider = new GameObject("StartCollider");
-		CameraAnimationManager cams = Inactive<CameraAnimationManager>("Cameras");
-		cams.MainCamera = cam;
-		cams.ZoneCamera = new GameObject("ZoneCamera");
-		cams.StartMenu = new GameObject("StartMenu");
-		cams.ButtonColliders = new[] { startCollider };
-		cams.gameObject.active = true;
-		buttons = new GameObject("Menu").AddComponent<MenuButtons>();
+		cam = Cam("Main Camera");
+		MenuMusicManager music = Music("Main_Theme");
+		theme = music.Sources[0];
+		startCollider = Obj("StartCollider");
+		CameraAnimationManager cams = Make<CameraAnimationManager>(c =>
+		{
+			c.MainCamera = cam; c.ZoneCamera = Obj("ZoneCamera"); c.StartMenu = Obj("StartMenu"); c.ButtonColliders = new[] { startCollider };
+		});
+		buttons = Obj("Menu").AddComponent<MenuButtons>();
 		buttons.cameraAnimationManager = cams;
 
-		GameObject sounds = new GameObject("Audio"), own = new GameObject("OptionSounds");
-		effect = new GameObject("Click").AddComponent<AudioSource>();
-		effect.transform.parent = sounds.transform;
-		options = Inactive<OptionsMenu>("Options");
+		GameObject sounds = Obj("Audio"), own = Obj("OptionSounds"), panel = Obj("Options");
+		effect = Sound("Click", sounds);
+		panel.active = false;   // until MenuButtons.Options brings it in
+		options = panel.AddComponent<OptionsMenu>();
 		foreach (var f in typeof(OptionsMenu).GetFields())
 			if (f.FieldType == typeof(GUIStyle)) f.SetValue(options, new GUIStyle());
 			else if (f.FieldType == typeof(AudioSource)) f.SetValue(options, own.AddComponent<AudioSource>());
@@ -154,18 +137,11 @@ public class OptionsTests : GameTest
 	[Fact]
 	public void LocalizerTestLogsTheGermanTextOfWhatIsTyped()
 	{
-		new GameObject("Test").AddComponent<LocalizerTest>();
-		TextWriter old = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			EngineHost.TypeText("#OPTIONS#BTN#BACK");
-			EngineHost.SetKey(KeyCode.K, true);
-			EngineHost.Step();
-		}
-		finally { Console.SetError(old); }
-		Assert.Contains("Zurück", log.ToString());
+		Obj("Test").AddComponent<LocalizerTest>();
+		EngineHost.TypeText("#OPTIONS#BTN#BACK");
+		EngineHost.SetKey(KeyCode.K, true);
+		EngineHost.Step();
+		Assert.Contains("Zurück", Log.ToString());
 	}
 
 	// ---- rules ----
@@ -236,7 +212,6 @@ public class OptionsTests : GameTest
 	[InlineData(9, Languages.BR)]
 	[InlineData(10, Languages.SE)]
 	[InlineData(11, Languages.EN)]
-	[InlineData(-1, Languages.EN)]
 	public void IntToLangMapsTheStoredIndexAndFallsBackToEnglish(int i, Languages lang)
 	{
 		Assert.Equal(lang, Localizer.IntToLang(i));

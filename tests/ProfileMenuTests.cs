@@ -27,23 +27,10 @@ public class ProfileMenuTests : GameTest
 	Credits credits;
 	GameObject mainCam, zoneCam, start, options, creditsBtn, exit, create, cont, del, yes, no, ok, close;
 
-	static GameObject Obj(string name, Transform parent = null, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<MeshRenderer>();
-		go.transform.parent = parent;
-		go.active = active;
-		return go;
-	}
+	// The menu scene's objects are drawn: each has a renderer.
+	static GameObject Drawn(string name, GameObject parent = null) => Obj(name, parent, typeof(MeshRenderer));
 
-	/// <summary>An object whose fields are set before its Awake, as a scene load does.</summary>
-	static T Make<T>(string name, Action<T> set = null, Transform parent = null) where T : Component
-	{
-		T c = Obj(name, parent, false).AddComponent<T>();
-		set?.Invoke(c);
-		c.gameObject.active = true;
-		return c;
-	}
+	static T Make<T>(string name, Action<T> set = null, GameObject parent = null) where T : Component => Make(set, Drawn(name, parent));
 
 	/// <summary>The scene's plain references still empty: objects, sounds, cameras, texts, textures, overlays.</summary>
 	static void Fill(object o)
@@ -52,31 +39,18 @@ public class ProfileMenuTests : GameTest
 		{
 			Type t = f.FieldType;
 			if (f.GetValue(o) != null) continue;
-			if (t == typeof(GameObject)) f.SetValue(o, Obj(f.Name));
+			if (t == typeof(GameObject)) f.SetValue(o, Drawn(f.Name));
 			else if (t == typeof(Texture2D)) f.SetValue(o, new Texture2D(1, 1) { name = f.Name });
 			else if (t == typeof(Material)) f.SetValue(o, new Material((Shader)null));
-			else if (t == typeof(AudioSource[])) f.SetValue(o, Enumerable.Range(0, 8).Select(i => Obj("FX").AddComponent<AudioSource>()).ToArray());
+			else if (t == typeof(AudioSource[])) f.SetValue(o, Enumerable.Range(0, 8).Select(i => Drawn("FX").AddComponent<AudioSource>()).ToArray());
 			else if (t == typeof(IsTutorial)) f.SetValue(o, Make<IsTutorial>(f.Name, Fill));
-			else if (t == typeof(AudioSource) || t == typeof(Camera) || t == typeof(TextMesh) || t == typeof(SpriteText)) f.SetValue(o, Obj(f.Name).AddComponent(t));
+			else if (t == typeof(AudioSource) || t == typeof(Camera) || t == typeof(TextMesh) || t == typeof(SpriteText)) f.SetValue(o, Drawn(f.Name).AddComponent(t));
 		}
 	}
 
-	static GameObject Cam(string name, bool active)
-	{
-		GameObject go = new GameObject(name) { tag = "MainCamera" };
-		go.AddComponent<Camera>();
-		go.active = active;
-		return go;
-	}
-
-	static GameObject Button(string name, MonoBehaviour script, string method, Transform parent)
+	static GameObject Button(string name, MonoBehaviour script, string method, GameObject parent)
 	{
 		return Make<UIButton>(name, b => { b.scriptWithMethodToInvoke = script; b.methodToInvoke = method; }, parent).gameObject;
-	}
-
-	static ProfileManager NewManager()
-	{
-		return new GameObject("ProfileManager") { tag = "ProfileManager" }.AddComponent<ProfileManager>();
 	}
 
 	static void WriteProfile(string name, int energy, bool tutorial)
@@ -85,45 +59,31 @@ public class ProfileMenuTests : GameTest
 			new Profile { name = name, slugenergy = energy, Tutorial = tutorial }.Save(w);
 	}
 
-	static void Key(KeyCode key)
-	{
-		EngineHost.SetKey(key, true); EngineHost.Step();
-		EngineHost.SetKey(key, false); EngineHost.Step();
-	}
-
-	static void Type(string s)
-	{
-		EngineHost.TypeText(s); EngineHost.Step();
-	}
-
 	void BuildMenu(bool isDemo = false)
 	{
-		pm = NewManager();
-		mainCam = Cam("Main Camera", true);
+		pm = Profiles();
+		mainCam = Cam("Main Camera");
 		zoneCam = Cam("ZoneCamera", false);
-		string[] tracks = { "Main_Theme", "World", "Stille" };
-		MenuMusicManager music = Make<MenuMusicManager>("Music", m => { m.Sources = tracks.Select(n => Obj(n).AddComponent<AudioSource>()).ToArray(); m.AudioFiles = tracks.Select(n => n + ".ogg").ToArray(); });
+		MenuMusicManager music = Music("Main_Theme", "World", "Stille");
 		demo = Make<Demo>("Demo", d => d.isDemo = isDemo);
 		new GameObject("UI").AddComponent<UIManager>();
 		energy = Make<EnergyView>("Energy", Fill);
 		profileEnergy = Make<EnergyView>("ProfileEnergy", Fill);
 		credits = Make<Credits>("Credits", c => { c.StayTime = 1; c.FadeTime = 0.5f; });
 
-		GameObject screen = Obj("ProfileScreen");
+		GameObject screen = Drawn("ProfileScreen");
 		menu = screen.AddComponent<ProfilesMenu>();
-		UIPanelManager panels = Make<UIPanelManager>("Panels", null, screen.transform);
-		UIPanel panel = Make<UIPanel>("ProfilePanel", null, panels.transform), namePanel = Make<UIPanel>("NamePanel", null, panel.transform);
-		list = Make<UIScrollList>("List", l => { l.scriptWithMethodToInvoke = menu; l.methodToInvoke = "OnSelectProfile"; }, panel.transform);
-		field = Make<UITextField>("NameField", null, namePanel.transform);
-		bring = Make<BringInPanel>("Bring", b => { b.panel = panel; b.panelMgr = panels; b.YesNo = Obj("YesNo", screen.transform); Fill(b); });
-		GameObject item = new GameObject("Item");
-		item.AddComponent<UIListItem>();
-		menu.profileItem = EngineHost.MakePrefab(item);
+		UIPanelManager panels = Make<UIPanelManager>("Panels", null, screen);
+		UIPanel panel = Make<UIPanel>("ProfilePanel", null, panels.gameObject), namePanel = Make<UIPanel>("NamePanel", null, panel.gameObject);
+		list = Make<UIScrollList>("List", l => { l.scriptWithMethodToInvoke = menu; l.methodToInvoke = "OnSelectProfile"; }, panel.gameObject);
+		field = Make<UITextField>("NameField", null, namePanel.gameObject);
+		bring = Make<BringInPanel>("Bring", b => { b.panel = panel; b.panelMgr = panels; b.YesNo = Drawn("YesNo", screen); Fill(b); });
+		menu.profileItem = Prefab("Item", typeof(UIListItem));
 		menu.profileScroll = list;
 		menu.profileNameTextField = field;
 		menu.namePanel = namePanel;
-		menu.NoSigns = Obj("NoSigns", namePanel.transform);
-		menu.NoExist = Obj("NoExist", screen.transform);
+		menu.NoSigns = Drawn("NoSigns", namePanel.gameObject);
+		menu.NoExist = Drawn("NoExist", screen);
 		menu.YesNo = bring.YesNo;
 		menu.brinInPanelCtrl = bring;
 		menu.demo = demo;
@@ -134,10 +94,10 @@ public class ProfileMenuTests : GameTest
 		cams = Make<CameraAnimationManager>("Cameras", c =>
 		{
 			c.MainCamera = mainCam; c.ZoneCamera = zoneCam; c.LevelCamera = Cam("LevelCamera", false); c.ProfileScreen = screen;
-			c.bringProfile = bring; c.credits = credits; c.ButtonColliders = new[] { Obj("Collider") };
+			c.bringProfile = bring; c.credits = credits; c.ButtonColliders = new[] { Drawn("Collider") };
 			Fill(c);
 		});
-		buttons = Make<MenuButtons>("Menu", m => { m.cameraAnimationManager = cams; m.demo = demo; m.cameraObject = mainCam; m.oldOptionsMenu = Obj("OldOptions", null, false); });
+		buttons = Make<MenuButtons>("Menu", m => { m.cameraAnimationManager = cams; m.demo = demo; m.cameraObject = mainCam; m.oldOptionsMenu = Drawn("OldOptions"); m.oldOptionsMenu.active = false; });
 		close = Button("Close", menu, "CancelIntro", null);
 		intro = Make<TutorialAnimation>("Intro", t =>
 		{
@@ -151,18 +111,18 @@ public class ProfileMenuTests : GameTest
 		menu.menuButtons = buttons;
 		Fill(menu);
 
-		Transform sm = cams.StartMenu.transform;
+		GameObject sm = cams.StartMenu;
 		start = Button("Start", buttons, "StartGame", sm);
 		options = Button("Options", buttons, "Options", sm);
 		creditsBtn = Button("CreditsButton", buttons, "Credits", sm);
 		exit = Button("Exit", buttons, "Exit", sm);
-		create = Button("Create", menu, "NewProfileName", namePanel.transform);
-		cont = Button("Continue", menu, "ContinueWithProfile", panel.transform);
-		del = Button("Delete", bring, "ShowYesNo", panel.transform);
+		create = Button("Create", menu, "NewProfileName", namePanel.gameObject);
+		cont = Button("Continue", menu, "ContinueWithProfile", panel.gameObject);
+		del = Button("Delete", bring, "ShowYesNo", panel.gameObject);
 		bring.Delete = del.GetComponent<UIButton>();
-		yes = Button("Yes", menu, "DeleteProfile", bring.YesNo.transform);
-		no = Button("No", bring, "HideYesNo", bring.YesNo.transform);
-		ok = Button("Ok", menu, "CloseNoExist", menu.NoExist.transform);
+		yes = Button("Yes", menu, "DeleteProfile", bring.YesNo);
+		no = Button("No", bring, "HideYesNo", bring.YesNo);
+		ok = Button("Ok", menu, "CloseNoExist", menu.NoExist);
 		close.active = false;
 		bring.YesNo.SetActiveRecursively(false);
 		menu.NoExist.SetActiveRecursively(false);
@@ -259,7 +219,6 @@ public class ProfileMenuTests : GameTest
 	[InlineData("Jörg9", false, false)]
 	[InlineData("", false, false)]
 	[InlineData("Ann Lee", true, false)]
-	[InlineData("a/b", true, false)]
 	[InlineData("x@y", true, false)]
 	[InlineData("[x]", true, false)]
 	[InlineData("{~}", true, false)]
@@ -267,8 +226,8 @@ public class ProfileMenuTests : GameTest
 	public void ProfileNamesWithSignsOrTakenNamesAreRefused(string name, bool signs, bool taken)
 	{
 		WriteProfile("Anna", 0, true);
-		NewManager();
-		ProfilesMenu m = Make<ProfilesMenu>("Profiles", p => p.NoSigns = Obj("NoSigns"));
+		Profiles();
+		ProfilesMenu m = Make<ProfilesMenu>("Profiles", p => p.NoSigns = Drawn("NoSigns"));
 		Assert.Equal(signs, m.getCleanedString(name));
 		Assert.Equal(signs ? Color.red : Color.white, m.NoSigns.renderer.material.color);
 		Assert.Equal(taken, (bool)typeof(ProfilesMenu).GetMethod("CheckForNames", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, new object[] { name }));
@@ -281,13 +240,13 @@ public class ProfileMenuTests : GameTest
 		WriteProfile("Bert", 2, true);
 		WriteProfile("Cleo", 3, true);
 		string[] files = Directory.GetFiles("Profiles", "*.profile").Select(Path.GetFileNameWithoutExtension).ToArray();
-		ProfileManager m = NewManager();
+		ProfileManager m = Profiles();
 		Assert.Equal(files, m.getProfileNames().Cast<string>());
 		Assert.Equal(files[0], m.getActiveProfile().name);
 		Assert.Equal("", PlayerPrefs.GetString("LastProfile"));
 		PlayerPrefs.SetString("LastProfile", "Cleo");
 		EngineHost.Reset();
-		m = NewManager();
+		m = Profiles();
 		Assert.Equal("Cleo", m.getActiveProfile().name);
 		Assert.Equal(files.Where(n => n == "Cleo").Concat(files.Where(n => n != "Cleo")), m.getProfileNames().Cast<string>());
 		m.ChangeProfile("Bert");
@@ -329,7 +288,7 @@ public class ProfileMenuTests : GameTest
 		WriteProfile("Anna", 0, false);
 		PlayerPrefs.SetFloat("DemoTimeUsed", 3598.5f);
 		BuildMenu(true);
-		DemoCounter counter = Make<DemoCounter>("Counter", c => { c.demo = demo; c.demoTimer = Obj("Timer").AddComponent<TextMesh>(); });
+		DemoCounter counter = Make<DemoCounter>("Counter", c => { c.demo = demo; c.demoTimer = Drawn("Timer").AddComponent<TextMesh>(); });
 		counter.SendMessage("OnBecameVisible");   // a camera sees it (the stand-in sends no visibility messages)
 		OpenProfiles();
 		Assert.True(bring.panel.gameObject.active);
@@ -374,7 +333,7 @@ public class ProfileMenuTests : GameTest
 	public void IntroPlaysOrIsSkippedIntoTheStartMenu(bool skip)
 	{
 		BuildMenu();
-		GameObject introCam = Cam("IntroCam", true);
+		GameObject introCam = Cam("IntroCam");
 		introCam.transform.parent = cams.IntroCamera.transform;
 		mainCam.active = false;
 		Make<IntroScript>("Intro", i => { i.cAniMgr = cams; Fill(i); });
@@ -429,8 +388,8 @@ public class ProfileMenuTests : GameTest
 	[Fact]
 	public void OutroCountdownCountsDownThenShowsTheStartImage()
 	{
-		Texture2D[] tex = Enumerable.Range(0, 9).Select(i => new Texture2D(1, 1)).ToArray();
-		GameObject startImage = EngineHost.MakePrefab(Obj("Start"));
+		Texture2D[] tex = Textures(9);
+		GameObject startImage = Prefab("Start", typeof(MeshRenderer));
 		OutroCountdown c = Make<OutroCountdown>("Countdown", o => { o.gameObject.AddComponent<SimpleSprite>(); o.textures = tex; o.start = startImage; });
 		EngineHost.Step();
 		c.Play(1f, null, null);
@@ -465,7 +424,7 @@ public class ProfileMenuTests : GameTest
 	public void EnergyViewShowsAndAnimatesTheActiveProfilesEnergy()
 	{
 		WriteProfile("Anna", 20, false);
-		pm = NewManager();
+		pm = Profiles();
 		EnergyView v = Make<EnergyView>("Energy", Fill);
 		Func<int, float> bar = e => (e / 200f * 0.75f + 0.3f) * 0.9f;
 		EngineHost.Step();

@@ -1,72 +1,45 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 19 (menu music), 22 (beta tools), 25 (debug console) and 26 (scene decorations).</summary>
 public class ToolsTests : GameTest
 {
-	/// <summary>Adds a component the way a scene load does: its public fields are set before Awake.</summary>
-	static T Add<T>(GameObject go, Action<T> set = null) where T : Component
-	{
-		go.active = false;
-		T c = go.AddComponent<T>();
-		set?.Invoke(c);
-		go.active = true;
-		return c;
-	}
-
-	static GameObject Go(string name, Type component)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent(component);
-		return go;
-	}
-
-	static void Key(KeyCode key)
-	{
-		EngineHost.SetKey(key, true); EngineHost.Step();
-		EngineHost.SetKey(key, false); EngineHost.Step();
-	}
-
-	static void Type(string s) { EngineHost.TypeText(s); EngineHost.Step(); }
-
 	static bool Near(float a, float b, float eps = 0.01f) => Mathf.Abs(a - b) <= eps;
 
-	static AudioSource Source(GameObject go) => go.GetComponent<AudioSource>();
+	static AudioSource Source(Component c) => c.GetComponent<AudioSource>();
 
 	[Fact]
 	public void MenuMusic_StartsAllTogether_SwitcherCrossFades_FinishMutesTheOthers()
 	{
 		PlayerPrefs.SetInt("Music", 1);
 		PlayerPrefs.SetFloat("Music_Volume", 0.8f);
-		Go("Camera", typeof(Camera)).tag = "MainCamera";
-		string[] names = { "Main_Theme", "World", "Tutorial", "Wald", "Wueste", "Mine", "Eis", "Klo", "Stille" };
-		AudioSource[] sources = names.Select(n => new GameObject(n).AddComponent<AudioSource>()).ToArray();
+		Cam("Camera");
+		MenuMusicManager music = Music(Tracks);
+		AudioSource[] sources = music.Sources;
 		foreach (AudioSource s in sources) { s.volume = 0; s.loop = true; }
-		MenuMusicManager music = Add<MenuMusicManager>(new GameObject("Music"), m => { m.Sources = sources; m.AudioFiles = names.Select(n => n + ".ogg").ToArray(); });
-		MusicSwitcher wald = Add<MusicSwitcher>(Go("ToWald", typeof(BoxCollider)), s => { s.musicManager = music; s.MusicZone = FadeZones.WALD; });
+		MusicSwitcher wald = Make<MusicSwitcher>(s => { s.musicManager = music; s.MusicZone = FadeZones.WALD; }, Obj("ToWald", null, typeof(BoxCollider)));
 
 		EngineHost.Step();
 		Assert.All(sources, s => Assert.True(s.isPlaying));
 		Assert.Equal(0.8f, sources[0].volume);
 
-		sources[5].volume = 0.3f;
+		sources[4].volume = 0.3f;
 		EngineHost.Click(wald.gameObject);
-		Assert.InRange(sources[3].volume, 0.01f, 0.7f);
+		Assert.InRange(sources[2].volume, 0.01f, 0.7f);
 		Assert.InRange(sources[0].volume, 0.1f, 0.79f);
-		Assert.Equal(0.3f, sources[5].volume);
+		Assert.Equal(0.3f, sources[4].volume);
 		EngineHost.Run(1.5f);
-		Assert.Equal(0.8f, sources[3].volume);
+		Assert.Equal(0.8f, sources[2].volume);
 		Assert.Equal(0f, sources[0].volume);
-		Assert.Equal(0f, sources[5].volume);
+		Assert.Equal(0f, sources[4].volume);
 
 		music.FadeToInstant(FadeZones.EIS);
 		EngineHost.Step();
-		Assert.Equal(0.8f, sources[6].volume);
-		Assert.Equal(0f, sources[3].volume);
+		Assert.Equal(0.8f, sources[5].volume);
+		Assert.Equal(0f, sources[2].volume);
 	}
 
 	[Fact]
@@ -75,11 +48,11 @@ public class ToolsTests : GameTest
 		PlayerPrefs.SetInt("Sound", 1);
 		PlayerPrefs.SetFloat("Sound_Volume", 0.3f);
 		PlayerPrefs.SetFloat("Music_Volume", 0.9f);
-		AudioSource sfx = Source(Add<SetVolume>(new GameObject("Sfx")).gameObject);
-		AudioSource con = Source(Add<Sound_Music_Connector>(new GameObject("Con"), c => { c.bPref = "Music"; c.fPref = "Music_Volume"; }).gameObject);
-		AudioSource looped = Source(Add<PlayMusicLooped>(new GameObject("Menu"), p => p.MusicPath = "Music/Menu/Main_Theme.ogg").gameObject);
-		AudioSource s1 = new GameObject("S1").AddComponent<AudioSource>(), s2 = new GameObject("S2").AddComponent<AudioSource>();
-		Add<AudioToolTest>(new GameObject("Tester"), t => { t.s1 = s1; t.s2 = s2; });
+		AudioSource sfx = Source(Make<SetVolume>());
+		AudioSource con = Source(Make<Sound_Music_Connector>(c => { c.bPref = "Music"; c.fPref = "Music_Volume"; }));
+		AudioSource looped = Source(Make<PlayMusicLooped>(p => p.MusicPath = "Music/Menu/Main_Theme.ogg"));
+		AudioSource s1 = Sound("S1"), s2 = Sound("S2");
+		Make<AudioToolTest>(t => { t.s1 = s1; t.s2 = s2; });
 
 		EngineHost.Steps(2);
 		Assert.Equal(0.3f, sfx.volume);
@@ -150,36 +123,30 @@ public class ToolsTests : GameTest
 		string record = "Task\nFadeTo WALD\nMain 0\nWorld 0\nTutorial 0\nWald 1\nWueste 0\nMine 0\nEis 0\nKlo 0\nend\n\n";
 		File.WriteAllText("LogFile_base.log", record + record.Replace("WALD", "EIS"));
 		MenuMusicManagerCheck check = new GameObject("Check").AddComponent<MenuMusicManagerCheck>();
-		Func<string, object> field = n => typeof(MenuMusicManagerCheck).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(check);
-		Assert.Equal(2, field("current"));
-		Assert.Equal(2, field("all"));
-		Assert.Contains("FadeTo EIS\nMainTheme: 0\n", (string)field("currentTask"));
-		Assert.Contains("Wald: 1\n", (string)field("currentTask"));
+		Assert.Equal(2, Field<int>(check, "current"));
+		Assert.Equal(2, Field<int>(check, "all"));
+		Assert.Contains("FadeTo EIS\nMainTheme: 0\n", Field<string>(check, "currentTask"));
+		Assert.Contains("Wald: 1\n", Field<string>(check, "currentTask"));
 		check.gameObject.active = false;
 
 		SonderzeichenTest saver = new GameObject("Saver").AddComponent<SonderzeichenTest>();
-		Func<string> message = () => (string)typeof(SonderzeichenTest).GetField("message", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(saver);
 		EngineHost.ClickGUI(210, 109);
 		Type("Grüße ß.txt");
 		EngineHost.ClickGUI(210, 127);
 		Assert.Equal("Test", File.ReadAllText("Grüße ß.txt"));
-		Assert.Equal("successfully written file: 'Grüße ß.txt'", message());
+		Assert.Equal("successfully written file: 'Grüße ß.txt'", Field<string>(saver, "message"));
 
 		EngineHost.ClickGUI(210, 109);
 		Type("\b\b\b\b\b\b\b\b\b\b\bmissing/x.txt");
 		EngineHost.ClickGUI(210, 127);
 		Assert.False(File.Exists("missing/x.txt"));
-		Assert.Contains("missing", message());
+		Assert.Contains("missing", Field<string>(saver, "message"));
 	}
 
 	[Fact]
 	public void DebugConsole_CodeWordThenF2_TypedCommandReachesHandlersWithArguments()
 	{
-		Directory.CreateDirectory("Profiles");
-		GameObject pmObject = new GameObject("ProfileManager");
-		pmObject.tag = "ProfileManager";
-		ProfileManager pm = pmObject.AddComponent<ProfileManager>();
-		pm.CreateProfile("Tester");
+		ProfileManager pm = Profiles("Tester");
 		int energy = pm.getActiveProfile().slugenergy;
 		new GameObject("Debug").AddComponent<AstroDebug>();
 		EngineHost.Step();
@@ -214,71 +181,71 @@ public class ToolsTests : GameTest
 
 	static bool Animates(string name)
 	{
-		GameObject go = Go(name, typeof(MeshRenderer));
+		GameObject go = Obj(name, null, typeof(MeshRenderer));
 		Transform t = go.transform;
 		Texture tex = new Texture2D(4, 4);
 		PackedSprite.SpriteAnim[] anims = { new PackedSprite.SpriteAnim(), new PackedSprite.SpriteAnim(), new PackedSprite.SpriteAnim() };
 		switch (name)
 		{
 			case "SlowRotate":
-				Add<SlowRotate>(go, r => r.Axis = new Vector3(0, 90, 0));
+				Make<SlowRotate>(r => r.Axis = new Vector3(0, 90, 0), go);
 				EngineHost.Run(0.5f);
 				return Near(t.eulerAngles.y, 45, 0.5f);
 			case "ObjectWipe":
-				Add<ObjectWipe>(go);
+				Make<ObjectWipe>(null, go);
 				EngineHost.Run(1f);
 				float top = t.localEulerAngles.y;
 				EngineHost.Run(1.5f);
 				return Near(top, 9.8f, 0.3f) && Near(t.localEulerAngles.y, 355, 1);
 			case "WipeingObject":
-				Add<WipeingObject>(go, w => { w.Axis = Vector3.right; w.wipeValue = 2; });
+				Make<WipeingObject>(w => { w.Axis = Vector3.right; w.wipeValue = 2; }, go);
 				EngineHost.Run(0.25f);
 				float x = t.position.x;
 				EngineHost.Run(1f);
 				return Near(x, -1, 0.15f) && Near(t.position.x, 1, 0.15f);
 			case "RandomTexture":
-				Add<RandomTexture>(go, r => r.textures = new[] { tex });
+				Make<RandomTexture>(r => r.textures = new[] { tex }, go);
 				return go.renderer.material.mainTexture == tex;
 			case "RandomSpriteTexture":
-				GameObject sprite = Go("Sprite", typeof(MeshRenderer));
-				Add<RandomSpriteTexture>(go, r => { r.textures = new[] { tex }; r.sprite = sprite; r.TimeMinMax = new Vector2(0.1f, 0.2f); });
+				GameObject sprite = Obj("Sprite", null, typeof(MeshRenderer));
+				Make<RandomSpriteTexture>(r => { r.textures = new[] { tex }; r.sprite = sprite; r.TimeMinMax = new Vector2(0.1f, 0.2f); }, go);
 				EngineHost.Run(0.3f);
 				return sprite.renderer.material.mainTexture == tex;
 			case "RandomSpriteAnimation":
-				PackedSprite ps = Add<PackedSprite>(new GameObject("Sprite"), p => p.animations = anims);
-				Add<RandomSpriteAnimation>(go, r => { r.pSprite = ps; r.TimeMinMax = new Vector2(0.1f, 0.2f); });
+				PackedSprite ps = Make<PackedSprite>(p => p.animations = anims, new GameObject("Sprite"));
+				Make<RandomSpriteAnimation>(r => { r.pSprite = ps; r.TimeMinMax = new Vector2(0.1f, 0.2f); }, go);
 				EngineHost.Run(0.3f);
 				return ps.IsAnimating();
 			case "RandomAnimation":
-				Add<RandomAnimation>(go, r => { r.SpawnTimeMinMax = new Vector2(0.1f, 0.1f); r.SpeedMinMax = new Vector2(1, 1); r.EndPosition = new Vector3(10, 0, 0); });
+				Make<RandomAnimation>(r => { r.SpawnTimeMinMax = new Vector2(0.1f, 0.1f); r.SpeedMinMax = new Vector2(1, 1); r.EndPosition = new Vector3(10, 0, 0); }, go);
 				EngineHost.Run(0.6f);
 				return t.position.x > 2 && t.position.x < 8;
 			case "Scorpion":
-				PackedSprite legs = Add<PackedSprite>(go, p => p.animations = anims);
-				Add<Scorpion>(go, s => { s.endPosition = new Vector3(5, 0, 0); s.playTime = 1; s.spawnTime = new Vector2(0.1f, 0.1f); s.as_Sound = go.AddComponent<AudioSource>(); });
+				PackedSprite legs = Make<PackedSprite>(p => p.animations = anims, go);
+				Make<Scorpion>(s => { s.endPosition = new Vector3(5, 0, 0); s.playTime = 1; s.spawnTime = new Vector2(0.1f, 0.1f); s.as_Sound = go.AddComponent<AudioSource>(); }, go);
 				EngineHost.Run(0.7f);
 				return legs.IsAnimating() && t.position.x > 1 && t.position.x < 5;
 			case "SlugWueste":
-				Add<SlugWueste>(go, s => { s.endPosition = new Vector3(5, 0, 0); s.Steps = 2; s.TimePerStep = 0.2f; s.DelayBetweenSteps = 0.1f; s.SpawnTime = new Vector2(0.1f, 0.1f); });
+				Make<SlugWueste>(s => { s.endPosition = new Vector3(5, 0, 0); s.Steps = 2; s.TimePerStep = 0.2f; s.DelayBetweenSteps = 0.1f; s.SpawnTime = new Vector2(0.1f, 0.1f); }, go);
 				EngineHost.Run(0.5f);
 				return t.localPosition.x > 1 && t.localPosition.x < 2;
 			case "Gewitter":
 				Light[] lights = Enumerable.Range(0, 10).Select(i => new GameObject("Light").AddComponent<Light>()).ToArray();
 				foreach (Light l in lights) { l.range = 1; l.enabled = false; l.transform.parent = t; }
-				Add<Gewitter>(go, g => g.asGewitter = new[] { go.AddComponent<AudioSource>(), go.AddComponent<AudioSource>() });
+				Make<Gewitter>(g => g.asGewitter = new[] { go.AddComponent<AudioSource>(), go.AddComponent<AudioSource>() }, go);
 				EngineHost.Run(30f);
 				return lights.Any(l => l.range >= 2);
 			case "Feuerwerk":
-				Transform rocket = EngineHost.MakePrefab(new GameObject("Rocket")).transform;
-				Add<Feuerwerk>(go, f => { f.fireworks = new[] { rocket }; f.audioClips = new[] { new AudioClips() }; f.BoundsSize = new Vector3(10, 2, 0);
-					f.BoundsPosition = new Vector3(0, 5, 0); f.SpawnBetweenSecond = new Vector2(0.1f, 0.2f); f.bFireworkIsAktiv = true; });
+				Transform rocket = Prefab("Rocket").transform;
+				Make<Feuerwerk>(f => { f.fireworks = new[] { rocket }; f.audioClips = new[] { new AudioClips() }; f.BoundsSize = new Vector3(10, 2, 0);
+					f.BoundsPosition = new Vector3(0, 5, 0); f.SpawnBetweenSecond = new Vector2(0.1f, 0.2f); f.bFireworkIsAktiv = true; }, go);
 				EngineHost.Run(0.3f);
 				GameObject shot = GameObject.Find("Rocket(Clone)");
 				return shot != null && Mathf.Abs(shot.transform.position.x) <= 5 && shot.transform.position.y >= 4 && shot.transform.position.y <= 6;
 			case "HazePerformer":
 				GameObject haze = new GameObject("Haze");
 				haze.active = false;
-				Add<HazePerformer>(go, h => h.HazeEffect = haze);
+				Make<HazePerformer>(h => h.HazeEffect = haze, go);
 				EngineHost.Run(1.1f);
 				go.SendMessage("OnBecameVisible");
 				bool shown = haze.active;
@@ -290,28 +257,28 @@ public class ToolsTests : GameTest
 				magnet.transform.position = new Vector3(10, 0, 0);
 				ParticleEmitter emitter = go.AddComponent<ParticleEmitter>();
 				emitter.Emit(Vector3.zero, Vector3.zero, 1, 10, Color.white);
-				Add<AttractParticles>(go, a => a.Magnet = magnet);
+				Make<AttractParticles>(a => a.Magnet = magnet, go);
 				EngineHost.Steps(3);
 				return emitter.particles[0].velocity.x > 2;
 			case "SpawningElements":
 				GameObject[] spawn = { new GameObject("A"), new GameObject("B") };
 				foreach (GameObject s in spawn) s.active = false;
-				Add<SpawningElements>(go, s => { s.ObjectsToSpawn = spawn; s.maximalQuantity = 100000; });
+				Make<SpawningElements>(s => { s.ObjectsToSpawn = spawn; s.maximalQuantity = 100000; }, go);
 				return spawn.Any(s => s.active);
 			case "TextureResolutionChanger":
 				Screen.SetResolution(1920, 1080, true, 0);
-				Add<TextureResolutionChanger>(go, c => c.HighResTex = tex);
+				Make<TextureResolutionChanger>(c => c.HighResTex = tex, go);
 				return go.renderer.material.mainTexture == tex;
 			case "CameraController":
 				Screen.SetResolution(1000, 500, false, 0);
 				go.AddComponent<Camera>();
-				Add<CameraController>(go, c => { c.LeftPixelOffset = 100; c.RightPixelOffset = 100; c.TopPixelOffset = 50; });
+				Make<CameraController>(c => { c.LeftPixelOffset = 100; c.RightPixelOffset = 100; c.TopPixelOffset = 50; }, go);
 				EngineHost.Step();
 				Rect r = go.camera.rect;
 				return Near(r.x, 0.1f) && Near(r.y, 0) && Near(r.width, 0.8f) && Near(r.height, 0.9f);
 			case "ToggleHighlight":
 				go.AddComponent<BoxCollider>();
-				Add<ToggleHighlight>(go);
+				Make<ToggleHighlight>(null, go);
 				EngineHost.SetMouseOver(go);
 				EngineHost.Step();
 				float over = go.renderer.material.color.r;
@@ -320,10 +287,10 @@ public class ToolsTests : GameTest
 				return Near(over, 0.7f) && Near(go.renderer.material.color.r, 0.5f);
 			case "Counter":
 				Material counter = new Material((Shader)null);
-				Add<Counter>(go, c => c.CounterMaterial = counter);
+				Make<Counter>(c => c.CounterMaterial = counter, go);
 				return go.renderer.material == counter;
 			case "DelayedDestroy":
-				Add<DelayedDestroy>(go, d => d.DelayTime = 0.5f);
+				Make<DelayedDestroy>(d => d.DelayTime = 0.5f, go);
 				EngineHost.Run(0.4f);
 				bool alive = go != null;
 				EngineHost.Run(0.2f);
@@ -332,9 +299,9 @@ public class ToolsTests : GameTest
 				PlayerPrefs.SetInt("Custom_Mouse", 0);
 				Camera cam = new GameObject("Cam").AddComponent<Camera>();
 				cam.orthographic = true;
-				GameObject pointer = Go("Pointer", typeof(MeshRenderer));
+				GameObject pointer = Obj("Pointer", null, typeof(MeshRenderer));
 				pointer.active = false;
-				Add<CustomMouse>(go, c => { c.normalMouse = pointer.transform; c.ScreenCam = c.GUICam = c.SlugballCam = cam; c.NormalTexture = (Texture2D)tex; });
+				Make<CustomMouse>(c => { c.normalMouse = pointer.transform; c.ScreenCam = c.GUICam = c.SlugballCam = cam; c.NormalTexture = (Texture2D)tex; }, go);
 				EngineHost.SetMousePosition(100, 100);
 				EngineHost.Step();
 				Vector3 first = pointer.transform.position;
@@ -342,12 +309,12 @@ public class ToolsTests : GameTest
 				EngineHost.Step();
 				return pointer.active && !Screen.showCursor && pointer.renderer.material.mainTexture == tex && first.x < pointer.transform.position.x;
 			case "Cursor":
-				Add<Cursor>(go);
+				Make<Cursor>(null, go);
 				EngineHost.Step();
 				return !Screen.showCursor;
 			case "MouseCollider":
-				Go("Cam", typeof(Camera)).tag = "MainCamera";
-				Add<MouseCollider>(go);
+				Cam("Cam");
+				Make<MouseCollider>(null, go);
 				EngineHost.SetMousePosition(100, 100);
 				EngineHost.Step();
 				Vector3 at = t.position;
@@ -360,7 +327,7 @@ public class ToolsTests : GameTest
 				pan.playAutomatically = false;
 				pan.AddClip(new AnimationClip { length = 2 }, "menu_pan_right");
 				pan.AddClip(new AnimationClip { length = 2 }, "menu_pan_left");
-				Add<CameraTests>(go);
+				Make<CameraTests>(null, go);
 				Type("3");
 				bool left = pan.IsPlaying("menu_pan_left");
 				Type("1");
@@ -368,16 +335,16 @@ public class ToolsTests : GameTest
 			case "CleanUp":
 				PlayerPrefs.SetString("ReturnZone", "Wald");
 				PlayerPrefs.SetInt("BetaGeneral", 1);
-				Add<CleanUp>(go);
+				Make<CleanUp>(null, go);
 				EngineHost.Step();
 				go.SendMessage("OnApplicationQuit");
 				return PlayerPrefs.GetString("ReturnZone") == "" && PlayerPrefs.GetInt("BetaGeneral") == 0;
 			case "ProfilerSetting":
-				Add<ProfilerSetting>(go, p => { p.Enabled = true; p.logfile = "profile.log"; });
+				Make<ProfilerSetting>(p => { p.Enabled = true; p.logfile = "profile.log"; }, go);
 				EngineHost.Step();
 				return Profiler.enabled && Profiler.logFile == "profile.log";
 			case "ResolutionBugWorkaround":
-				Add<ResolutionBugWorkaround>(go);
+				Make<ResolutionBugWorkaround>(null, go);
 				EngineHost.Run(1.9f);
 				bool early = EngineHost.QuitCalled;
 				EngineHost.Run(0.2f);

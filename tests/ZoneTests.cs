@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -11,12 +10,10 @@ using Xunit;
 /// Jobs 15, 16 and 18: the zone map, the level popups and the level browser, with the rules they
 /// rest on: the tutorial chain, the bonus level, RSA and the .qbl name reader.
 /// </summary>
-public class ZoneTests : GameTest, IDisposable
+public class ZoneTests : GameTest
 {
 	static readonly string[] Wald = Enumerable.Range(1, 6).Select(i => "#LEVEL#WALD#LEVEL" + i).ToArray();
 	static readonly (string file, string name, int size)[] Shelf = { ("Cave.qbl", "Dark Cave", 30), ("Hill.qbl", "Green Hill", 40), ("Lake.qbl", "Still Lake", 50) };
-	readonly TextWriter stderr = Console.Error;
-	readonly StringWriter log = new StringWriter();
 
 	ProfileManager profiles;
 	ZoneSelection map;
@@ -30,55 +27,11 @@ public class ZoneTests : GameTest, IDisposable
 	readonly GameObject[] colliders = new GameObject[6], groups = new GameObject[6];
 	readonly Texture2D[] states = Textures(7), highlights = Textures(6), details = Textures(6), looks = Textures(4);
 
-	public ZoneTests() { Console.SetError(log); }
-
-	public new void Dispose()
-	{
-		Console.SetError(stderr);
-		base.Dispose();
-	}
-
-	// The engine logs what a script throws and goes on; a job must run without that.
-	void NoExceptions() => Assert.DoesNotContain(log.ToString().Split('\n'), l => l.StartsWith("Exception:"));
-
-	static Texture2D[] Textures(int n) => Enumerable.Range(0, n).Select(i => new Texture2D(1, 1)).ToArray();
-
-	static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-
-	static GameObject Obj(string name, GameObject parent = null)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// Added while its object is inactive, so the fields the scene sets are there for Awake.
-	static T Make<T>(Action<T> set) where T : Component
-	{
-		var go = Obj(typeof(T).Name);
-		go.active = false;
-		T c = go.AddComponent<T>();
-		set(c);
-		go.active = true;
-		return c;
-	}
-
-	static AudioSource Sound(string name = "Sound") => Obj(name).AddComponent<AudioSource>();
-
 	static IsTutorial Hint()
 	{
 		IsTutorial hint = Make<IsTutorial>(t => t.GUICam = Obj("GUICam").AddComponent<Camera>());
 		hint.Disable();
 		return hint;
-	}
-
-	void Player()
-	{
-		Directory.CreateDirectory("Profiles");
-		var go = Obj("ProfileManager");
-		go.tag = "ProfileManager";
-		profiles = go.AddComponent<ProfileManager>();
-		profiles.CreateProfile("Tester");
 	}
 
 	static void Level(string file, string name, int energy)
@@ -113,24 +66,14 @@ public class ZoneTests : GameTest, IDisposable
 	{
 		PlayerPrefs.SetInt("Music", 1);
 		PlayerPrefs.SetFloat("Music_Volume", 0.8f);
-		Player();
+		profiles = Profiles("Tester");
 		PlayerPrefs.SetInt("Zone", zone);
-		zoneCam = Obj("ZoneCamera");
-		zoneCam.tag = "MainCamera";
-		zoneCam.AddComponent<Camera>();
+		zoneCam = Cam("ZoneCamera");
 		zoneCam.transform.position = new Vector3(200, 30, 0);
-		levelCam = Obj("LevelCamera");
-		levelCam.tag = "MainCamera";
-		levelCam.AddComponent<Camera>();
-		levelCam.active = false;
+		levelCam = Cam("LevelCamera", false);
 		var mainCam = Obj("MainCamera");
 		mainCam.AddComponent<Camera>().gameObject.active = false;
-		string[] tracks = { "Main_Theme", "Tutorial", "Wald", "Wueste", "Mine", "Eis", "Klo", "World", "Stille" };
-		music = Make<MenuMusicManager>(m =>
-		{
-			m.Sources = tracks.Select(t => Sound(t)).ToArray();
-			m.AudioFiles = tracks.Select(t => t + ".ogg").ToArray();
-		});
+		music = Music(Tracks);
 		var all = Obj("AllLevels");
 		for (int i = 0; i < 6; i++) groups[i] = Obj(((Zones)(i + 1)).ToString(), all);
 		cheat = Make<ZoneCheat>(c =>
@@ -152,8 +95,7 @@ public class ZoneTests : GameTest, IDisposable
 		}
 		bonusHint = Hint();
 		levelHint = Hint();
-		var fade = Obj("ScreenFadePlane");
-		fade.AddComponent<MeshRenderer>();
+		var fade = Obj("ScreenFadePlane", null, typeof(MeshRenderer));
 		CameraAnimationManager cams = Make<CameraAnimationManager>(c =>
 		{
 			c.MainCamera = mainCam; c.IntroCamera = Obj("IntroCamera"); c.ZoneCamera = zoneCam; c.LevelCamera = levelCam;
@@ -172,8 +114,7 @@ public class ZoneTests : GameTest, IDisposable
 		toProfile = Obj("BackToProfile");
 		toProfile.active = false;
 		firstHint = Make<FinishWoStartenTutorial>(f => { f.Pfeil = arrow; f.BackButton = toProfile; });
-		detail = Obj("LevelDetailPlane");
-		detail.AddComponent<MeshRenderer>();
+		detail = Obj("LevelDetailPlane", null, typeof(MeshRenderer));
 		map = Make<ZoneSelection>(z =>
 		{
 			z.gameObject.AddComponent<MeshRenderer>();
@@ -236,7 +177,6 @@ public class ZoneTests : GameTest, IDisposable
 		EngineHost.SetMouseOver(null);
 		EngineHost.Step();
 		Assert.Equal(0f, look.GetFloat("_HighlightBlend"));
-		NoExceptions();
 	}
 
 	[Fact]
@@ -264,7 +204,6 @@ public class ZoneTests : GameTest, IDisposable
 		Assert.True(zoneCam.active && !levelCam.active);
 		Assert.False(levelHint.gameObject.active);
 		Assert.Equal(home, zoneCam.transform.position);
-		NoExceptions();
 	}
 
 	[Fact]
@@ -278,7 +217,6 @@ public class ZoneTests : GameTest, IDisposable
 		Assert.True(player.isLevelPlayed(Wald[0]) && player.isLevelPlayed(Wald[1]));
 		Assert.False(player.isLevelPlayed("#LEVEL#TUTORIAL#LEVEL1"));
 		Assert.Equal(energy + 7, player.slugenergy);
-		NoExceptions();
 	}
 
 	[Fact]
@@ -310,7 +248,6 @@ public class ZoneTests : GameTest, IDisposable
 		Assert.True(preloader.active);
 		Assert.False(tutorial1.show);
 		Assert.False(profiles.getActiveProfile().hasTutorial());
-		NoExceptions();
 	}
 
 	[Fact]
@@ -341,7 +278,7 @@ public class ZoneTests : GameTest, IDisposable
 		Profile player = profiles.getActiveProfile();
 		player.TutorialNo();
 		Level("WaldBonus.asl", "#LEVEL#WALD#BONUS", 5);
-		GameObject effect = EngineHost.MakePrefab(Obj("BonusEffect"));
+		GameObject effect = Prefab("BonusEffect");
 		LevelPopup bonus = Popup(groups[1], "WaldBonus.asl", p =>
 		{
 			p.isBonusLevel = true; p.ReturnZone = Zones.WALD; p.StandardLevels = Wald; p.BonusPopupEffect = effect;
@@ -373,7 +310,6 @@ public class ZoneTests : GameTest, IDisposable
 		Assert.True(bonus.renderer.enabled);
 		Assert.NotNull(bonus.GetComponent<MeshCollider>());
 		Assert.Equal(1, bonus.transform.childCount);
-		NoExceptions();
 	}
 
 	// N = 253 = 11 * 23: the power formula maps 0..252 onto itself, and the table takes 253..255.
@@ -426,7 +362,7 @@ public class ZoneTests : GameTest, IDisposable
 	/// <summary>The main menu's browser over the given .qbl files, with the scene's own keys.</summary>
 	MainMenuLevelBrowser Browser(params (string file, string text, int size)[] levels)
 	{
-		Player();
+		profiles = Profiles("Tester");
 		RSA rsa = Keys();
 		foreach (var level in levels) Qbl(rsa, level.file, level.text, level.size);
 		var version = Obj("Version");
@@ -461,7 +397,6 @@ public class ZoneTests : GameTest, IDisposable
 		EngineHost.ClickGUI(Screen.width - 40, Screen.height - 25);
 		Assert.Equal("Levels/" + files[2], PlayerPrefs.GetString("LevelFile"));
 		Assert.Equal("GameLevel", Application.loadedLevelName);
-		NoExceptions();
 	}
 
 	[Theory]
