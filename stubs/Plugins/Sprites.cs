@@ -22,12 +22,6 @@ public class PackedSprite : MonoBehaviour
 	private SpriteAnim playing;
 	private float left;
 
-	// The animation playing, or null.
-	public SpriteAnim GetCurAnim()
-	{
-		return playing;
-	}
-
 	public bool IsAnimating()
 	{
 		return playing != null;

@@ -1,7 +1,7 @@
 // Stands in for the tween add-on in its two versions: iTween takes positional arguments (null =
 // default: time 1 s, delay 0, the axis left as it is, alpha 0), iTweenTwo takes a Hashtable of
 // named values. Each call adds a component to the object that, after the delay, moves, turns,
-// scales, shakes or fades it over the time (linearly; the easing is only kept), then sends the
+// scales, shakes or fades it over the time (linearly, whatever easing is named), then sends the
 // oncomplete message with its parameters to its target (default: the object) and removes itself.
 using System;
 using System.Collections;
@@ -166,16 +166,13 @@ public class iTween : TweenComponent
 {
 	public enum EasingType { linear, spring, easeOutSine, easeOutCirc }
 
-	private EasingType easing;
-
 	public bool inProgress { get { return running; } }
 
-	private static iTween Add(GameObject target, float? time, float? delay, EasingType? easing = null, string onComplete = null, object onCompleteParams = null, GameObject onCompleteTarget = null)
+	private static iTween Add(GameObject target, float? time, float? delay, string onComplete = null, object onCompleteParams = null, GameObject onCompleteTarget = null)
 	{
 		iTween tw = target.AddComponent<iTween>();
 		tw.time = time ?? 1f;
 		tw.delay = delay ?? 0f;
-		tw.easing = easing ?? EasingType.linear;
 		tw.onComplete = onComplete;
 		tw.onCompleteParams = onCompleteParams;
 		tw.onCompleteTarget = onCompleteTarget;
@@ -184,12 +181,12 @@ public class iTween : TweenComponent
 
 	public static void moveTo(GameObject target, float? time, float? delay, float? x, float? y, float? z, EasingType? easing = null, string onComplete = null, object onCompleteParams = null)
 	{
-		Add(target, time, delay, easing, onComplete, onCompleteParams).Vector(0, x, y, z, false);
+		Add(target, time, delay, onComplete, onCompleteParams).Vector(0, x, y, z, false);
 	}
 
 	public static void moveTo(GameObject target, float? time, float? delay, Vector3 position, EasingType? easing = null, string onComplete = null, object onCompleteParams = null, GameObject onCompleteTarget = null)
 	{
-		Add(target, time, delay, easing, onComplete, onCompleteParams, onCompleteTarget).Vector(0, position.x, position.y, position.z, false);
+		Add(target, time, delay, onComplete, onCompleteParams, onCompleteTarget).Vector(0, position.x, position.y, position.z, false);
 	}
 
 	public static void moveFrom(GameObject target, float? time, float? delay, float? x, float? y, float? z)
@@ -209,17 +206,17 @@ public class iTween : TweenComponent
 
 	public static void RotateByWorld(GameObject target, float? time, float? delay, Vector3 amount, EasingType? easing = null)
 	{
-		Add(target, time, delay, easing).TurnWorld(amount);
+		Add(target, time, delay).TurnWorld(amount);
 	}
 
 	public static void scaleTo(GameObject target, float? time, float? delay, Vector3 scale, EasingType? easing = null)
 	{
-		Add(target, time, delay, easing).Vector(2, scale.x, scale.y, scale.z, false);
+		Add(target, time, delay).Vector(2, scale.x, scale.y, scale.z, false);
 	}
 
 	public static void scaleFrom(GameObject target, float? time, float? delay, Vector3 scale, EasingType? easing = null, string onComplete = null, object onCompleteParams = null, GameObject onCompleteTarget = null)
 	{
-		Add(target, time, delay, easing, onComplete, onCompleteParams, onCompleteTarget).Vector(2, scale.x, scale.y, scale.z, true);
+		Add(target, time, delay, onComplete, onCompleteParams, onCompleteTarget).Vector(2, scale.x, scale.y, scale.z, true);
 	}
 
 	public static void shake(GameObject target, float? time, float? delay, Vector3 amount)

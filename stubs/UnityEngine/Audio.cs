@@ -1,14 +1,14 @@
 // Part of the stand-in for the engine's scripting API: audio sources, clips and movie textures as
-// state; no sound is made. A source plays its clip for the clip's length counted on Time.time
-// (a looping one keeps playing); a clip loaded by WWW lasts its file size at 16000 bytes a second
-// (128 kbit/s), at least 1 s, and a movie lasts as long as its sound.
+// state; no sound is made. A source plays its clip for the clip's length in real time, since
+// Time.timeScale does not slow sound (a looping one keeps playing); a clip loaded by WWW lasts its
+// file size at 16000 bytes a second (128 kbit/s), at least 1 s, and a movie as long as its sound.
 using System;
 
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public float length { get; private set; }
+		internal readonly float length;
 
 		internal AudioClip(string name, float length)
 		{
@@ -19,19 +19,20 @@ namespace UnityEngine
 		internal static AudioClip FromFile(string name, int bytes) { return new AudioClip(name, Math.Max(1f, bytes / 16000f)); }
 	}
 
-	/// <summary>Playback position counted on Time.time from the start of Play.</summary>
+	/// <summary>Playback position counted on Time.realtimeSinceStartup from the start of Play.</summary>
 	internal sealed class Playback
 	{
 		bool playing, paused;
 		float start, pausedAt;
 
-		float Elapsed { get { return paused ? pausedAt : playing ? Time.time - start : 0; } }
+		static float Now { get { return Time.realtimeSinceStartup; } }
+		float Elapsed { get { return paused ? pausedAt : playing ? Now - start : 0; } }
 
 		internal bool IsPlaying(float length, bool loop) { return playing && !paused && (loop || Elapsed < length); }
 
 		internal void Play()
 		{
-			start = Time.time - (paused ? pausedAt : 0);
+			start = Now - (paused ? pausedAt : 0);
 			playing = true;
 			paused = false;
 		}
@@ -39,7 +40,7 @@ namespace UnityEngine
 		internal void Pause()
 		{
 			if (!playing || paused) return;
-			pausedAt = Time.time - start;
+			pausedAt = Now - start;
 			paused = true;
 		}
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		Vector3 lp, ls = Vector3.one;
 		Quaternion lr = Quaternion.identity;
@@ -38,19 +38,6 @@ namespace UnityEngine
 			p?.children.Add(this);
 		}
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		/// <summary>A child by name, or a path of names separated by '/'.</summary>
-		public Transform Find(string name)
-		{
-			var t = this;
-			foreach (var part in name.Split('/'))
-			{
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
 		internal string Path() => (parentT != null ? parentT.Path() : "") + "/" + name;
 
 		public Vector3 position
@@ -66,8 +53,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -81,40 +66,29 @@ namespace UnityEngine
 			return new Vector3(ls.x != 0 ? p.x / ls.x : 0, ls.y != 0 ? p.y / ls.y : 0, ls.z != 0 ? p.z / ls.z : 0);
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
 			position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 translation, Transform relativeTo) =>
-			position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
 		{
 			var q = Quaternion.Euler(eulerAngles);
 			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
-		}
 	}
 
-	/// <summary>Each renderer has its own material; material and sharedMaterial both give it.</summary>
+	/// <summary>Each renderer has its own material.</summary>
 	public class Renderer : Component
 	{
-		Material[] mats;
+		Material mat;
 		public bool enabled = true;
 		internal bool visible;
-		public Material material { get => materials[0]; set => materials[0] = value; }
-		public Material sharedMaterial { get => material; set => material = value; }
-		public Material[] materials { get => mats ??= new[] { new Material((Shader)null) { name = "Default-Diffuse" } }; set => mats = value; }
+		public Material material { get => mat ??= new Material((Shader)null) { name = "Default-Diffuse" }; set => mat = value; }
 		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
 		{
 			var r = (Renderer)copy;
 			r.enabled = enabled;
-			r.mats = mats?.Select(m => m != null ? new Material(m) : null).ToArray();
+			r.mat = mat != null ? new Material(mat) : null;
 		}
 	}
 	public class MeshRenderer : Renderer { }
@@ -125,18 +99,16 @@ namespace UnityEngine
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		public Shader shader;
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+		public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 		public Material(Material source)
 		{
-			shader = source.shader; name = source.name;
+			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 		}
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 		public void SetColor(string property, Color c) => colors[property] = c;
 		/// <summary>White until set, as the shaders' colour properties start.</summary>
 		public Color GetColor(string property) => colors.TryGetValue(property, out var c) ? c : Color.white;
@@ -145,20 +117,14 @@ namespace UnityEngine
 		public void SetTexture(string property, Texture t) => textures[property] = t;
 		public Texture GetTexture(string property) => textures.TryGetValue(property, out var t) ? t : null;
 		public void SetTextureOffset(string property, Vector2 v) => offsets[property] = v;
-		public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out var v) ? v : Vector2.zero;
 	}
 
-	public sealed class Shader : Object
-	{
-		Shader() { }
-		public static Shader Find(string name) => new Shader { name = name };
-	}
+	public sealed class Shader : Object { }
 
 	public class Texture : Object
 	{
 		internal int w, h;
-		public virtual int width { get => w; set => w = value; }
-		public virtual int height { get => h; set => h = value; }
+		public int width => w;
 	}
 
 	public sealed class Texture2D : Texture
@@ -167,7 +133,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { Resize(width, height); }
 		void Resize(int width, int height) { w = width; h = height; pixels = new Color[Math.Max(0, width * height)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
-		public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < w && y < h ? pixels[y * w + x] : Color.clear;
 		public void Apply() { }
 		/// <summary>Reads the size of a PNG or JPEG image; anything else leaves the engine's 8x8 placeholder and false.</summary>
 		public bool LoadImage(byte[] data)
@@ -242,7 +207,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Clips as state: a played clip counts as playing for its length at its speed, then stops and rewinds.</summary>
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		bool autoPlayed;
@@ -251,12 +216,10 @@ namespace UnityEngine
 		public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : null;
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			states[newName] = new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode };
+			states[newName] = new AnimationState { clip = clip };
 			if (this.clip == null) this.clip = clip;
 		}
-		public bool isPlaying => states.Values.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
-		public bool Play() => clip != null && Play(Name(clip));
 		public bool Play(string name)
 		{
 			var s = this[name];
@@ -265,45 +228,32 @@ namespace UnityEngine
 			s.enabled = true;
 			return true;
 		}
-		public void CrossFade(string name) => Play(name);
-		public void CrossFade(string name, float fadeLength) => Play(name);
-		public void Stop() { foreach (var s in states.Values) s.Halt(); }
-		public void Stop(string name) => this[name]?.Halt();
-		string Name(AnimationClip c) => states.FirstOrDefault(p => p.Value.clip == c).Key ?? c.name;
-		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
 		internal void Advance(float dt)
 		{
-			if (!autoPlayed) { autoPlayed = true; if (playAutomatically && clip != null && !isPlaying) Play(); }
+			if (!autoPlayed && playAutomatically && clip != null && !states.Values.Any(s => s.enabled))
+				Play(states.FirstOrDefault(p => p.Value.clip == clip).Key ?? clip.name);
+			autoPlayed = true;
 			foreach (var s in states.Values.ToArray()) if (s.enabled) s.Advance(dt);
 		}
 		internal override void CopyTo(Component copy, Dictionary<Object, Object> map)
 		{
 			var a = (Animation)copy;
 			a.clip = clip; a.playAutomatically = playAutomatically;
-			foreach (var p in states) a.states[p.Key] = new AnimationState { name = p.Value.name, clip = p.Value.clip, speed = p.Value.speed, wrapMode = p.Value.wrapMode };
+			foreach (var p in states) a.states[p.Key] = new AnimationState { clip = p.Value.clip, speed = p.Value.speed };
 		}
 	}
 
 	public sealed class AnimationState
 	{
-		public string name;
-		public AnimationClip clip;
-		public bool enabled;
+		internal AnimationClip clip;
+		internal bool enabled;
 		public float time, speed = 1;
-		public WrapMode wrapMode;
 		public float length => clip != null ? clip.length : 0;
-		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 		internal void Halt() { enabled = false; time = 0; }
 		internal void Advance(float dt)
 		{
 			time += dt * speed;
-			bool loop = wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
-			if (loop && length > 0) time = Mathf.Repeat(time, length);
-			else if ((speed >= 0 && time >= length) || (speed < 0 && time <= 0))
-			{
-				if (wrapMode == WrapMode.ClampForever) time = Mathf.Clamp(time, 0, length);
-				else Halt();
-			}
+			if ((speed >= 0 && time >= length) || (speed < 0 && time <= 0)) Halt();
 		}
 	}
 
@@ -311,37 +261,23 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public WrapMode wrapMode;
 	}
 
 	public struct Particle
 	{
 		public Vector3 position, velocity;
-		public float energy, startEnergy, size;
+		public float energy, size;
 		public Color color;
 	}
 
-	/// <summary>Particles as state: Emit adds them, ClearParticles removes them; nothing moves by itself.</summary>
+	/// <summary>Particles as state: Emit adds one; nothing moves by itself.</summary>
 	public class ParticleEmitter : Component
 	{
 		Particle[] list = new Particle[0];
-		public bool enabled = true, emit = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3, maxEnergy = 3, minEmission = 50, maxEmission = 50;
-		public Vector3 worldVelocity, localVelocity;
+		public bool emit = true;
 		public Particle[] particles { get => (Particle[])list.Clone(); set => list = value != null ? (Particle[])value.Clone() : new Particle[0]; }
-		public int particleCount => list.Length;
-		public void Emit() => Emit((int)Math.Round(Random.Range(minEmission, maxEmission)));
-		public void Emit(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				float e = Random.Range(minEnergy, maxEnergy);
-				Emit(transform.position, worldVelocity + transform.TransformDirection(localVelocity), Random.Range(minSize, maxSize), e, Color.white);
-			}
-		}
 		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color) =>
-			list = list.Append(new Particle { position = pos, velocity = velocity, size = size, energy = energy, startEnergy = energy, color = color }).ToArray();
-		public void ClearParticles() => list = new Particle[0];
+			list = list.Append(new Particle { position = pos, velocity = velocity, size = size, energy = energy, color = color }).ToArray();
 	}
 
 	public sealed class ParticleAnimator : Component
@@ -354,19 +290,11 @@ namespace UnityEngine
 		public string text = "";
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
+	public class Collider : Component { }
 	public sealed class BoxCollider : Collider { public Vector3 size = Vector3.one; }
 	public sealed class MeshCollider : Collider { public Mesh sharedMesh; public bool convex, smoothSphereCollisions; }
 
 	public sealed class Mesh : Object { }
-	public sealed class MeshFilter : Component
-	{
-		public Mesh sharedMesh;
-		public Mesh mesh { get => sharedMesh ?? (sharedMesh = new Mesh()); set => sharedMesh = value; }
-	}
 
 	/// <summary>No physics here: nothing is ever hit.</summary>
 	public static class Physics

@@ -4,7 +4,7 @@
 // Styles are [Serializable] so that Instantiate copies a script's style fields as the engine did.
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperCenter = 1, MiddleCenter = 4 }
 
 	[System.Serializable]
 	public class RectOffset
@@ -54,7 +54,7 @@ namespace UnityEngine
 	public class GUISkin
 	{
 		public GUIStyle label = new GUIStyle();
-		public GUIStyle button = Padded(6, 3), box = Padded(6, 6), textField = Padded(3, 3);
+		public GUIStyle button = Padded(6, 3), textField = Padded(3, 3);
 		public GUIStyle horizontalScrollbar = new GUIStyle(), horizontalScrollbarThumb = new GUIStyle();
 		public GUIStyle verticalScrollbar = new GUIStyle(), verticalScrollbarThumb = new GUIStyle();
 

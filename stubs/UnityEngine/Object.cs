@@ -27,7 +27,6 @@ namespace UnityEngine
 		/// <summary>Destroyed at the end of the frame, or t seconds of scaled time later.</summary>
 		public static void Destroy(Object obj, float t) { if (!Dead(obj)) EngineHost.pendingDestroys.Add((obj, EngineHost.time + t)); }
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
 		/// <summary>Loading a level destroys nothing here, so every object is already kept.</summary>
 		public static void DontDestroyOnLoad(Object target) { }
 
@@ -64,7 +63,6 @@ namespace UnityEngine
 			components.Add(transform);
 			EngineHost.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 
 		public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
 
@@ -87,7 +85,6 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string className) => AddComponent(EngineHost.FindType(className));
 		public Component AddComponent(Type type)
 		{
 			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) { Debug.LogError("AddComponent: no component type " + type); return null; }
@@ -123,7 +120,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
 		public Renderer renderer => GetComponent<Renderer>();
-		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
 		public Animation animation => GetComponent<Animation>();
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
@@ -134,23 +130,20 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) =>
 			EngineHost.Send(new[] { this }, methodName, value, options);
-		public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
+		/// <summary>To this object and every one above it.</summary>
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			var list = new List<GameObject>();
 			for (var t = transform; t != null; t = t.parentT) list.Add(t.go);
 			EngineHost.Send(list, methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		/// <summary>To this object and every one below it.</summary>
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			var list = new List<GameObject>();
 			Below(transform, list);
-			EngineHost.Send(list, methodName, parameter, options);
+			EngineHost.Send(list, methodName, null, options);
 		}
 		static void Below(Transform t, List<GameObject> list) { list.Add(t.go); foreach (var c in t.children) Below(c, list); }
 
@@ -174,11 +167,11 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
 			EngineHost.objects.Where(g => g.Alive && g.activeFlag && g.tagName == tag).ToArray();
 
+		/// <summary>The one primitive the scripts make, a cube: a box collider and a renderer.</summary>
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			var go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString() };
-			if (type == PrimitiveType.Cube) go.AddComponent<BoxCollider>(); else go.AddComponent<MeshCollider>();
+			go.AddComponent<BoxCollider>();
 			go.AddComponent<MeshRenderer>();
 			return go;
 		}
@@ -195,35 +188,19 @@ namespace UnityEngine
 		public string tag { get => go.tag; set => go.tag = value; }
 
 		public Renderer renderer => go.renderer;
-		public Collider collider => go.collider;
 		public Camera camera => go.camera;
 		public Animation animation => go.animation;
 		public ParticleEmitter particleEmitter => go.particleEmitter;
 		public AudioSource audio => go.audio;
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public Component GetComponent(string type) => go.GetComponent(type);
-		public Component[] GetComponents(Type type) => go.GetComponents(type);
 		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
-		public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
-		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
 
 		public void SendMessage(string methodName) => go.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-		public void SendMessageUpwards(string methodName) => go.SendMessageUpwards(methodName);
-		public void SendMessageUpwards(string methodName, object value) => go.SendMessageUpwards(methodName, value);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, options);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => go.SendMessageUpwards(methodName, value, options);
-		public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object parameter) => go.BroadcastMessage(methodName, parameter);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => go.BroadcastMessage(methodName, parameter, options);
 
 		/// <summary>Copies the engine-side state into a copy made by Instantiate; script fields are copied elsewhere.</summary>
 		internal virtual void CopyTo(Component copy, Dictionary<Object, Object> map) => EngineHost.CopyAllFields(this, copy, map);
@@ -259,11 +236,6 @@ namespace UnityEngine
 		{
 			foreach (var c in EngineHost.routines.ToArray()) if (ReferenceEquals(c.owner, this) && c.methodName == methodName) EngineHost.StopRoutine(c);
 		}
-		public void StopAllCoroutines()
-		{
-			foreach (var c in EngineHost.routines.ToArray()) if (ReferenceEquals(c.owner, this)) EngineHost.StopRoutine(c);
-		}
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class ScriptableObject : Object
@@ -277,7 +249,6 @@ namespace UnityEngine
 			EngineHost.Call(s, "OnEnable");
 			return s;
 		}
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 	}
 
 	public class YieldInstruction { }
@@ -303,14 +274,11 @@ namespace UnityEngine
 		internal Coroutine() { }
 	}
 
-	/// <summary>Done at once unless made otherwise: levels load here without waiting.</summary>
+	/// <summary>Done at once: levels load here without waiting.</summary>
 	public class AsyncOperation : YieldInstruction, IYieldWait
 	{
 		internal AsyncOperation() { }
-		public bool isDone { get; internal set; } = true;
-		public float progress => isDone ? 1f : 0f;
-		public int priority { get; set; }
-		bool IYieldWait.IsDone => isDone;
+		bool IYieldWait.IsDone => true;
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -1,10 +1,10 @@
 // Part of the stand-in for the engine's scripting API: WWW and WWWForm. A file:// URL reads the
-// file at once (a missing file gives an error); an http(s):// URL makes a real request in the
+// file at once (a missing file gives no bytes); an http(s):// URL makes a real request in the
 // background (GET, or POST of the form's fields as application/x-www-form-urlencoded) and is done
-// when the answer is in. A coroutine that yields a WWW waits until it is done (IYieldWait).
-// The texture, audioClip and movie are made from the loaded bytes and named after the file.
+// when the answer is in (a failed request gives no bytes). A coroutine that yields a WWW waits
+// until it is done (IYieldWait). The texture, audioClip and movie are made from the loaded bytes
+// and named after the file.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -31,11 +31,9 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 
-		public string url { get; private set; }
-		readonly Task<(byte[] body, string error)> request;
+		readonly string url;
+		readonly Task<byte[]> request;
 		byte[] body;
-		string failure;
-		bool done;
 
 		public WWW(string url)
 		{
@@ -62,46 +60,26 @@ namespace UnityEngine
 			string path = url.Substring(5);
 			if (path.StartsWith("//")) path = path.Substring(2);
 			if (!File.Exists(path)) path = path.TrimStart('/');
-			try { body = File.ReadAllBytes(path); }
-			catch (Exception e) { failure = "Couldn't open file " + path + ": " + e.Message; }
-			done = true;
+			if (File.Exists(path)) body = File.ReadAllBytes(path);
 		}
 
-		static async Task<(byte[], string)> Fetch(HttpRequestMessage message)
+		static async Task<byte[]> Fetch(HttpRequestMessage message)
 		{
 			try
 			{
 				using (HttpResponseMessage response = await client.SendAsync(message).ConfigureAwait(false))
-				{
-					byte[] bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					return (bytes, response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase);
-				}
+					return await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				return (null, e.Message);
+				return null;
 			}
 		}
 
-		public bool isDone
-		{
-			get
-			{
-				if (!done && request != null && request.IsCompleted)
-				{
-					(body, failure) = request.Result;
-					done = true;
-				}
-				return done;
-			}
-		}
+		bool IYieldWait.IsDone { get { return request == null || request.IsCompleted; } }
 
-		bool IYieldWait.IsDone { get { return isDone; } }
-
-		/// <summary>Null while loading and after success; else what went wrong.</summary>
-		public string error { get { return isDone ? failure : null; } }
-
-		public byte[] bytes { get { return isDone && body != null ? body : new byte[0]; } }
+		/// <summary>The file's or the answer's bytes; none while loading or after a failure.</summary>
+		byte[] bytes { get { return (request == null ? body : request.IsCompleted ? request.Result : null) ?? new byte[0]; } }
 
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
