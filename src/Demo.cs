@@ -12,13 +12,15 @@ public class Demo : MonoBehaviour {
 	private float timeUsed;
 	
 	public bool bIsExpired {
-		get { return isDemo && GetTimer() <= 0f; }
+		get { return isDemo && !(GetTimer() > 0f); }
 	}
 	
 	public void StartTimer()
 	{
-		timeUsed = PlayerPrefs.GetFloat("DemoTimeUsed", 0f);
+		timeUsed = TimeUsed();
 		bTimerRunning = true;
+		// Once started the trial counts on through the levels the menu loads.
+		DontDestroyOnLoad(this);
 	}
 	
 	/// <summary>
@@ -26,18 +28,21 @@ public class Demo : MonoBehaviour {
 	/// </summary>
 	public float GetTimer()
 	{
-		float used = bTimerRunning ? timeUsed : PlayerPrefs.GetFloat("DemoTimeUsed", 0f);
-		return Mathf.Max(0f, TrialTime - used);
+		return Mathf.Max(0f, TrialTime - (bTimerRunning ? timeUsed : TimeUsed()));
+	}
+	
+	// A stored value the game never writes (below 0 or not a number) counts as the whole trial used.
+	private float TimeUsed()
+	{
+		float used = PlayerPrefs.GetFloat("DemoTimeUsed", 0f);
+		return used >= 0f ? used : TrialTime;
 	}
 	
 	void Update()
 	{
 		if(!isDemo || !bTimerRunning || bIsExpired)
 			return;
-		int before = (int)timeUsed;
 		timeUsed += Time.deltaTime;
-		// Saved once a second, and at the end of the trial.
-		if((int)timeUsed != before)
-			PlayerPrefs.SetFloat("DemoTimeUsed", timeUsed);
+		PlayerPrefs.SetFloat("DemoTimeUsed", timeUsed);
 	}
 }

@@ -96,12 +96,12 @@ public class LevelTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1, "00 01 10 11")]
-	[InlineData(2, "00 01 02 10 11 12")]
-	[InlineData(3, "00 01 02 03 10 11 12 13 20 21 22 23")]
-	[InlineData(4, "00 01 02 03 10 11 12 20 21 22")]
-	[InlineData(5, "00 01 02 03 10 11 12 13 20 21 22 23 30 31 32 33")]
-	public void BoardHasABallPerCellTwoUnitsApartAndCountersForTheListedShapesThatFillIt(int n, string cells)
+	[InlineData(1, "00 01 10 11", "0,0 0,1 1,1 1,0")]
+	[InlineData(2, "00 01 02 10 11 12", "0,0 0,1 1,1 1,0|0,2 1,2")]
+	[InlineData(3, "00 01 02 03 10 11 12 13 20 21 22 23", "0,0 0,1 0,2 0,3|1,0 1,1 2,1 2,0|1,2 1,3|2,2 2,3")]
+	[InlineData(4, "00 01 02 03 10 11 12 20 21 22", "0,0 0,1 0,2 1,1|1,0 2,0 2,1|0,3|1,2 2,2")]
+	[InlineData(5, "00 01 02 03 10 11 12 13 20 21 22 23 30 31 32 33", "0,0 1,0 2,0 3,0|0,1 0,2 1,2 1,1|0,3 1,3 2,3 2,2|2,1 3,2|3,1|3,3")]
+	public void BoardHasABallPerCellTwoUnitsApartAndCountersForTheListedShapesThatFillIt(int n, string cells, string solution)
 	{
 		Build("Levels/Tutorial" + n + ".asl");
 		Assert.Equal("#LEVEL#TUTORIAL#LEVEL" + n, builder.LevelName);
@@ -117,10 +117,11 @@ public class LevelTests : GameTest
 			Assert.Equal(s.shapeQuantity.ToString(), Shown(s.shapeType));
 			Assert.Equal(s.shapeColor, Counter(s.shapeType).renderer.material.color);
 		}
-		// The level's shapes hold exactly its balls.
-		ArrayList shapes = manager.shapeMatrixes.ShapesList;
-		int held = builder.shapesInLevel.Sum(s => s.shapeQuantity * Cells(shapes.Cast<Shape>().First(x => x.Type == s.shapeType).Matrix).Split(' ').Length);
-		Assert.Equal(Balls.Length, held);
+		// Each level lists one kind more than the one before, and its shapes fill its board exactly.
+		Assert.Equal(n, builder.shapesInLevel.Length);
+		foreach (string stroke in solution.Split('|')) Stroke(stroke);
+		Assert.All(Balls, b => Assert.Equal(SlugballState.TAKEN, b.State));
+		Assert.All(builder.shapesInLevel, s => Assert.Equal(0, s.shapeQuantity));
 	}
 
 	[Fact]

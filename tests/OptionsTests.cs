@@ -1,5 +1,8 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -226,14 +229,17 @@ public class OptionsTests : GameTest
 		Assert.Equal(font, Localizer.getLanguageSpecificFontName(lang, type));
 	}
 
-	/// <summary>Every flag the player may pick answers every identifier the code asks for.</summary>
+	/// <summary>Every flag the player may pick answers every identifier the code, the levels and the tutorial pages ask for.</summary>
 	[Fact]
 	public void EveryLanguageFileAnswersTheCodesIdentifiers()
 	{
 		string[] ids = { "#OPTIONS#CBX#MUSIC", "#OPTIONS#CBX#SOUND", "#OPTIONS#CBX#FULLSCREEN", "#OPTIONS#BTN#BACK",
 			"#OPTIONS#BTN#ACCEPT", "#OPTIONS#LBL#LANGUAGE", "#PLAYSCREEN#BTN#MENU", "#PLAYSCREEN#BTN#RESET",
 			"#LEVELSELECTION#BTN#PLAY", "#TUT#ENERGY", "#WINSCREEN#TXT#PRAISE1", "#WINSCREEN#TXT#PRAISE18",
-			"#LEVEL#TUTORIAL#LEVEL5", "#LEVEL#WUESTE#LEVEL7", "#LEVEL#MINE#LEVEL8", "#LEVEL#EIS#LEVEL9" };
+			"#LEVEL#WUESTE#LEVEL7", "#LEVEL#MINE#LEVEL8", "#LEVEL#EIS#LEVEL9" };
+		ids = ids.Concat(Directory.GetFiles("Levels", "*.asl").SelectMany(f => Regex.Matches(File.ReadAllText(f), "<(?:Name|Description)>([^<]+)<").Select(m => m.Groups[1].Value)))
+			.Concat(Directory.GetFiles("Tutorials", "*.txt").SelectMany(File.ReadAllLines).Where(l => l.StartsWith("#"))).ToArray();
+		Assert.Equal(15 + 10 + 6, ids.Length);
 		for (int i = 0; i < 11; i++)
 			foreach (string id in ids)
 				Assert.False(Localizer.GetTextByIdentifier(id, Localizer.IntToLang(i)) == "", id + " in language " + i);

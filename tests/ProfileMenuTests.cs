@@ -314,17 +314,23 @@ public class ProfileMenuTests : GameTest
 		EngineHost.Run(10f, 1f);
 		Assert.Equal(3600f, d.GetTimer());
 		d.StartTimer();
-		EngineHost.Run(100f, 1f);
-		Assert.Equal(3500f, d.GetTimer(), 1);
+		EngineHost.Run(99.5f, 0.5f);
+		Assert.Equal(3500.5f, d.GetTimer(), 1);
 		EngineHost.Reset();
 		d = Make<Demo>("Demo", x => x.isDemo = true);
-		Assert.Equal(3500f, d.GetTimer(), 1);
+		Assert.Equal(3500.5f, d.GetTimer(), 1);
 		d.StartTimer();
-		EngineHost.Run(3500f, 10f);
+		EngineHost.Run(3500.5f, 10f);
 		Assert.True(d.bIsExpired);
 		EngineHost.Reset();
 		Assert.True(Make<Demo>("Demo", x => x.isDemo = true).bIsExpired);
 		Assert.False(Make<Demo>("Full").bIsExpired);
+		// A stored time the game never writes does not renew the trial.
+		foreach (float used in new[] { -1f, float.NaN })
+		{
+			PlayerPrefs.SetFloat("DemoTimeUsed", used);
+			Assert.True(Make<Demo>("Demo", x => x.isDemo = true).bIsExpired);
+		}
 	}
 
 	[Theory]

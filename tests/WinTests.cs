@@ -129,6 +129,7 @@ public class WinTests : GameTest
 	public void PlacingTheLastShapeWinsTheLevelAndContinueReturnsToTheMap()
 	{
 		BuildLevel();
+		PlayerPrefs.SetInt("Language", 1);
 		EngineHost.Step();
 		var balls = slugballs.GetComponentsInChildren<Slugball>();
 		Assert.Equal(4, balls.Length);
@@ -145,7 +146,7 @@ public class WinTests : GameTest
 		Assert.Matches("^#WINSCREEN#TXT#PRAISE([1-9]|1[0-8])$", praise);
 		string shown = sign.GetComponentInChildren<SpriteText>().Text;
 		Assert.NotEqual("", shown);
-		Assert.Equal(Localizer.GetTextByIdentifier(praise, Languages.EN), shown);
+		Assert.Equal(Localizer.GetTextByIdentifier(praise, Languages.DE), shown);
 		Assert.Equal("1", number.GetComponent<SpriteText>().Text);
 		Assert.Equal(0, PlayerPrefs.GetInt("ShowOutro"));
 		Assert.Equal(new Vector3(32, -28, 0), continueSign.transform.localPosition);

@@ -200,7 +200,9 @@ public class ZoneTests : GameTest
 		Assert.Equal(0f, music.Sources[0].volume);
 
 		EngineHost.Click(backButton);
-		EngineHost.Run(2f);
+		EngineHost.Run(0.8f);
+		Assert.InRange(zoneCam.transform.position.x, 175f, 185f);   // flies out of the tutorial zone's pose
+		EngineHost.Run(1.2f);
 		Assert.True(zoneCam.active && !levelCam.active);
 		Assert.False(levelHint.gameObject.active);
 		Assert.Equal(home, zoneCam.transform.position);
