@@ -142,7 +142,13 @@ namespace UnityEngine
 		{
 			int id;
 			Event e = Current(out id);
-			if (e.type == EventType.MouseDown && Hit(r))
+			return Released(e, id, (e.type == EventType.MouseDown || e.type == EventType.MouseUp) && Hit(r));
+		}
+
+		/// <summary>A press with inside true makes control id hot; true when its release comes with inside true again.</summary>
+		static bool Released(Event e, int id, bool inside)
+		{
+			if (e.type == EventType.MouseDown && inside)
 			{
 				hotControl = id;
 				e.Use();
@@ -152,7 +158,7 @@ namespace UnityEngine
 			{
 				hotControl = 0;
 				e.Use();
-				if (Hit(r))
+				if (inside)
 				{
 					changed = true;
 					return true;
@@ -225,23 +231,7 @@ namespace UnityEngine
 			Event e = Current(out id);
 			for (int i = 0; i < count && cell < 0 && (e.type == EventType.MouseDown || e.type == EventType.MouseUp); i++)
 				if (Hit(new Rect(r.x + (i % xCount) * (w + sx), r.y + (i / xCount) * (h + sy), w, h))) cell = i;
-			if (e.type == EventType.MouseDown && cell >= 0)
-			{
-				hotControl = id;
-				e.Use();
-			}
-			else if (e.type == EventType.MouseDrag && hotControl == id) e.Use();
-			else if (e.type == EventType.MouseUp && hotControl == id)
-			{
-				hotControl = 0;
-				e.Use();
-				if (cell >= 0)
-				{
-					changed = true;
-					return cell;
-				}
-			}
-			return selected;
+			return Released(e, id, cell >= 0) ? cell : selected;
 		}
 
 		/// <summary>Typed text goes into the field that has the keyboard; a press inside gives it the keyboard.</summary>
