@@ -7,6 +7,7 @@ public class EditorMouseOver : MonoBehaviour
 	
 	void OnMouseOver() 
 	{
+		renderer.material.SetTexture("_MainTex", EditorMouseover);
 	}
 	
 	void OnMouseExit() 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class InGameMenu : MonoBehaviour {
 	public TutorialShower tutorialShower;
+	public Reset reset;
 	bool showMenu;	
 	public GUIStyle Reset_Menu_Button;
 	public bool isPreloaderFinished = false;
@@ -16,6 +17,7 @@ public class InGameMenu : MonoBehaviour {
 			//reset button
 			if (GUI.Button(new Rect((Screen.width / 2) - 30,((Screen.height / 2) - 95f), 60f, 30f), "Reset"))
 			{
+				reset.SendMessage("ResetAll");
 				showMenu = false;
 			}
 			
@@ -64,6 +66,7 @@ public class InGameMenu : MonoBehaviour {
 
 
 			{
+				reset.SendMessage("ResetAll");
 			}
 		}
 	}

@@ -41,9 +41,9 @@ public class TutorialShower : MonoBehaviour {
 		// "Tutorials/" put in front.
 		string tutorialFile = PlayerPrefs.GetString("Tutorial");
 		LoadTutorialFile(tutorialFile);
-		// The file is loaded either way, but it is shown only when the active profile has
-		// tutorials and a file name is stored.
-		if(profileManager.getActiveProfile().hasTutorial() && tutorialFile!=string.Empty)
+		// The file is loaded either way, but it is shown only when a file name is stored: LevelPopup
+		// stores one for a tutorial level only.
+		if(tutorialFile!=string.Empty)
 		{
 			show = true;	
 		}

@@ -176,22 +176,32 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void ResetEmptiesTheBoardAndRestoresTheCounters()
+	public void ResetButtonsEmptyTheBoardAndRestoreTheCounters()
 	{
 		Build("Levels/Tutorial2.asl");
 		Reset reset = Make<Reset>(r => { r.lBuilder = builder; r.sManager = manager; });
-		Stroke("0,0 0,1 1,1 1,0");
-		Stroke("0,2 1,2");
-		GameObject[] halos = Drawn.Select(d => d.Halo).ToArray();
-		Assert.Equal(2, halos.Length);
-		reset.SendMessage("ResetAll");
-		EngineHost.Steps(3);
-		Assert.Empty(Drawn);
-		Assert.All(halos, h => Assert.False(h));
-		Assert.Equal(6, Balls.Length);
-		Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
-		Assert.Equal("1", Shown(ShapeType.QUAD));
-		Assert.Equal("1", Shown(ShapeType.DOUBLE));
+		Profiles();
+		TutorialShower tutorial = Make<TutorialShower>();
+		InGameMenu menu = Make<InGameMenu>(m => { m.tutorialShower = tutorial; m.reset = reset; m.Reset_Menu_Button = new GUIStyle(); m.isPreloaderFinished = true; });
+		// The corner Reset button, then the Escape menu's Reset.
+		foreach (System.Action press in new System.Action[] { () => EngineHost.ClickGUI(50, 720), () => { Key(KeyCode.Escape); EngineHost.ClickGUI(512, 300); } })
+		{
+			EngineHost.SetMousePosition(512, 600);
+			Stroke("0,0 0,1 1,1 1,0");
+			Stroke("0,2 1,2");
+			GameObject[] halos = Drawn.Select(d => d.Halo).ToArray();
+			Assert.Equal(2, halos.Length);
+			press();
+			EngineHost.Steps(3);
+			Assert.False(Field<bool>(menu, "showMenu"));
+			Assert.Empty(Drawn);
+			Assert.All(halos, h => Assert.False(h));
+			Assert.Equal(6, Balls.Length);
+			Assert.All(Balls, b => Assert.Equal(SlugballState.EMPTY, b.State));
+			Assert.Equal("1", Shown(ShapeType.QUAD));
+			Assert.Equal("1", Shown(ShapeType.DOUBLE));
+		}
+		EngineHost.SetMousePosition(512, 600);
 		Stroke("0,0 0,1 1,1 1,0");
 		Assert.Single(Drawn);
 	}
@@ -204,6 +214,14 @@ public class LevelTests : GameTest
 		bar.levelBuilder = builder;
 		bar.slugballManager = manager;
 		bar.sType = ShapeType.QUAD;
+		Texture2D[] looks = Textures(2);
+		EditorMouseOver field = Make<EditorMouseOver>(e => { e.gameObject.AddComponent<MeshRenderer>(); e.EditorMouseover = looks[0]; e.EditorMouseexit = looks[1]; });
+		EngineHost.SetMouseOver(field.gameObject);
+		EngineHost.Step();
+		Assert.Same(looks[0], field.renderer.material.GetTexture("_MainTex"));
+		EngineHost.SetMouseOver(null);
+		EngineHost.Step();
+		Assert.Same(looks[1], field.renderer.material.GetTexture("_MainTex"));
 		bar.AddShape(Color.red);
 		Stroke("0,0 0,1 1,1 1,0");
 		Shapes listed = builder.shapesInEditor.Cast<Shapes>().Single();

@@ -21,13 +21,18 @@ public class WinTests : GameTest
 	GameObject loadingScreen, sign, number, continueSign;
 	BlurEffect blur;
 
-	/// <summary>The level scene with the first tutorial level, as the popup leaves PlayerPrefs.</summary>
-	void BuildLevel(string tutorialPage = "")
+	/// <summary>The level scene with the first tutorial level, as its popup's Play leaves PlayerPrefs, or with no
+	/// tutorial page stored.</summary>
+	void BuildLevel(bool fromPopup = false)
 	{
-		PlayerPrefs.SetString("LevelFile", "Levels/Tutorial1.asl");
-		PlayerPrefs.SetString("MusicFolder", "Music/Tutorial");
-		PlayerPrefs.SetString("Tutorial", tutorialPage);
-		profiles = Profiles("Tester");
+		if (fromPopup) PlayFromPopup();
+		else
+		{
+			PlayerPrefs.SetString("LevelFile", "Levels/Tutorial1.asl");
+			PlayerPrefs.SetString("MusicFolder", "Music/Tutorial");
+			PlayerPrefs.SetString("Tutorial", "");
+			profiles = Profiles("Tester");
+		}
 
 		var fade = Obj("ScreenFadePlane");
 		fade.AddComponent<BoxCollider>().size = Vector3.zero;
@@ -123,6 +128,34 @@ public class WinTests : GameTest
 			b.gamePreloader = preloader;
 			b.gebiete = new[] { new Gebiet { FolderName = "Music/Tutorial", BackgroundLevel = "Background_Tutorial" } };
 		});
+	}
+
+	/// <summary>The zone map's Tutorial 1 marker: a click opens it, its Play stores the level's PlayerPrefs and loads
+	/// the level scene; the ProfileManager is kept across the load.</summary>
+	void PlayFromPopup()
+	{
+		profiles = Profiles("Tester");
+		Obj("Forward", null, typeof(AudioSource)).tag = "Profile_Forward";
+		var popup = Make<LevelPopup>(p =>
+		{
+			p.transform.position = new Vector3(0, 0, 10);
+			p.gameObject.AddComponent<MeshRenderer>();
+			p.gameObject.AddComponent<MeshCollider>();
+			p.LevelFile = "Tutorial1.asl";
+			p.isTutorial = true;
+			p.TutorialFile = "Tutorial1_1.txt";
+			p.PlayButton = p.PlayButtonText = p.LittleEnergy = p.EnergyText = p.LevelNameText = p.EnergyTextText = new GUIStyle();
+			p.LevelDetailCam = Obj("LevelCamera").AddComponent<Camera>();
+			p.isProzentualPosition = true;
+			p.position = new Rect(100, 100, 40, 40);
+			p.zoneCheat = Obj("ZoneCheat").AddComponent<ZoneCheat>();
+			p.Preloader = Obj("MapPreloader");
+			p.as_Click = Sound();
+		});
+		EngineHost.Click(popup.gameObject);
+		EngineHost.SetMouseOver(null);
+		EngineHost.ClickGUI(600, 600);
+		Assert.Equal("GameLevel_ThirdGame", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -270,11 +303,12 @@ public class WinTests : GameTest
 	}
 
 	[Fact]
-	public void TutorialPagesTurnAndCloseBeforeTheMenuAnswers()
+	public void TutorialPagesFromThePopupTurnAndCloseBeforeTheMenuAnswers()
 	{
-		BuildLevel("Tutorials/Tutorial1_1.txt");
+		BuildLevel(fromPopup: true);
 		EngineHost.Step();
 		Assert.True(tutorial.showsTutorial());
+		Assert.Equal(Localizer.GetTextByIdentifier("#TUT#LEVEL1#PAGE1#TITLE", Languages.EN), Field<string>(tutorial, "staticTitle"));
 		EngineHost.ClickGUI(900, 720); // InGameMenu's Menu corner, then its Exit
 		EngineHost.ClickGUI(512, 384);
 		Assert.Equal("Background_Tutorial", Application.loadedLevelName);
