@@ -31,8 +31,8 @@ public class AmbientMusic : MonoBehaviour {
 	private string last_Flute;
 
 	private int time_FX = 10; // Seconds
-	private int time_FX_Random_Min	= 10; // Seconds
-	private int time_FX_Random_Max	= 10; // Seconds
+	private int time_FX_Random_Min	= -10; // Seconds
+	private int time_FX_Random_Max	= -10; // Seconds
 
 	private int time_Guitar = 10; // Seconds
 	/// <summary>

@@ -55,6 +55,7 @@ public class Credits : MonoBehaviour {
 							fileList.Add(file);
 						}
 					}
+					fileList.Sort();
 				}
 				
 				credits = new Texture2D[fileList.Count];

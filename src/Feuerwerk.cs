@@ -58,7 +58,7 @@ public class Feuerwerk : MonoBehaviour
 				);
 				
 				AudioSource.PlayClipAtPoint(audioClips[rand].audioClip, gameObject.transform.position, PlayerPrefs.GetFloat("Sound_Volume"));
-  				Destroy(newFirework, 1.0f);
+  				Destroy(newFirework.gameObject, 1.0f);
 				time = 0;
 				bSpawnTimeSet = false;
  			}

@@ -141,6 +141,7 @@ public class ProfilesMenu : MonoBehaviour
 		Profile activeProfile = profileManager.getActiveProfile();
 		if (activeProfile != null)
 		{
+			((BetaLog)gameObject2.GetComponent(typeof(BetaLog))).StartUp(activeProfile.name);
 		}
 	}
 

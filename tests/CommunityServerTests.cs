@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -11,6 +12,7 @@ using Xunit;
 public class CommunityServerTests : GameTest
 {
 	readonly CommunityServer server;
+	readonly string address;
 
 	public CommunityServerTests()
 	{
@@ -19,7 +21,8 @@ public class CommunityServerTests : GameTest
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		CommunityServerStub.Start(port);
-		server = CommunityServer.CommunityServerInstance("http://127.0.0.1:" + port);
+		address = "http://127.0.0.1:" + port;
+		server = CommunityServer.CommunityServerInstance(address);
 	}
 
 	public override void Dispose()
@@ -28,18 +31,24 @@ public class CommunityServerTests : GameTest
 		base.Dispose();
 	}
 
+	// steps frames until the server's answer is in
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++)
+		{
+			EngineHost.Step();
+			Thread.Sleep(10);
+		}
+		Assert.True(done(), "no answer from the server");
+	}
+
 	// starts a call and steps frames until its callback has fired
 	static T Call<T>(Action<Action<T>> start)
 	{
 		T result = default;
 		bool done = false;
 		start(r => { result = r; done = true; });
-		for (int i = 0; i < 500 && !done; i++)
-		{
-			EngineHost.Step();
-			Thread.Sleep(10);
-		}
-		Assert.True(done, "no answer from the server");
+		Until(() => done);
 		return result;
 	}
 
@@ -55,6 +64,24 @@ public class CommunityServerTests : GameTest
 	byte[] Data(string id) => Call<byte[]>(f => server.GetLevelData(f.Invoke, id));
 
 	float Rate(string id, int rating, string token) => Call<float>(f => server.RateLevel(f.Invoke, id, rating, token));
+
+	[Fact]
+	public void TestScreenCreatesAnAccountAndPostsTheShippedTestLevel()
+	{
+		// The screen's own address, pointed at the stand-in as a hosts entry would.
+		EngineHost.Hosts["http://community.example:3000"] = address;
+		CommunityServerTest screen = new GameObject("Screen").AddComponent<CommunityServerTest>();
+		EngineHost.Step();
+		EngineHost.ClickGUI(62, 63); // the level name field
+		EngineHost.TypeText("Cave");
+		EngineHost.Step();
+		EngineHost.ClickGUI(20, 171); // Create account
+		Until(() => Field<string>(screen, "message").Contains("Account Create: status: 201"));
+		EngineHost.ClickGUI(20, 261); // post level
+		Until(() => Field<string>(screen, "message").Contains("Post status: "));
+		Assert.EndsWith("Post status: 201", Field<string>(screen, "message"));
+		Assert.Equal(File.ReadAllBytes("TestLevel.qbl"), Data("1"));
+	}
 
 	[Fact]
 	public void CreateAccountGivesTokenAndRefusesATakenName()

@@ -89,6 +89,10 @@ public abstract class GameTest : IDisposable
 		return pm;
 	}
 
+	// The log BetaLog keeps for a profile: BetaLog<OS>_<name>.log.
+	protected static string BetaLogFile(string name) =>
+		"BetaLog" + (Application.platform == RuntimePlatform.WindowsPlayer ? "Win" : Application.platform == RuntimePlatform.OSXPlayer ? "OSX" : "") + "_" + name + ".log";
+
 	protected static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
 	protected static void Key(KeyCode key)

@@ -70,6 +70,8 @@ public class ProfileMenuTests : GameTest
 		energy = Make<EnergyView>("Energy", Fill);
 		profileEnergy = Make<EnergyView>("ProfileEnergy", Fill);
 		credits = Make<Credits>("Credits", c => { c.StayTime = 1; c.FadeTime = 0.5f; });
+		Make<Version>("Version", v => v.version = "1.2").tag = "Version";
+		Make<BetaLog>("BetaLog").tag = "BetaLog";
 
 		GameObject screen = Drawn("ProfileScreen");
 		menu = screen.AddComponent<ProfilesMenu>();
@@ -211,6 +213,7 @@ public class ProfileMenuTests : GameTest
 		Assert.True(menu.LevelsObject.active);
 		Assert.Equal("30", energy.EnergyIs.text);
 		Assert.False(menu.gameObject.active);
+		Assert.Contains("Version: 1.2", File.ReadAllLines(BetaLogFile("Anna")));
 	}
 
 	[Theory]
@@ -386,7 +389,7 @@ public class ProfileMenuTests : GameTest
 			Texture t = credits.renderer.material.mainTexture;
 			if (t != null && (shown.Count == 0 || shown.Last() != t.name)) { shown.Add(t.name); frames.Add(i); }
 		}
-		Assert.Equal(Directory.GetFiles("Credits").Select(Path.GetFileNameWithoutExtension), shown);
+		Assert.Equal(new[] { "Credits_01", "Credits_02", "Credits_03" }, shown);
 		Assert.All(frames.Zip(frames.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 70, 80));
 		Assert.Equal(0f, credits.renderer.material.color.a);
 	}

@@ -87,12 +87,11 @@ public class ToolsTests : GameTest
 		log.Log("Level2");
 		log.StartUp("Other");
 
-		string os = Application.platform == RuntimePlatform.WindowsPlayer ? "Win" : Application.platform == RuntimePlatform.OSXPlayer ? "OSX" : "";
-		string[] lines = File.ReadAllLines("BetaLog" + os + "_Tester.log");
+		string[] lines = File.ReadAllLines(BetaLogFile("Tester"));
 		Assert.Equal("Version: 0.9.3", Assert.Single(lines, l => l.StartsWith("Version:")));
 		Assert.Contains("operating system: " + SystemInfo.operatingSystem, lines);
 		Assert.Equal(new[] { "============ System info end ============", "Level1", "Level2" }, lines.Skip(lines.Length - 3));
-		Assert.True(File.Exists("BetaLog" + os + "_Other.log"));
+		Assert.True(File.Exists(BetaLogFile("Other")));
 	}
 
 	[Fact]
@@ -237,11 +236,14 @@ public class ToolsTests : GameTest
 				return lights.Any(l => l.range >= 2);
 			case "Feuerwerk":
 				Transform rocket = Prefab("Rocket").transform;
-				Make<Feuerwerk>(f => { f.fireworks = new[] { rocket }; f.audioClips = new[] { new AudioClips() }; f.BoundsSize = new Vector3(10, 2, 0);
+				Feuerwerk fireworks = Make<Feuerwerk>(f => { f.fireworks = new[] { rocket }; f.audioClips = new[] { new AudioClips() }; f.BoundsSize = new Vector3(10, 2, 0);
 					f.BoundsPosition = new Vector3(0, 5, 0); f.SpawnBetweenSecond = new Vector2(0.1f, 0.2f); f.bFireworkIsAktiv = true; }, go);
 				EngineHost.Run(0.3f);
 				GameObject shot = GameObject.Find("Rocket(Clone)");
-				return shot != null && Mathf.Abs(shot.transform.position.x) <= 5 && shot.transform.position.y >= 4 && shot.transform.position.y <= 6;
+				bool inBounds = shot != null && Mathf.Abs(shot.transform.position.x) <= 5 && shot.transform.position.y >= 4 && shot.transform.position.y <= 6;
+				fireworks.bFireworkIsAktiv = false;
+				EngineHost.Run(1f);
+				return inBounds && GameObject.Find("Rocket(Clone)") == null;
 			case "HazePerformer":
 				GameObject haze = new GameObject("Haze");
 				haze.active = false;

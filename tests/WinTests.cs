@@ -413,8 +413,9 @@ public class WinTests : GameTest
 	[Fact]
 	public void AmbienceVoicesStartAndRepeatOnTheirDelays()
 	{
-		// Music/Tutorial/Settings.ini: FX starts after 5-15 s and repeats every 20-40 s, the flute
-		// after 10-20 s and every 30-60 s, the guitar after 20 s and every 45 s.
+		// Music/Tutorial/Settings.ini: FX starts after 5-15 s and repeats every 20-40 s, here every 7 s,
+		// the flute after 10-20 s and every 30-60 s, the guitar after 20 s and every 45 s.
+		File.WriteAllText("Music/Tutorial/Settings.ini", File.ReadAllText("Music/Tutorial/Settings.ini").Replace("Time = 20-40", "Time = 7"));
 		PlayerPrefs.SetString("MusicFolder", "Music/Tutorial");
 		var music = Make<AmbientMusic>(a =>
 		{
@@ -444,5 +445,15 @@ public class WinTests : GameTest
 		EngineHost.Run(15f);
 		Assert.NotSame(fx, music.FX.clip);
 		Assert.NotSame(flute, music.Flute.clip);
+		// A fixed FX time holds for every repeat: a new FX clip every 350 frames of 0.02 s.
+		var plays = new System.Collections.Generic.List<int>();
+		for (int frame = 0; frame < 1500; frame++)
+		{
+			fx = music.FX.clip;
+			EngineHost.Step();
+			if (music.FX.clip != fx) plays.Add(frame);
+		}
+		Assert.InRange(plays.Count, 4, 5);
+		Assert.All(plays.Zip(plays.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 349, 351));
 	}
 }

@@ -21,6 +21,9 @@ namespace UnityEngine
 		public static List<string> LoadedLevels { get; } = new List<string>();
 		public static bool QuitCalled { get; internal set; }
 		public static List<string> OpenedUrls { get; } = new List<string>();
+		/// <summary>The host's name table, as a hosts entry points a name at this machine: a request whose URL
+		/// starts with a key (scheme://host:port) goes to the key's value instead.</summary>
+		public static Dictionary<string, string> Hosts { get; } = new Dictionary<string, string>();
 
 		/// <summary>Drops every object without messages and puts time, input and the services back to their start.</summary>
 		public static void Reset()
@@ -32,7 +35,7 @@ namespace UnityEngine
 			Input.Reset();
 			mouseOver = lastOver = pressed = null;
 			inStep = inEndOfFrame = false;
-			LoadedLevels.Clear(); QuitCalled = false; OpenedUrls.Clear();
+			LoadedLevels.Clear(); QuitCalled = false; OpenedUrls.Clear(); Hosts.Clear();
 			GUIDriver.Reset();
 			HostServices.Reset();
 		}

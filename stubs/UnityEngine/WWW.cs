@@ -1,9 +1,9 @@
 // Part of the stand-in for the engine's scripting API: WWW and WWWForm. A file:// URL reads the
 // file at once (a missing file gives no bytes); an http(s):// URL makes a real request in the
 // background (GET, or POST of the form's fields as application/x-www-form-urlencoded) and is done
-// when the answer is in (a failed request gives no bytes). A coroutine that yields a WWW waits
-// until it is done (IYieldWait). The texture, audioClip and movie are made from the loaded bytes
-// and named after the file.
+// when the answer is in (a failed request gives no bytes); EngineHost.Hosts can point a name at
+// this machine. A coroutine that yields a WWW waits until it is done (IYieldWait). The texture,
+// audioClip and movie are made from the loaded bytes and named after the file.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -39,16 +39,23 @@ namespace UnityEngine
 		{
 			this.url = url;
 			if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) ReadFile();
-			else request = Fetch(new HttpRequestMessage(HttpMethod.Get, url));
+			else request = Fetch(new HttpRequestMessage(HttpMethod.Get, Resolve(url)));
 		}
 
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
-			HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, url);
+			HttpRequestMessage message = new HttpRequestMessage(HttpMethod.Post, Resolve(url));
 			message.Content = new ByteArrayContent(form.data);
 			message.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
 			request = Fetch(message);
+		}
+
+		/// <summary>The URL as the host's name table (EngineHost.Hosts) points it.</summary>
+		static string Resolve(string url)
+		{
+			foreach (var h in EngineHost.Hosts) if (url.StartsWith(h.Key, StringComparison.OrdinalIgnoreCase)) return h.Value + url.Substring(h.Key.Length);
+			return url;
 		}
 
 		/// <summary>
