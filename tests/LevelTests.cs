@@ -36,6 +36,7 @@ public class LevelTests : GameTest
 			builder = Obj("LevelBuilder").AddComponent<LevelBuilder>();
 			builder.slugballManager = m;
 			builder.Slugball = Prefab("Slugball", typeof(MeshRenderer), typeof(MeshCollider), typeof(Slugball));
+			builder.Slugball.tag = "Slugball";
 			builder.Counter = Prefab("Counter", typeof(MeshRenderer), typeof(TextMesh));
 			builder.currentLevelCounterTexture = new Texture2D(1, 1);
 			builder.Hash = new Texture2D(1, 1);
@@ -204,6 +205,47 @@ public class LevelTests : GameTest
 		EngineHost.SetMousePosition(512, 600);
 		Stroke("0,0 0,1 1,1 1,0");
 		Assert.Single(Drawn);
+	}
+
+	[Fact]
+	public void PointerHighlightsABallForbidsTheFlagWhoseClickBringsInDrawingInTheFirstTutorial()
+	{
+		Build("Levels/Tutorial1.asl");
+		PlayerPrefs.SetInt("Custom_Mouse", 0);
+		// The board's camera looks at the balls; the GUI camera, far to the side, at the flag.
+		Camera ballCam = Obj("SlugballCam").AddComponent<Camera>(), guiCam = Obj("GUICam").AddComponent<Camera>();
+		ballCam.orthographic = guiCam.orthographic = true;
+		ballCam.transform.position = new Vector3(1, -1, -10);
+		guiCam.transform.position = new Vector3(100, 0, -10);
+		GameObject flag = Obj("Flag", null, typeof(BoxCollider));
+		flag.tag = "Fahne";
+		flag.transform.position = new Vector3(104, 3, 0);
+		UIPanelManager panels = Obj("Panels").AddComponent<UIPanelManager>();
+		GameObject drawing = Obj("Zeichnen", panels.gameObject, typeof(UIPanel));
+		drawing.active = false;
+		Texture2D[] looks = Textures(3);
+		GameObject pointer = Obj("Pointer", null, typeof(MeshRenderer));
+		CustomMouse mouse = Make<CustomMouse>(c =>
+		{
+			c.normalMouse = pointer.transform; c.ScreenCam = c.GUICam = guiCam; c.SlugballCam = ballCam; c.panelMgr = panels; c.bIsFirstTut = true;
+			c.NormalTexture = looks[0]; c.HighlightTexture = looks[1]; c.ForbiddenTexture = looks[2];
+		});
+		mouse.StartFlag();
+		Texture Over(Camera cam, Vector3 world)
+		{
+			Vector3 s = cam.WorldToScreenPoint(world);
+			EngineHost.SetMousePosition(s.x, s.y);
+			EngineHost.Step();
+			return pointer.renderer.material.mainTexture;
+		}
+		Assert.Same(looks[1], Over(ballCam, Ball(1, 1).transform.position));
+		Assert.Same(looks[0], Over(ballCam, new Vector3(-4, -5, 0)));
+		Assert.Same(looks[2], Over(guiCam, flag.transform.position));
+		EngineHost.Click(null);
+		Assert.False(drawing.active); // not before the flag's 2.5 s
+		EngineHost.Run(2.5f);
+		EngineHost.Click(null);
+		Assert.True(drawing.active);
 	}
 
 	[Fact]

@@ -170,7 +170,7 @@ public class ToolsTests : GameTest
 	[InlineData("RandomSpriteTexture")] [InlineData("RandomSpriteAnimation")] [InlineData("RandomAnimation")] [InlineData("Scorpion")]
 	[InlineData("SlugWueste")] [InlineData("Gewitter")] [InlineData("Feuerwerk")] [InlineData("HazePerformer")]
 	[InlineData("AttractParticles")] [InlineData("SpawningElements")] [InlineData("TextureResolutionChanger")] [InlineData("CameraController")]
-	[InlineData("ToggleHighlight")] [InlineData("Counter")] [InlineData("DelayedDestroy")] [InlineData("CustomMouse")]
+	[InlineData("ToggleHighlight")] [InlineData("Counter")] [InlineData("DelayedDestroy")]
 	[InlineData("Cursor")] [InlineData("MouseCollider")] [InlineData("CameraTests")] [InlineData("CleanUp")]
 	[InlineData("ProfilerSetting")] [InlineData("ResolutionBugWorkaround")]
 	public void Decoration_RunsFrameAfterFrame_AndChangesWhatItAnimates(string name)
@@ -297,19 +297,6 @@ public class ToolsTests : GameTest
 				bool alive = go != null;
 				EngineHost.Run(0.2f);
 				return alive && go == null;
-			case "CustomMouse":
-				PlayerPrefs.SetInt("Custom_Mouse", 0);
-				Camera cam = new GameObject("Cam").AddComponent<Camera>();
-				cam.orthographic = true;
-				GameObject pointer = Obj("Pointer", null, typeof(MeshRenderer));
-				pointer.active = false;
-				Make<CustomMouse>(c => { c.normalMouse = pointer.transform; c.ScreenCam = c.GUICam = c.SlugballCam = cam; c.NormalTexture = (Texture2D)tex; }, go);
-				EngineHost.SetMousePosition(100, 100);
-				EngineHost.Step();
-				Vector3 first = pointer.transform.position;
-				EngineHost.SetMousePosition(800, 600);
-				EngineHost.Step();
-				return pointer.active && !Screen.showCursor && pointer.renderer.material.mainTexture == tex && first.x < pointer.transform.position.x;
 			case "Cursor":
 				Make<Cursor>(null, go);
 				EngineHost.Step();

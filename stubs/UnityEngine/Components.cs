@@ -1,5 +1,6 @@
 // Part of the stand-in for the engine's scripting API: Transform and the engine's components and assets
-// (renderer, material, texture, camera, light, animation, particles, text mesh, colliders, mesh), held as state.
+// (renderer, material, texture, camera, light, animation, particles, text mesh, colliders, mesh), held as state,
+// and the physics ray cast against the colliders.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -296,11 +297,38 @@ namespace UnityEngine
 
 	public sealed class Mesh : Object { }
 
-	/// <summary>No physics here: nothing is ever hit.</summary>
+	/// <summary>A ray hits the nearest collider of an active object that lies ahead of its origin (one that holds the
+	/// origin is not met). Each collider is an axis-aligned box centred on its transform's world position: BoxCollider.size,
+	/// any other collider a unit box, times the transform's lossyScale.</summary>
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			float nearest = float.PositiveInfinity;
+			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				Vector3 size = Vector3.Scale(c is BoxCollider box ? box.size : Vector3.one, c.transform.lossyScale), centre = c.transform.position;
+				float[] o = { ray.origin.x - centre.x, ray.origin.y - centre.y, ray.origin.z - centre.z };
+				float[] d = { ray.direction.x, ray.direction.y, ray.direction.z }, h = { Math.Abs(size.x) / 2, Math.Abs(size.y) / 2, Math.Abs(size.z) / 2 };
+				float enter = float.NegativeInfinity, leave = float.PositiveInfinity;
+				for (int i = 0; i < 3; i++)
+				{
+					if (d[i] == 0) { if (Math.Abs(o[i]) > h[i]) leave = float.NegativeInfinity; continue; }
+					float t1 = (-h[i] - o[i]) / d[i], t2 = (h[i] - o[i]) / d[i];
+					enter = Math.Max(enter, Math.Min(t1, t2));
+					leave = Math.Min(leave, Math.Max(t1, t2));
+				}
+				if (enter >= 0 && enter <= leave && enter < nearest)
+				{
+					nearest = enter;
+					hit.collider = c;
+					hit.point = ray.origin + ray.direction * enter;
+				}
+			}
+			return nearest < float.PositiveInfinity;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Raycast(new Ray(origin, direction), out hit);
 	}
 
 	public static class Profiler

@@ -179,6 +179,7 @@ namespace UnityEngine
 	{
 		Vector3 dir;
 		public Vector3 origin;
+		public Vector3 direction => dir;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
 		public override string ToString() => $"Origin: {origin}, Dir: {dir}";
 	}
