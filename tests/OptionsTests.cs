@@ -86,6 +86,7 @@ public class OptionsTests : GameTest
 	public void FirstStartWritesDefaultsAndTheSystemLanguage()
 	{
 		WithCulture("de-DE", () => new GameObject("Startup").AddComponent<StartupSettings>());
+		EngineHost.Step();                                  // the screen switches at the end of the frame
 
 		Assert.Equal(1, PlayerPrefs.GetInt("FirstStartup"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
@@ -160,6 +161,7 @@ public class OptionsTests : GameTest
 		PlayerPrefs.SetInt("Fullscreen", 0);
 
 		WithCulture("fr-FR", () => new GameObject("Startup").AddComponent<StartupSettings>());
+		EngineHost.Step();
 
 		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
 		Assert.Equal(1280, Screen.width);
@@ -175,7 +177,9 @@ public class OptionsTests : GameTest
 	public void FirstStartKeepsASupportedNativeSizeElseTakesTheLastSupportedMode(int w, int h, int ew, int eh)
 	{
 		Screen.SetResolution(w, h, false, 60);
+		EngineHost.Step();
 		new GameObject("Startup").AddComponent<StartupSettings>();
+		EngineHost.Step();
 
 		Assert.Equal(ew, Screen.width);
 		Assert.Equal(eh, Screen.height);

@@ -269,10 +269,12 @@ public class ToolsTests : GameTest
 				return spawn.Any(s => s.active);
 			case "TextureResolutionChanger":
 				Screen.SetResolution(1920, 1080, true, 0);
+				EngineHost.Step();
 				Make<TextureResolutionChanger>(c => c.HighResTex = tex, go);
 				return go.renderer.material.mainTexture == tex;
 			case "CameraController":
 				Screen.SetResolution(1000, 500, false, 0);
+				EngineHost.Step();
 				go.AddComponent<Camera>();
 				Make<CameraController>(c => { c.LeftPixelOffset = 100; c.RightPixelOffset = 100; c.TopPixelOffset = 50; }, go);
 				EngineHost.Step();

@@ -1,7 +1,8 @@
 // Part of the stand-in for the engine's scripting API: Application, Screen, QualitySettings and
 // SystemInfo. Scene loads, Quit and OpenURL are only recorded (EngineHost.LoadedLevels, QuitCalled,
 // OpenedUrls); the platform and language come from this machine's OS and current UI culture, the
-// data path is the working directory. Screen starts at 1024x768 windowed, 60 Hz.
+// data path is the working directory. Screen starts at 1024x768 windowed, 60 Hz; SetResolution switches
+// at the end of the frame.
 using System;
 using System.Globalization;
 using System.IO;
@@ -102,13 +103,25 @@ namespace UnityEngine
 
 		public static Resolution currentResolution { get { return new Resolution(width, height, refreshRate); } }
 
-		/// <summary>A refresh rate of 0 keeps the current one.</summary>
+		static Action pending;
+
+		/// <summary>Like the engine, the switch happens when the current frame is finished (EngineHost.Step);
+		/// a refresh rate of 0 keeps the current one.</summary>
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
 		{
-			Screen.width = width;
-			Screen.height = height;
-			fullScreen = fullscreen;
-			if (preferredRefreshRate != 0) refreshRate = preferredRefreshRate;
+			pending = () =>
+			{
+				Screen.width = width;
+				Screen.height = height;
+				fullScreen = fullscreen;
+				if (preferredRefreshRate != 0) refreshRate = preferredRefreshRate;
+			};
+		}
+
+		internal static void ApplyResolution()
+		{
+			pending?.Invoke();
+			pending = null;
 		}
 
 		internal static void ResetDefaults()
@@ -118,6 +131,7 @@ namespace UnityEngine
 			refreshRate = 60;
 			fullScreen = false;
 			showCursor = true;
+			pending = null;
 		}
 
 		static Screen() { ResetDefaults(); }

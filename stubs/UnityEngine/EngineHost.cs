@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<(Object obj, double due)> pendingDestroys = new List<(Object, double)>();
-		internal static double time, realtime;
+		internal static double time, realtime, fixedTime;
 		static bool inStep, inEndOfFrame;
 		static GameObject mouseOver, lastOver, pressed;
 
@@ -30,7 +30,7 @@ namespace UnityEngine
 		{
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.compDestroyed = true; }
 			objects.Clear(); routines.Clear(); pendingDestroys.Clear();
-			time = realtime = 0;
+			time = realtime = fixedTime = 0;
 			Time.frameCount = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			Input.Reset();
 			mouseOver = lastOver = pressed = null;
@@ -40,8 +40,10 @@ namespace UnityEngine
 			HostServices.Reset();
 		}
 
-		/// <summary>One frame: time, Start, FixedUpdate, mouse messages, Update, coroutines, animations, LateUpdate,
-		/// the OnGUI passes, end-of-frame coroutines, destroys that are due; then the frame's input flags clear.</summary>
+		/// <summary>One frame: time, Start, FixedUpdate once per fixed step (Time.fixedDeltaTime) of game time the frame
+		/// completes (none on some frames when they are shorter), mouse messages, Update, coroutines, animations, LateUpdate,
+		/// the OnGUI passes, end-of-frame coroutines, destroys that are due, a resolution set this frame; then the frame's
+		/// input flags clear.</summary>
 		public static void Step(float deltaTime = 0.02f)
 		{
 			inStep = true;
@@ -50,7 +52,8 @@ namespace UnityEngine
 			time += Time.deltaTime;
 			realtime += deltaTime;
 			StartPending();
-			foreach (var m in Live()) if (m.started && Runs(m)) Call(m, "FixedUpdate");
+			for (; Time.fixedDeltaTime > 0 && fixedTime + Time.fixedDeltaTime <= time + 1e-5; fixedTime += Time.fixedDeltaTime)
+				foreach (var m in Live()) if (m.started && Runs(m)) Call(m, "FixedUpdate");
 			MouseMessages();
 			StartPending();
 			foreach (var m in Live()) if (m.started && Runs(m)) Call(m, "Update");
@@ -73,6 +76,7 @@ namespace UnityEngine
 			var due = pendingDestroys.Where(d => d.due <= time + 1e-5).ToList();
 			pendingDestroys.RemoveAll(d => d.due <= time + 1e-5);
 			foreach (var d in due) DestroyNow(d.obj);
+			Screen.ApplyResolution();
 			Input.EndFrame();
 			inStep = false;
 		}
