@@ -43,7 +43,8 @@ public class CustomMouse : MonoBehaviour
 		StartCoroutine("FlagButton");
 	}
 	
-	void FixedUpdate ()
+	// Every frame, so that no mouse click is missed between physics steps.
+	void Update ()
 	{
  				
 		if(bCustomMouse == true)
@@ -80,6 +81,10 @@ public class CustomMouse : MonoBehaviour
 						
 				   	}
 				}
+				else
+				{
+					normalMouse.gameObject.renderer.material.SetTexture("_MainTex",NormalTexture);
+				}
 			}
 			else if(Physics.Raycast(ray, out hit) && bOnFocus)
 			{
@@ -88,6 +93,10 @@ public class CustomMouse : MonoBehaviour
 				if(hit.collider.tag == "Slugball")
 				{
 					normalMouse.gameObject.renderer.material.SetTexture("_MainTex", HighlightTexture);
+				}
+				else
+				{
+					normalMouse.gameObject.renderer.material.SetTexture("_MainTex",NormalTexture);
 				}
 			}
 			else

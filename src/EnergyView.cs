@@ -111,14 +111,14 @@ public class EnergyView : MonoBehaviour
 			if(textCount < activeProfile.slugenergy)
 			{
 				// Lerps toward energy + 1 and takes the floor, so the number reaches the target
-				// before t gets to 1. Falling values use the same formula.
+				// before t gets to 1. Falling values lerp toward the energy itself for the same end.
 				animEnergy = Mathf.Lerp(oldIntEnergy, (activeProfile.slugenergy + 1.0f), t / 1f);
 				textCount = (int)Mathf.Floor(animEnergy);
 			}
 			
 			if(textCount > activeProfile.slugenergy)
 			{
-				animEnergy = Mathf.Lerp(oldIntEnergy, (activeProfile.slugenergy + 1.0f), t / 1f);
+				animEnergy = Mathf.Lerp(oldIntEnergy, activeProfile.slugenergy, t / 1f);
 				textCount = (int)Mathf.Floor(animEnergy);
 			}
 			

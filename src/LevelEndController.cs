@@ -129,6 +129,8 @@ public class LevelEndController : MonoBehaviour {
 	public void StopPlaying() {
 		
 		StopCoroutine("Play");
+		// Play ends early, so normal speed comes back as at its end.
+		bPlaying = false;
 		
 	}
 	
@@ -274,9 +276,9 @@ public class LevelEndController : MonoBehaviour {
 			
 			iTween.moveTo(Number, 0.25f, 2.5f, new Vector3(22.8f,4.7f,50));
 					
-			// Runs only once per profile, for 130 <= TotalEnergy < 200. It needs a non-null
-			// activProfile and profileManager, and it saves the profile before setting Won=1.
-			if(TotalEnergy >= 130 && !activProfile.wasBetaGeneral && TotalEnergy < 200) {
+			// Runs only once per profile, for 130 <= TotalEnergy < 200. The debug trigger has no
+			// profile and skips it; otherwise it saves the profile before setting Won=1.
+			if(TotalEnergy >= 130 && activProfile != null && !activProfile.wasBetaGeneral && TotalEnergy < 200) {
 				
 				activProfile.wasBetaGeneral = true;
 				profileManager.SaveActiveProfile();

@@ -12,10 +12,10 @@ public class MouseCollider : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Places this object under the cursor 10 units in front of the main camera, then casts a
-		// ray straight down and logs what it hits.
+		// Places this object under the cursor mouseDepth units in front of the main camera, then
+		// casts a ray straight down and logs what it hits.
 		Vector3 mousePos = Input.mousePosition;
-		Vector3 mousePoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, 10.0F));
+		Vector3 mousePoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, mouseDepth));
 		
 		transform.position = mousePoint;
 		

@@ -148,8 +148,7 @@ public class ShapeMatrixes : MonoBehaviour {
 		X.Matrix.m11 = 1;
 		X.Matrix.m20 = 1;
 		X.Matrix.m22 = 1;
-		// The count of 7 differs from the five cells set in the matrix.
-		X.SlugballsQuantity = 7;
+		X.SlugballsQuantity = 5;
 		X.Type = ShapeType.X;
 		ShapesList.Add(X);
 		
@@ -171,7 +170,7 @@ public class ShapeMatrixes : MonoBehaviour {
 		Rhomb.Matrix.m10 = 1;
 		Rhomb.Matrix.m12 = 1;
 		Rhomb.Matrix.m21 = 1;
-		Rhomb.SlugballsQuantity = 5;
+		Rhomb.SlugballsQuantity = 4;
 		Rhomb.Type = ShapeType.RHOMB;
 		ShapesList.Add(Rhomb);
 		

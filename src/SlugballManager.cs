@@ -1142,10 +1142,9 @@ public partial class SlugballManager : MonoBehaviour
     {
         foreach (DrawnShape drawnSlugball in this.drawnSlugballList) {
             foreach (Slugball slugball in drawnSlugball.drawnSlugballs) {
-                if (currentSlugball != slugball) {
-                    return false;
+                if (currentSlugball == slugball) {
+                    return true;
                 }
-                return true;
             }
         }
         return false;

@@ -23,7 +23,11 @@ public class Timer : MonoBehaviour
 
     private void Start()
     {
-        clock = new Clock();
+        // A clock that StartTimer or SetTimer made before Start is kept.
+        if (clock == null)
+        {
+            clock = new Clock();
+        }
     }
 
     /// <summary>
@@ -57,7 +61,7 @@ public class Timer : MonoBehaviour
 
     public void SetTimer(int minutes, int seconds)
     {
-        clock.Set(0, 0);
+        clock.Set(minutes, seconds);
         StartTimer();
     }
 

@@ -94,6 +94,8 @@ public class LevelTests : GameTest
 		// Every entry that Rotate makes is the entry before it turned clockwise.
 		foreach (int i in new[] { 7, 9, 11, 12, 13, 23, 24, 25, 27, 28, 29, 31, 32, 33 })
 			Assert.Equal(TurnedClockwise(((Shape)list[i - 1]).Matrix), Cells(((Shape)list[i]).Matrix));
+		// Each entry counts the balls of its matrix.
+		Assert.All(list.Cast<Shape>(), s => Assert.Equal(Cells(s.Matrix).Split(' ').Length, s.SlugballsQuantity));
 	}
 
 	[Theory]
@@ -244,7 +246,9 @@ public class LevelTests : GameTest
 		EngineHost.Click(null);
 		Assert.False(drawing.active); // not before the flag's 2.5 s
 		EngineHost.Run(2.5f);
-		EngineHost.Click(null);
+		// A click at 100 frames a second, on a frame without a physics step.
+		EngineHost.SetMouseButton(0, true); EngineHost.Step(0.01f);
+		EngineHost.SetMouseButton(0, false); EngineHost.Step(0.01f);
 		Assert.True(drawing.active);
 	}
 

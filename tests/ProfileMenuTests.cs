@@ -449,5 +449,9 @@ public class ProfileMenuTests : GameTest
 		EngineHost.Run(2.5f);
 		Assert.Equal("60", v.EnergyIs.text);
 		Assert.Equal(bar(60), v.renderer.material.GetFloat("_Progress"), 4);
+		v.SetNewEnergy(50);                                 // falling energy counts down to it
+		v.PlayEnergyAnimation(true);
+		EngineHost.Run(4.5f);
+		Assert.Equal("50", v.EnergyIs.text);
 	}
 }

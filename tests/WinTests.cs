@@ -218,6 +218,20 @@ public class WinTests : GameTest
 		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
+	[Fact]
+	public void StoppingTheSpedUpWinSequenceRestoresNormalSpeed()
+	{
+		BuildLevel();
+		EngineHost.Step();
+		levelEnd.StartPlaying(10, 10, profiles, profiles.getActiveProfile());
+		Key(KeyCode.Escape);
+		Assert.Equal(4f, Time.timeScale);
+		levelEnd.StopPlaying();
+		EngineHost.Step();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.02f, Time.fixedDeltaTime);
+	}
+
 	[Theory]
 	[InlineData(0, 0, 10)]
 	[InlineData(0, 1, 15)]
@@ -276,6 +290,9 @@ public class WinTests : GameTest
 		timer.StopTimer();
 		EngineHost.Run(1f);
 		Assert.Equal(2, timer.getTime());
+		timer.SetTimer(1, 15);
+		EngineHost.Run(1.5f);
+		Assert.Equal("01:16", timer.getTimeFormated());
 
 		// Escape now opens ShowButton's menu and InGameMenu's, whose Exit leaves the level.
 		Key(KeyCode.Escape);
