@@ -52,6 +52,7 @@ public class BringInPanel : MonoBehaviour {
 		Delete.SetState((int)UIButton.CONTROL_STATE.NORMAL);
 		Delete.controlIsEnabled = true;
 		DeleteText.renderer.material = BoB_Green;
+		bDeleting = false;
 	}
 
 	void ActivateGUICam()

@@ -33,12 +33,11 @@ public class CameraTests : MonoBehaviour
 		{
 			case "1":
 				// Pressing the same key twice in a row does nothing, so one pan cannot be started
-				// twice.
-				if(input == sAlreadyPressed){ break; }
+				// twice; before 2 or 3 has panned there is no pan to run back.
+				if(input == sAlreadyPressed || sCameraIs == string.Empty){ break; }
 				sAlreadyPressed = input;
 		
-				// Plays at speed -1 from the end, so the last pan runs back to its start. Before 2
-				// or 3 is pressed, sCameraIs is empty and the clip name is just "menu_pan_".
+				// Plays at speed -1 from the end, so the last pan runs back to its start.
 				animation["menu_pan_" + sCameraIs].speed = -1f;
 				// Uses the right clip's length for both directions, so the left and right clips
 				// are meant to be the same length.

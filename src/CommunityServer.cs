@@ -175,7 +175,18 @@ public class CommunityServer: ScriptableObject
     // this method is called from the CommunityServerHelper when the server communication is done
     public void ServerCommunicationFinished(GameObject obj, string data, ServerParams Params)
     {
-        ParseJasonData(data);
+        // An unreachable server, an error answer or an unexpected body gives the empty result
+        // (status -1, no IDs, info or data), so the callback still runs and the helper goes.
+        try
+        {
+            ParseJasonData(data);
+        }
+        catch (Exception)
+        {
+            ServerResultType type = sresult.type;
+            sresult = new ServerResult();
+            sresult.type = type;
+        }
 
         // accountcreation
         if (sresult.type == ServerResultType.ACCOUNT)

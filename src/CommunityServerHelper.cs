@@ -16,7 +16,7 @@ public class CommunityServerHelper : MonoBehaviour
 
     IEnumerator cGET(ServerParams Params, dServerCommunicationFinished func, string url) 
     {
-        WWW w = new WWW(url);
+        using WWW w = new WWW(url);
 
         yield return w;
 
@@ -27,7 +27,7 @@ public class CommunityServerHelper : MonoBehaviour
 
     IEnumerator cPOST(ServerParams Params, dServerCommunicationFinished func, string url, WWWForm form)
     {
-        WWW w = new WWW(url, form);
+        using WWW w = new WWW(url, form);
 
         yield return w;
 

@@ -101,6 +101,11 @@ public class CommunityServerTest : MonoBehaviour
 
     public void LevelListResult(String[] ids)
     {
+        if (ids == null)
+        {
+            message = message + "LevelIDs: no answer";
+            return;
+        }
         message = message + "LevelIDs[" + ids.Length + "]:";
         foreach(String id in ids)
         {
@@ -110,6 +115,11 @@ public class CommunityServerTest : MonoBehaviour
 
     public void LevelInfoResult(LevelInfo info)
     {
+        if (info.thumbnail == null)
+        {
+            message = message + "LevelInfo: no answer";
+            return;
+        }
         message = message + "LevelInfo: name: " + info.name + " description: " + info.description + " author: " + 
                                      info.username + " energy: " + info.energy + " rating: " + info.rating +
                                      " downloads: " + info.downloads;
@@ -124,6 +134,11 @@ public class CommunityServerTest : MonoBehaviour
 
     public void LevelDataResult(byte[] data)
     {
+        if (data == null)
+        {
+            message = message + "Level data: no answer";
+            return;
+        }
         // write testlevel
         FileStream TestLevel = new FileStream("TestLevel.qbl", FileMode.Create);
         BinaryWriter Level = new BinaryWriter(TestLevel);

@@ -32,6 +32,11 @@ public class Credits : MonoBehaviour {
 	{
 		if(!bAssetsLoaded)
 		{
+			// Called again while the files load, it leaves playing to the running loader.
+			if(credits != null)
+			{
+				return;
+			}
 			string path = System.IO.Path.Combine(Directory.GetCurrentDirectory()+"/", "Credits");
 			
 			try

@@ -569,10 +569,14 @@ public class OptionsMenu : MonoBehaviour {
 				PlayerPrefs.SetInt("Screenmanager Resolution Width", tempRes.width);
 				
 				Screen.SetResolution(tempRes.width, tempRes.height, isFullscreen, tempRes.refreshRate);
+				bool appliedFullscreen = isFullscreen;
 				
 				// Init re-reads the list and stored values so the "old" fields match what was just
-				// applied and the Accept button hides again.
+				// applied and the Accept button hides again. The mode switches at the end of the
+				// frame, so Screen.fullScreen still reads the old mode and the applied one is kept.
 				Init();
+				isFullscreen = appliedFullscreen;
+				oldisFullscreen = appliedFullscreen;
 			}
 		}
 

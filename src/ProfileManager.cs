@@ -136,6 +136,17 @@ public class ProfileManager : MonoBehaviour {
 		PlayerPrefs.SetString("LastProfile", p.name);
 	}
 
+	/// <summary>
+	/// Forgets a deleted profile, which is then no longer active; the caller deletes its file.
+	/// </summary>
+	public void RemoveProfile(string name){
+		Profile p = getProfile(name);
+		profiles.Remove(p);
+		if(activeProfile == p){
+			activeProfile = null;
+		}
+	}
+
 	public Profile getProfile(string name){
 		foreach(Profile p in profiles){
 			if(p.name == name){

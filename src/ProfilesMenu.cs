@@ -336,11 +336,18 @@ public class ProfilesMenu : MonoBehaviour
 			profileScroll.SetSelectedItem(0);
 		}
 		profileScroll.RemoveItem(selectedItem, true);
-		OnSelectProfile();
+		// With the last profile deleted no row is left to select.
+		if (profileScroll.SelectedItem != null)
+		{
+			OnSelectProfile();
+		}
 		// The file is deleted after the list change, using the removed item's Data as the file
 		// name under the relative Profiles folder.
 		File.Delete("Profiles/" + selectedItem.Data + ".profile");
 		Debug.Log("Profiles/" + selectedItem.Data + ".profile");
+		// The name goes from the manager and the duplicate check too, so it can be created again.
+		profileManager.RemoveProfile(selectedItem.Data.ToString());
+		Profiles = (string[])profileManager.getProfileNames().ToArray(typeof(string));
 		brinInPanelCtrl.HideYesNo();
 	}
 

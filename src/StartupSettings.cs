@@ -94,7 +94,7 @@ public class StartupSettings : MonoBehaviour {
 			// size is in the list.
 			int i = Screen.resolutions.Length-1;
 			bool found = false;
-			for(;i>0;i--){
+			for(;i>=0;i--){
 				if(ResolutionSupported(Screen.resolutions[i])){
 					PlayerPrefs.SetInt("Width", Screen.resolutions[i].width);
 					PlayerPrefs.SetInt("Height", Screen.resolutions[i].height);

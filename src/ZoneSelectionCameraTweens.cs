@@ -34,9 +34,12 @@ public class ZoneSelectionCameraTweens : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(started){
-		// Update watches only the first iTween component, so with rotate and move both running,
-		// the end can be seen before both finish.
+		// With rotate and move both running, a tween still in progress is watched, so the end is
+		// seen only once both finish.
 		iTween isFading = (iTween) gameObject.GetComponent(typeof(iTween));
+		foreach(iTween tween in gameObject.GetComponents(typeof(iTween))){
+			if(tween.inProgress) isFading = tween;
+		}
 			if(isFading != null){
 				// If no iTween is found, started stays true and the check runs again next frame.
 				if(!isFading.inProgress){

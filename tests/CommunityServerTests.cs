@@ -72,6 +72,8 @@ public class CommunityServerTests : GameTest
 		EngineHost.Hosts["http://community.example:3000"] = address;
 		CommunityServerTest screen = new GameObject("Screen").AddComponent<CommunityServerTest>();
 		EngineHost.Step();
+		EngineHost.ClickGUI(20, 225); // get level data of no level: the shipped test level stays
+		Until(() => Field<string>(screen, "message").Contains("Level data: no answer"));
 		EngineHost.ClickGUI(62, 63); // the level name field
 		EngineHost.TypeText("Cave");
 		EngineHost.Step();
@@ -120,6 +122,19 @@ public class CommunityServerTests : GameTest
 		Data("2"); Data("2"); Data("3");
 		Rate("1", 3, token); Rate("2", 1, token); Rate("3", 5, token);
 		Assert.Equal(ids.Split(' '), List(filter));
+	}
+
+	[Fact]
+	public void AnErrorOrNoAnswerStillCallsBackWithTheEmptyResult()
+	{
+		Assert.Null(Data("7"));
+		LevelInfo info = Info("7");
+		Assert.Equal(("", null), (info.name, info.thumbnail));
+		CommunityServerStub.Stop();
+		AccountResult a = Account("ann");
+		Assert.Equal((-1, ""), (a.status, a.userID));
+		Assert.Null(List(LevelFilter.ALL));
+		Assert.Empty(GameObject.FindObjectsOfType(typeof(CommunityServerHelper)));
 	}
 
 	[Fact]

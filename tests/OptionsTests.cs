@@ -125,6 +125,7 @@ public class OptionsTests : GameTest
 		Assert.True(Screen.fullScreen);
 		Click(300, 420);                                    // Accept
 		Assert.False(Screen.fullScreen);
+		Assert.False(Field<bool>(options, "isFullscreen")); // the checkbox keeps the applied mode
 		Assert.Equal(0, PlayerPrefs.GetInt("Fullscreen"));
 
 		Click(300, 480);                                    // Back

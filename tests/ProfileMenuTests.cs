@@ -206,6 +206,7 @@ public class ProfileMenuTests : GameTest
 		Assert.False(File.Exists("Profiles/Carl.profile"));
 		Assert.Equal(new[] { "Anna", "Dora" }, Rows().OrderBy(n => n));
 		Assert.Equal("Anna", pm.getActiveProfile().name);
+		Assert.Null(pm.getProfile("Carl"));
 		EngineHost.Click(cont);
 		EngineHost.Run(1.6f);
 		Assert.True(zoneCam.active);
@@ -214,6 +215,25 @@ public class ProfileMenuTests : GameTest
 		Assert.Equal("30", energy.EnergyIs.text);
 		Assert.False(menu.gameObject.active);
 		Assert.Contains("Version: 1.2", File.ReadAllLines(BetaLogFile("Anna")));
+	}
+
+	[Fact]
+	public void DeletingTheOnlyProfileLetsItsNameBeCreatedAgain()
+	{
+		WriteProfile("Anna", 30, false);
+		BuildMenu();
+		OpenProfiles();
+		EngineHost.Click(del);
+		EngineHost.Click(yes);
+		Assert.False(File.Exists("Profiles/Anna.profile"));
+		Assert.Empty(Rows());
+		Assert.Null(pm.getActiveProfile());
+		EngineHost.Click(field.gameObject);
+		Type("Anna");
+		EngineHost.Click(create);
+		Assert.Equal(new[] { "Anna" }, Rows());
+		Assert.Equal(0, pm.getActiveProfile().slugenergy);
+		Assert.True(File.Exists("Profiles/Anna.profile"));
 	}
 
 	[Theory]

@@ -3,7 +3,7 @@
 // background (GET, or POST of the form's fields as application/x-www-form-urlencoded) and is done
 // when the answer is in (a failed request gives no bytes); EngineHost.Hosts can point a name at
 // this machine. A coroutine that yields a WWW waits until it is done (IYieldWait). The texture,
-// audioClip and movie are made from the loaded bytes and named after the file.
+// audioClip and movie are made from the loaded bytes and named after the file; Dispose lets the bytes go.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -27,12 +27,12 @@ namespace UnityEngine
 		internal byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
 	}
 
-	public sealed class WWW : IYieldWait
+	public sealed class WWW : IYieldWait, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 
 		readonly string url;
-		readonly Task<byte[]> request;
+		Task<byte[]> request;
 		byte[] body;
 
 		public WWW(string url)
@@ -81,6 +81,13 @@ namespace UnityEngine
 			{
 				return null;
 			}
+		}
+
+		/// <summary>Lets the loaded bytes go: what is read after it is empty.</summary>
+		public void Dispose()
+		{
+			request = null;
+			body = null;
 		}
 
 		bool IYieldWait.IsDone { get { return request == null || request.IsCompleted; } }
