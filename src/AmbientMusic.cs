@@ -58,6 +58,11 @@ public class AmbientMusic : MonoBehaviour {
 	private int firstStartTime_Flute_Random_Min =	-10; // Seconds
 	private int firstStartTime_Flute_Random_Max =	-10; // Seconds
 
+	/// <summary>
+	/// The music folder as GetFilesOfFolder resolves it; Settings.ini is read from there.
+	/// </summary>
+	private string musicFolderPath;
+
 	private bool firstStart_FX = true;
 	private bool firstStart_Guitar = true;
 	private bool firstStart_Flute = true;
@@ -74,8 +79,8 @@ public class AmbientMusic : MonoBehaviour {
 		{
 			StartCoroutine(LoadMusic(padFiles[0], padLooped));
 		}
-		// Settings are read after the file lists, so a missing or unreadable Settings.ini throws
-		// and leaves the timestamps below unset.
+		// Settings are read after the file lists, which resolve the music folder, so a missing or
+		// unreadable Settings.ini throws and leaves the timestamps below unset.
 		getSettingsFromFile();
 
 		// Every delay counts from this moment, not from when the first clip finishes loading.
@@ -91,8 +96,8 @@ public class AmbientMusic : MonoBehaviour {
 	/// </summary>
 	private void getSettingsFromFile()
 	{
-		string path = PlayerPrefs.GetString("MusicFolder")+"/Settings.ini";
-		StreamReader file = new StreamReader(path); // Load Settings.ini
+		string path = musicFolderPath+"/Settings.ini";
+		using StreamReader file = new StreamReader(path); // Load Settings.ini, closed also when parsing throws
 		string line = string.Empty;
 		while(file.Peek() >= 0) // For each line
 		{
@@ -337,12 +342,14 @@ public class AmbientMusic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Replaces whatever clip the source holds and starts it once loading ends.
+	/// Replaces whatever clip the source holds, destroying it, and starts the new one once loading
+	/// ends; the loader is disposed.
 	/// </summary>
 	private	IEnumerator LoadMusic(string file, AudioSource source)
 	{
-		WWW w_loadFX_ogg = new WWW ("file:///"+file);
+		using WWW w_loadFX_ogg = new WWW ("file:///"+file);
 		yield return w_loadFX_ogg;
+		if(source.clip != null) Destroy(source.clip);
 		source.clip = w_loadFX_ogg.audioClip;
 		source.Play ();
 	}
@@ -371,6 +378,7 @@ public class AmbientMusic : MonoBehaviour {
 			}
 		}
 		string folder = PlayerPrefs.GetString ("MusicFolder");
+		musicFolderPath = dataPath+folder;
 		if(subfolder!=string.Empty)
 			folder = folder +"/"+ subfolder;
 		string[] files = Directory.GetFiles(dataPath+folder, "*.ogg");

@@ -27,7 +27,7 @@ public class MenuMusicManagerCheck : MonoBehaviour {
 		all = lines.Length / 12;
 		
 		//open source file
-		System.IO.StreamReader sourceIN = new System.IO.StreamReader("LogFile_base.log");
+		using System.IO.StreamReader sourceIN = new System.IO.StreamReader("LogFile_base.log");
 		
 		while(sourceIN.Peek() >= 0) {
 			string input0 = sourceIN.ReadLine();

@@ -136,7 +136,7 @@ public class TutorialAnimation : MonoBehaviour {
         if (!as_FX[5].isPlaying)
             as_FX[5].Play(); 
 		Destroy(gTaskTextInst);
-		gTaskText.SetActiveRecursively(false);
+		gTaskTextInst.SetActiveRecursively(false);
 		iTween.scaleTo(gTaskInst,SlugballFadeOut,null,new Vector3(1.5f,1.5f,1.5f));
 		iTween.fadeTo(gTaskInst,SlugballFadeOut,0.1f,0);
 		yield return new WaitForSeconds(SlugballFadeOut);
@@ -272,6 +272,9 @@ public class TutorialAnimation : MonoBehaviour {
         // Play is halted before the instances are destroyed so that no later stage runs after
         // teardown. Every stage's fields are listed, including stages not reached yet.
         StopCoroutine("Play");
+        // As at the end of Play: the saved music volume goes back, and time runs again after Pause.
+        musicManager.volume = lastMusicVolume;
+        Time.timeScale=1;
 		Destroy(gSlugballInst);
 		Destroy(gSlugballTextInst);
 		Destroy(gYouInst);

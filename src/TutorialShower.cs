@@ -75,6 +75,11 @@ public class TutorialShower : MonoBehaviour {
 			SchildPosition.width = Screen.width * schildPosition.width / 100f;
 			SchildPosition.height = SchildPosition.width / factor;
 		}
+		if(!useSizeUniform && !useSizeAsPercentage)
+		{
+			SchildPosition.width = schildPosition.width;
+			SchildPosition.height = schildPosition.height;
+		}
 		// x and y are only set here. schildPosition.x and y are never read, so without special
 		// alignment the panel keeps its earlier position.
 		if(hasSpecialAlignment)
@@ -127,7 +132,7 @@ public class TutorialShower : MonoBehaviour {
 	/// <summary>
 	/// Each tag line is followed by one value line. Pictures and movies load asynchronously and
 	/// appear on later frames. staticTitle is not reset, so a page without &lt;Title&gt; keeps the
-	/// previous title.
+	/// previous title. The page before goes first, with any of its loads still running.
 	/// </summary>
 	void LoadTutorialFile(string tutorialFile)
 	{
@@ -135,6 +140,8 @@ public class TutorialShower : MonoBehaviour {
 		if(tutorialFile!=string.Empty)
 		{
 			string tempString;
+			Cleanup();
+			StopAllCoroutines();
 			staticText = string.Empty;
 			staticPicture = null;
 			nextFile = string.Empty;
@@ -266,7 +273,7 @@ public class TutorialShower : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only the current picture and movie are destroyed here.
+	/// The current picture and movie are destroyed, and the movie's sound stops.
 	/// </summary>
 	void Cleanup()
 	{
@@ -274,6 +281,7 @@ public class TutorialShower : MonoBehaviour {
 		if(movie != null) Destroy(movie);
 		staticPicture = null;
 		movie = null;
+		audio.Stop();
 	}
 	
 	IEnumerator LoadPicture(string file)

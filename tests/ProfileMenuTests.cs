@@ -396,6 +396,20 @@ public class ProfileMenuTests : GameTest
 	}
 
 	[Fact]
+	public void StoppingAPausedIntroLetsTimeRunAgain()
+	{
+		WriteProfile("Dora", 0, true);
+		BuildMenu();
+		OpenProfiles();
+		EngineHost.Click(cont);
+		EngineHost.Run(1.7f);
+		intro.Pause();
+		intro.Stop();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(close.active);
+	}
+
+	[Fact]
 	public void CreditsShowThePicturesOfTheCreditsFolderInTurn()
 	{
 		BuildMenu();

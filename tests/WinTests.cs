@@ -348,6 +348,21 @@ public class WinTests : GameTest
 		}
 	}
 
+	[Fact]
+	public void OkOnAMoviePageStopsTheMoviesSound()
+	{
+		Profiles("Tester");
+		File.WriteAllText("Tutorials/Movie.txt", "<Movie>\nMovie.ogv\n");
+		File.WriteAllBytes("Tutorials/Movie.ogv", new byte[32000]);
+		PlayerPrefs.SetString("Tutorial", "Tutorials/Movie.txt");
+		var shower = Make<TutorialShower>(t => { t.useSizeAsPercentage = true; t.schildPosition = new Rect(0, 0, 50, 50); t.isPreloaderFinished = true; });
+		EngineHost.Steps(2);
+		Assert.True(shower.audio.isPlaying);
+		EngineHost.ClickGUI(420, 360); // OK
+		Assert.False(shower.showsTutorial());
+		Assert.False(shower.audio.isPlaying);
+	}
+
 	[Theory]
 	[InlineData("TUTORIAL")]
 	[InlineData("WALD")]
@@ -458,6 +473,7 @@ public class WinTests : GameTest
 		Assert.Same(guitar, music.Guitar.clip);
 		EngineHost.Run(0.5f);
 		Assert.NotSame(guitar, music.Guitar.clip);
+		Assert.False(guitar);                      // the clip it replaced is destroyed
 		Assert.True(music.Guitar.isPlaying);
 		EngineHost.Run(15f);
 		Assert.NotSame(fx, music.FX.clip);

@@ -236,6 +236,10 @@ namespace UnityEngine
 		{
 			foreach (var c in EngineHost.routines.ToArray()) if (ReferenceEquals(c.owner, this) && c.methodName == methodName) EngineHost.StopRoutine(c);
 		}
+		public void StopAllCoroutines()
+		{
+			foreach (var c in EngineHost.routines.ToArray()) if (ReferenceEquals(c.owner, this)) EngineHost.StopRoutine(c);
+		}
 	}
 
 	public class ScriptableObject : Object
