@@ -30,48 +30,28 @@ public class Key
 	/// </summary>
 	public byte encode(byte b)
 	{
-		int num = b;
-		bool flag = false;
-		foreach (ManuelChiffre manuelChiffre in this.manuelChiffre)
+		foreach (ManuelChiffre pair in manuelChiffre)
 		{
-			if (manuelChiffre.K == num)
+			if (pair.K == b)
 			{
-				flag = true;
-				byte result = (byte)manuelChiffre.C;
-				return result;
+				return (byte)pair.C;
 			}
 		}
-		if (!flag)
-		{
-			int num2 = aHochbModn(num, e, N);
-			byte result = (byte)num2;
-			return result;
-		}
-		return 0;
+		return (byte)aHochbModn(b, e, N);
 	}
 
 	public byte decode(byte b)
 	{
-		int num = b;
-		bool flag = false;
-		foreach (ManuelChiffre manuelChiffre in this.manuelChiffre)
+		foreach (ManuelChiffre pair in manuelChiffre)
 		{
 			// Matches on C, so every C in the table must be unique and must not be a value the
 			// power formula also produces.
-			if (manuelChiffre.C == num)
+			if (pair.C == b)
 			{
-				flag = true;
-				byte result = (byte)manuelChiffre.K;
-				return result;
+				return (byte)pair.K;
 			}
 		}
-		if (!flag)
-		{
-			int num2 = aHochbModn(num, d, N);
-			byte result = (byte)num2;
-			return result;
-		}
-		return 0;
+		return (byte)aHochbModn(b, d, N);
 	}
 
 	/// <summary>
@@ -79,17 +59,17 @@ public class Key
 	/// </summary>
 	public int aHochbModn(int a, int b, int n)
 	{
-		int num = 1;
-		int num2 = a;
+		int result = 1;
+		int power = a;
 		for (int i = b; i > 0; i = DIV2(i))
 		{
 			if (i % 2 == 1)
 			{
-				num = num * num2 % n;
+				result = result * power % n;
 			}
-			num2 = num2 * num2 % n;
+			power = power * power % n;
 		}
-		return num;
+		return result;
 	}
 
 	public int DIV2(int b)
@@ -110,69 +90,57 @@ public class RSA : MonoBehaviour
 	{
 		// The key depends only on the byte position, so Encode and Decode pick the same key for
 		// the same index; result is 0..keys.Length-1.
-		float f = (float)(i * 10) * Mathf.Sin(i * 7 + 24) * (Mathf.Sin(i * 7 - 13) * (float)i - (float)(i * i) * Mathf.Cos(i * 7 - 13) + (float)(i * i * i) * Mathf.Tan(i * 7 - 13));
+		float f = i * 10 * Mathf.Sin(i * 7 + 24) * (Mathf.Sin(i * 7 - 13) * i - i * i * Mathf.Cos(i * 7 - 13) + i * i * i * Mathf.Tan(i * 7 - 13));
 		// The engine's runtime made a float outside the int range int.MinValue; .NET clamps it, and Abs(1 + int.MaxValue) throws.
-		int num = Mathf.Abs(1 + (f > -2147483648f && f < 2147483648f ? (int)f : int.MinValue)) % keys.Length;
-		return keys[num];
+		int index = Mathf.Abs(1 + (f > -2147483648f && f < 2147483648f ? (int)f : int.MinValue)) % keys.Length;
+		return keys[index];
 	}
 
 	public byte[] Encode(byte[] KText)
 	{
-		ArrayList arrayList = new ArrayList();
-		int num = 0;
-		byte[] kText = KText;
-		foreach (byte b in kText)
+		ArrayList bytes = new ArrayList();
+		int index = 0;
+		foreach (byte b in KText)
 		{
-			Key key = ChooseKey(num);
-			byte b2 = key.encode(b);
-			arrayList.Add(b2);
-			num++;
+			Key key = ChooseKey(index);
+			bytes.Add(key.encode(b));
+			index++;
 		}
-		return (byte[])arrayList.ToArray(typeof(byte));
+		return (byte[])bytes.ToArray(typeof(byte));
 	}
 
 	public byte[] EncodeWithKey(byte[] KText, int ikey)
 	{
-		ArrayList arrayList = new ArrayList();
-		int num = 0;
-		byte[] kText = KText;
-		foreach (byte b in kText)
+		ArrayList bytes = new ArrayList();
+		foreach (byte b in KText)
 		{
 			Key key = keys[ikey];
-			byte b2 = key.encode(b);
-			arrayList.Add(b2);
-			num++;
+			bytes.Add(key.encode(b));
 		}
-		return (byte[])arrayList.ToArray(typeof(byte));
+		return (byte[])bytes.ToArray(typeof(byte));
 	}
 
 	public byte[] Decode(byte[] CText)
 	{
-		ArrayList arrayList = new ArrayList();
-		int num = 0;
-		byte[] cText = CText;
-		foreach (byte b in cText)
+		ArrayList bytes = new ArrayList();
+		int index = 0;
+		foreach (byte b in CText)
 		{
-			Key key = ChooseKey(num);
-			byte b2 = key.decode(b);
-			arrayList.Add(b2);
-			num++;
+			Key key = ChooseKey(index);
+			bytes.Add(key.decode(b));
+			index++;
 		}
-		return (byte[])arrayList.ToArray(typeof(byte));
+		return (byte[])bytes.ToArray(typeof(byte));
 	}
 
 	public byte[] DecodeWithKey(byte[] CText, int ikey)
 	{
-		ArrayList arrayList = new ArrayList();
-		int num = 0;
-		byte[] cText = CText;
-		foreach (byte b in cText)
+		ArrayList bytes = new ArrayList();
+		foreach (byte b in CText)
 		{
 			Key key = keys[ikey];
-			byte b2 = key.decode(b);
-			arrayList.Add(b2);
-			num++;
+			bytes.Add(key.decode(b));
 		}
-		return (byte[])arrayList.ToArray(typeof(byte));
+		return (byte[])bytes.ToArray(typeof(byte));
 	}
 }
