@@ -97,11 +97,10 @@ public class ProfilesMenu : MonoBehaviour
 		}
 		if (Profiles.Length > 0)
 		{
-			string[] profiles = Profiles;
-			foreach (string text in profiles)
+			foreach (string profile in Profiles)
 			{
-				UIListItem uIListItem = profileScroll.CreateItem(profileItem, text);
-				uIListItem.Data = text;
+				UIListItem item = profileScroll.CreateItem(profileItem, profile);
+				item.Data = profile;
 			}
 			// Selects the first row only visually; the active profile is not changed here,
 			// OnSelectProfile is not called.
@@ -135,13 +134,13 @@ public class ProfilesMenu : MonoBehaviour
 
 	private void SetBetaLog()
 	{
-		GameObject gameObject = GameObject.FindWithTag("ProfileManager");
-		ProfileManager profileManager = (ProfileManager)gameObject.GetComponent(typeof(ProfileManager));
-		GameObject gameObject2 = GameObject.FindWithTag("BetaLog");
+		GameObject profileObject = GameObject.FindWithTag("ProfileManager");
+		ProfileManager profileManager = (ProfileManager)profileObject.GetComponent(typeof(ProfileManager));
+		GameObject betaObject = GameObject.FindWithTag("BetaLog");
 		Profile activeProfile = profileManager.getActiveProfile();
 		if (activeProfile != null)
 		{
-			((BetaLog)gameObject2.GetComponent(typeof(BetaLog))).StartUp(activeProfile.name);
+			((BetaLog)betaObject.GetComponent(typeof(BetaLog))).StartUp(activeProfile.name);
 		}
 	}
 
@@ -151,7 +150,7 @@ public class ProfilesMenu : MonoBehaviour
 	/// </summary>
 	public bool getCleanedString(string inputString)
 	{
-		int num = 0;
+		int signs = 0;
 		foreach (char c in inputString)
 		{
 			// Letters, digits and characters outside these ranges pass; an empty string returns
@@ -159,12 +158,12 @@ public class ProfilesMenu : MonoBehaviour
 			if (c >= ' ' && c <= '/' || (c >= ':' && c <= '@') || (c >= '[' && c <= '`') || (c >= '{' && c <= '~') || c == 'õ')
 			{
 				NoSigns.renderer.material.SetColor("_Color", Color.red);
-				num++;
+				signs++;
 			}
 		}
-		if (num != 0)
+		if (signs != 0)
 		{
-			Debug.LogWarning("The name with lenght of " + inputString.Length + " chars has " + num);
+			Debug.LogWarning("The name with lenght of " + inputString.Length + " chars has " + signs);
 			return true;
 		}
 		return false;
@@ -225,7 +224,6 @@ public class ProfilesMenu : MonoBehaviour
 	{
 		yield return StartCoroutine(cameraAnimationManager.Profile_Intro(FadeType.FROM));
 		BackButton.SetActiveRecursively(true);
-		yield break;
 	}
 
 	private void NewProfileName()
@@ -241,8 +239,8 @@ public class ProfilesMenu : MonoBehaviour
 			NoExist.SetActiveRecursively(false);
 			NoSigns.renderer.material.SetColor("_Color", new Color(112f / 255f, 111f / 255f, 112f / 255f));
 			// Inserts at index 0 so the new profile is the row selected just below.
-			UIListItem uIListItem = profileScroll.CreateItem(profileItem, 0, profileNameTextField.Text);
-			uIListItem.Data = profileNameTextField.Text;
+			UIListItem item = profileScroll.CreateItem(profileItem, 0, profileNameTextField.Text);
+			item.Data = profileNameTextField.Text;
 			namePanel.StartTransition(UIPanelManager.SHOW_MODE.DismissBack);
 			New(profileNameTextField.Text);
 			profileScroll.SetSelectedItem(0);
@@ -262,8 +260,7 @@ public class ProfilesMenu : MonoBehaviour
 			// last character is dropped before the name is checked.
 			if (Application.platform == RuntimePlatform.WindowsPlayer && profileNameTextField.Text.Length > 0)
 			{
-				string text = profileNameTextField.Text.Remove(profileNameTextField.Text.Length - 1, 1);
-				profileNameTextField.Text = text;
+				profileNameTextField.Text = profileNameTextField.Text.Remove(profileNameTextField.Text.Length - 1, 1);
 			}
 			NewProfileName();
 		}
@@ -309,12 +306,10 @@ public class ProfilesMenu : MonoBehaviour
 	private bool CheckForNames(string inputName)
 	{
 		// Comparison ignores case, so "Anna" and "ANNA" count as the same profile.
-		string text = inputName.ToUpper();
-		string[] profiles = Profiles;
-		foreach (string text2 in profiles)
+		string upperName = inputName.ToUpper();
+		foreach (string profile in Profiles)
 		{
-			string value = text2.ToUpper();
-			if (value == text)
+			if (profile.ToUpper() == upperName)
 			{
 				return true;
 			}
@@ -353,10 +348,10 @@ public class ProfilesMenu : MonoBehaviour
 
 	private void Init()
 	{
-		GameObject gameObject = GameObject.FindWithTag("ProfileManager");
-		if (gameObject != null)
+		GameObject profileObject = GameObject.FindWithTag("ProfileManager");
+		if (profileObject != null)
 		{
-			profileManager = (ProfileManager)gameObject.GetComponent(typeof(ProfileManager));
+			profileManager = (ProfileManager)profileObject.GetComponent(typeof(ProfileManager));
 			Profiles = (string[])profileManager.getProfileNames().ToArray(typeof(string));
 		}
 		selectedProfile = 0;
