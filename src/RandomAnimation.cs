@@ -95,16 +95,16 @@ public class RandomAnimation : MonoBehaviour
 			checkedSwitch = true;
 			if (SwitchX && Random.Range(0, 2) == 0)
 			{
-				direction = base.gameObject.transform.localScale.x * -1f;
-				base.gameObject.transform.localScale = new Vector3(base.gameObject.transform.localScale.x * -1f, base.gameObject.transform.localScale.y, base.gameObject.transform.localScale.z);
+				direction = gameObject.transform.localScale.x * -1f;
+				gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x * -1f, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
 			}
 			if (SwitchY && Random.Range(0, 2) == 0)
 			{
-				base.gameObject.transform.localScale = new Vector3(base.gameObject.transform.localScale.x, base.gameObject.transform.localScale.y * -1f, base.gameObject.transform.localScale.z);
+				gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y * -1f, gameObject.transform.localScale.z);
 			}
 			if (SwitchZ && Random.Range(0, 2) == 0)
 			{
-				base.gameObject.transform.localScale = new Vector3(base.gameObject.transform.localScale.x, base.gameObject.transform.localScale.y, base.gameObject.transform.localScale.z * -1f);
+				gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y, gameObject.transform.localScale.z * -1f);
 				checkedSwitch = true;
 			}
 		}
@@ -123,11 +123,11 @@ public class RandomAnimation : MonoBehaviour
 					fSpeed = Random.Range(SpeedMinMax.x, SpeedMinMax.y);
 					if (SwitchX && Random.Range(0, 2) == 0)
 					{
-						base.gameObject.transform.localScale = new Vector3(base.gameObject.transform.localScale.x * -1f, base.gameObject.transform.localScale.y, base.gameObject.transform.localScale.z);
+						gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x * -1f, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
 					}
 					// Positive x scale starts at StartPosition.x and moves toward EndPosition.x; a
 					// mirrored object starts at EndPosition.x and moves back.
-					if (base.gameObject.transform.localScale.x > 0f)
+					if (gameObject.transform.localScale.x > 0f)
 					{
 						parent.transform.position = new Vector3(StartPosition.x, StartPosition.y, Random.Range(RandomZMinMax.x, RandomZMinMax.y));
 					}
@@ -135,7 +135,7 @@ public class RandomAnimation : MonoBehaviour
 					{
 						parent.transform.position = new Vector3(EndPosition.x, StartPosition.y, Random.Range(RandomZMinMax.x, RandomZMinMax.y));
 					}
-					zPos = base.gameObject.transform.localPosition.z;
+					zPos = gameObject.transform.localPosition.z;
 					Bouncing("up");
 				}
 				else
@@ -152,7 +152,7 @@ public class RandomAnimation : MonoBehaviour
 		{
 			if (!bSetPan)
 			{
-				if (base.gameObject.transform.localScale.x > 0f)
+				if (gameObject.transform.localScale.x > 0f)
 				{
 					if (as_Sound != null)
 					{
@@ -171,7 +171,7 @@ public class RandomAnimation : MonoBehaviour
 				{
 					as_Sound.Play();
 				}
-				if (base.gameObject.transform.localScale.x > 0f)
+				if (gameObject.transform.localScale.x > 0f)
 				{
 					offset -= Time.deltaTime;
 					if (as_Sound != null)
@@ -226,15 +226,15 @@ public class RandomAnimation : MonoBehaviour
 		float randX = Random.Range(RandomXMinMax.x, RandomXMinMax.y);
 		float randY = Random.Range(RandomYMinMax.x, RandomYMinMax.y);
 		float randZ = Random.Range(RandomZMinMax.x, RandomZMinMax.y);
-		if (base.gameObject.transform.lossyScale.x > 0f)
+		if (gameObject.transform.lossyScale.x > 0f)
 		{
-			base.transform.position = new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ);
-			iTween.moveTo(base.gameObject, speed, (float?)null, new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ), iTween.EasingType.linear);
+			transform.position = new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ);
+			iTween.moveTo(gameObject, speed, null, new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ), iTween.EasingType.linear);
 		}
 		else
 		{
-			base.transform.position = new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ);
-			iTween.moveTo(base.gameObject, speed, (float?)null, new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ), iTween.EasingType.linear);
+			transform.position = new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ);
+			iTween.moveTo(gameObject, speed, null, new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ), iTween.EasingType.linear);
 		}
 		if (as_Sound != null && !as_Sound.isPlaying)
 		{
@@ -254,25 +254,25 @@ public class RandomAnimation : MonoBehaviour
 
 	private IEnumerator AnimateMovement(GameObject aniObj)
 	{
-		GameObject spawn = (GameObject)Object.Instantiate(aniObj);
+		GameObject spawn = (GameObject)Instantiate(aniObj);
 		// Textures must hold at least 8 entries; index is 0..7.
 		spawn.renderer.material.SetTexture("_MainTex", Textures[Random.Range(0, 8)]);
 		float speed = Random.Range(SpeedMinMax.x, SpeedMinMax.y);
 		float randX = Random.Range(RandomXMinMax.x, RandomXMinMax.y);
 		float randY = Random.Range(RandomYMinMax.x, RandomYMinMax.y);
 		float randZ = Random.Range(RandomZMinMax.x, RandomZMinMax.y);
-		if (base.gameObject.transform.lossyScale.x > 0f)
+		if (gameObject.transform.lossyScale.x > 0f)
 		{
 			spawn.transform.position = new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ);
-			iTween.moveTo(spawn, speed, (float?)null, new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ), iTween.EasingType.linear);
+			iTween.moveTo(spawn, speed, null, new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ), iTween.EasingType.linear);
 		}
 		else
 		{
 			spawn.transform.position = new Vector3(EndPosition.x + randX, EndPosition.y + randY, EndPosition.z + randZ);
-			iTween.moveTo(spawn, speed, (float?)null, new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ), iTween.EasingType.linear);
+			iTween.moveTo(spawn, speed, null, new Vector3(StartPosition.x + randX, StartPosition.y + randY, StartPosition.z + randZ), iTween.EasingType.linear);
 		}
 		yield return new WaitForSeconds(speed);
-		Object.Destroy(spawn);
+		Destroy(spawn);
 		checkedSwitch = false;
 		spawnTime = 0f;
 		time = 0f;
@@ -281,18 +281,17 @@ public class RandomAnimation : MonoBehaviour
 
 	private IEnumerator AnimateUpDown()
 	{
-		int peeng = 0;
+		int textureIndex = 0;
 		float speed = Random.Range(SpeedMinMax.x, SpeedMinMax.y);
 		float stayTime = Random.Range(StayTime.x, StayTime.y);
 		if (bSwitchTextures)
 		{
-			int rnd = Random.Range(0, textures.Length);
-			peeng = rnd;
-			base.gameObject.renderer.material.SetTexture("_MainTex", textures[rnd]);
+			textureIndex = Random.Range(0, textures.Length);
+			gameObject.renderer.material.SetTexture("_MainTex", textures[textureIndex]);
 		}
-		iTween.moveTo(base.gameObject, speed, (float?)null, new Vector3(EndPosition.x, EndPosition.y, EndPosition.z), iTween.EasingType.linear);
+		iTween.moveTo(gameObject, speed, null, new Vector3(EndPosition.x, EndPosition.y, EndPosition.z), iTween.EasingType.linear);
 		// With texture switching, the sound plays only if the chosen texture is not the first one.
-		if (bSwitchTextures && as_Sound != null && !as_Sound.isPlaying && peeng != 0)
+		if (bSwitchTextures && as_Sound != null && !as_Sound.isPlaying && textureIndex != 0)
 		{
 			as_Sound.Play();
 		}
@@ -302,7 +301,7 @@ public class RandomAnimation : MonoBehaviour
 		}
 		yield return new WaitForSeconds(stayTime);
 		speed = Random.Range(SpeedMinMax.x, SpeedMinMax.y);
-		iTween.moveTo(base.gameObject, speed, (float?)null, new Vector3(StartPosition.x, StartPosition.y, StartPosition.z), iTween.EasingType.linear);
+		iTween.moveTo(gameObject, speed, null, new Vector3(StartPosition.x, StartPosition.y, StartPosition.z), iTween.EasingType.linear);
 		yield return new WaitForSeconds(speed);
 		checkedSwitch = false;
 		spawnTime = 0f;
@@ -321,10 +320,10 @@ public class RandomAnimation : MonoBehaviour
 		case "up":
 			// Bobs 1.5 units up and down around the saved z, each leg calling the other through
 			// iTween's callback.
-			iTween.moveTo(base.gameObject, 2f, (float?)null, (float?)null, (float?)null, zPos + 1.5f, iTween.EasingType.easeOutSine, "Bouncing", "down");
+			iTween.moveTo(gameObject, 2f, null, null, null, zPos + 1.5f, iTween.EasingType.easeOutSine, "Bouncing", "down");
 			break;
 		case "down":
-			iTween.moveTo(base.gameObject, 2f, (float?)null, (float?)null, (float?)null, zPos - 1.5f, iTween.EasingType.easeOutSine, "Bouncing", "up");
+			iTween.moveTo(gameObject, 2f, null, null, null, zPos - 1.5f, iTween.EasingType.easeOutSine, "Bouncing", "up");
 			break;
 		}
 	}
@@ -334,10 +333,10 @@ public class RandomAnimation : MonoBehaviour
 		switch (state)
 		{
 		case "up":
-			iTween.moveTo(base.gameObject, SpeedMinMax.x, (float?)null, EndPosition, iTween.EasingType.linear, "justBouncing", "down");
+			iTween.moveTo(gameObject, SpeedMinMax.x, null, EndPosition, iTween.EasingType.linear, "justBouncing", "down");
 			break;
 		case "down":
-			iTween.moveTo(base.gameObject, SpeedMinMax.x, (float?)null, StartPosition, iTween.EasingType.linear, "justBouncing", "up");
+			iTween.moveTo(gameObject, SpeedMinMax.x, null, StartPosition, iTween.EasingType.linear, "justBouncing", "up");
 			break;
 		}
 	}

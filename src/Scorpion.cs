@@ -25,7 +25,7 @@ public class Scorpion : MonoBehaviour
 
 	private void Start()
 	{
-		startPosition = base.transform.localPosition;
+		startPosition = transform.localPosition;
 		pSprite = GetComponent<PackedSprite>();
 	}
 
@@ -49,7 +49,7 @@ public class Scorpion : MonoBehaviour
 		bPlaying = true;
 		float delay = Random.Range(stayTimeMinMax.x, stayTimeMinMax.y);
 		pSprite.DoAnim(0);
-		iTween.moveTo(base.gameObject, playTime, (float?)null, endPosition, iTween.EasingType.linear);
+		iTween.moveTo(gameObject, playTime, null, endPosition, iTween.EasingType.linear);
 		if (!as_Sound.isPlaying)
 		{
 			as_Sound.Play();
@@ -67,7 +67,7 @@ public class Scorpion : MonoBehaviour
 			as_Sound.Play();
 		}
 		pSprite.DoAnim(0);
-		iTween.moveTo(base.gameObject, playTime, (float?)null, startPosition, iTween.EasingType.linear);
+		iTween.moveTo(gameObject, playTime, null, startPosition, iTween.EasingType.linear);
 		yield return new WaitForSeconds(playTime);
 		pSprite.StopAnim();
 		if (as_Sound.isPlaying)
