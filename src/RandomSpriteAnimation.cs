@@ -22,8 +22,7 @@ public class RandomSpriteAnimation : MonoBehaviour
 			if (!pSprite.IsAnimating())
 			{
 				// Gives animation index 0, 1 or 2, so pSprite needs at least three animations.
-				float value = (float)Random.Range(0, 969696) % 3f;
-				pSprite.DoAnim((int)value);
+				pSprite.DoAnim(Random.Range(0, 969696) % 3);
 			}
 			// A new wait is rolled even when the sprite was still busy and no animation started.
 			rnd = 0f;

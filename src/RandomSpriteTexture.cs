@@ -23,8 +23,8 @@ public class RandomSpriteTexture : MonoBehaviour
 		{
 			// Integer Range excludes the upper bound, so the index is always valid for a non-empty
 			// array.
-			float value = Random.Range(0, textures.Length);
-			sprite.renderer.material.SetTexture("_MainTex", textures[(int)value]);
+			int index = Random.Range(0, textures.Length);
+			sprite.renderer.material.SetTexture("_MainTex", textures[index]);
 			rnd = 0f;
 			time = 0f;
 		}

@@ -13,7 +13,7 @@ public class RandomTexture : MonoBehaviour
 	private void Awake()
 	{
 		// Picks one texture once at load; it is not changed over time.
-		float value = (float)Random.Range(0, 969696) % (float)textures.Length;
-		renderer.material.SetTexture("_MainTex", textures[(int)value]);
+		int index = Random.Range(0, 969696) % textures.Length;
+		renderer.material.SetTexture("_MainTex", textures[index]);
 	}
 }
