@@ -9,7 +9,7 @@ public class InGameMenu : MonoBehaviour {
 	private void Awake(){
 		// Shifts label text up in proportion to button height (width*0.15*0.55). With width 800:
 		// height 66, 66/80*6 = 4.95, offset -4. Computed once, so resizes keep the first value.
-		Reset_Menu_Button.contentOffset = new Vector2(0, (int)(-((float)(Screen.width) * 0.15F * 0.55F) / 80 * 6));
+		Reset_Menu_Button.contentOffset = new Vector2(0, (int)(-(Screen.width * 0.15F * 0.55F) / 80 * 6));
 	}
 	
 	private void OnGUI(){
@@ -44,8 +44,8 @@ public class InGameMenu : MonoBehaviour {
 			
 
 			// Height is 0.55 of the width, but the top sits only 0.45 of it above the bottom edge.
-			if(GUI.Button(new Rect(Screen.width - (float)(Screen.width) * 0.15F - 5, 
-			                       Screen.height - (float)(Screen.width) * 0.15F * 0.45F, 
+			if(GUI.Button(new Rect(Screen.width - Screen.width * 0.15F - 5, 
+			                       Screen.height - Screen.width * 0.15F * 0.45F, 
 			                       Screen.width * 0.15F, 
 			                       Screen.width * 0.15F * 0.55F),
 				Localizer.GetTextByIdentifier("#PLAYSCREEN#BTN#MENU", Localizer.IntToLang(PlayerPrefs.GetInt("Language"))),
@@ -57,7 +57,7 @@ public class InGameMenu : MonoBehaviour {
 				showMenu = true;
 			}
 			if(GUI.Button(new Rect(5, 
-			                       Screen.height - (float)(Screen.width) * 0.15F * 0.45F, 
+			                       Screen.height - Screen.width * 0.15F * 0.45F, 
 			                       Screen.width * 0.15F, 
 			                       Screen.width * 0.15F * 0.55F),
 				Localizer.GetTextByIdentifier("#PLAYSCREEN#BTN#RESET", Localizer.IntToLang(PlayerPrefs.GetInt("Language"))),

@@ -558,7 +558,7 @@ public partial class SlugballManager : MonoBehaviour
         case ShapeType.DOUBLE:
             if (rotation == 0)
             {
-                xPos = minX * 2 + (float)0.97;
+                xPos = minX * 2 + 0.97f;
                 yPos = minY * (-2);
             
                 newHalo = (GameObject) Instantiate(HaloDOUBLE,
@@ -629,8 +629,8 @@ public partial class SlugballManager : MonoBehaviour
             
 			return(newHalo);
         case ShapeType.POINT:
-            xPos = minX * 2 - (float)0.05;
-            yPos = minY * (-2) - (float)0.35;
+            xPos = minX * 2 - 0.05f;
+            yPos = minY * (-2) - 0.35f;
             
             newHalo = (GameObject) Instantiate(HaloPOINT,
                 new Vector3(0, 0, 0),

@@ -33,7 +33,7 @@ public class TutorialShower : MonoBehaviour {
 	// Use this for initialization
 	private void Awake () {
 		// Suche nach Profilemanager
-		GameObject profInfo = (GameObject)GameObject.FindWithTag("ProfileManager");
+		GameObject profInfo = GameObject.FindWithTag("ProfileManager");
 		// The scene needs an object tagged ProfileManager, otherwise profInfo is null here.
 		profileManager = (ProfileManager)profInfo.GetComponent(typeof(ProfileManager));
 		SetSchildPosition();
