@@ -179,7 +179,7 @@ public class CommunityServer: ScriptableObject
         // (status -1, no IDs, info or data), so the callback still runs and the helper goes.
         try
         {
-            ParseJasonData(data);
+            ParseJsonData(data);
         }
         catch (Exception)
         {
@@ -228,7 +228,7 @@ public class CommunityServer: ScriptableObject
         UnityEngine.Object.Destroy(obj);
     }
 
-    private void ParseJasonData(string data)
+    private void ParseJsonData(string data)
     {
         if (this.sresult.type != ServerResultType.ACCOUNT)
         {
