@@ -24,7 +24,7 @@ public class Gewitter : MonoBehaviour
 	}
 	
 	void Update () {
-		if (bOn && PlayerPrefs.GetInt("Zone") != 6)
+		if (bOn && PlayerPrefs.GetInt("Zone") != (int)Zones.KLO)
 		{
 			// Zero means no delay chosen yet; the int overload yields whole seconds 1 to 14.
 			if(rand == 0f)

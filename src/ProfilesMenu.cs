@@ -273,7 +273,7 @@ public class ProfilesMenu : MonoBehaviour
 		profileManager.CreateProfile(name);
 		// Profiles is reloaded so later duplicate checks include the new name.
 		Profiles = (string[])profileManager.getProfileNames().ToArray(typeof(string));
-		PlayerPrefs.SetInt("Zone", 1);
+		PlayerPrefs.SetInt("Zone", (int)Zones.TUTORIAL);
 		PlayerPrefs.SetInt("DeleteByClick", 1);
 		zoneSelection.Reset();
 		energyView.SetViewEnergy();

@@ -24,43 +24,43 @@ public class StartupSettings : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Maps the OS language to the stored Language code. Any language not listed falls back to 0,
-	/// the same code as English.
+	/// Maps the OS language to the stored Language code. Any language not listed falls back to
+	/// English.
 	/// </summary>
 	private void SetDefaultLanguage(){
 		switch(Application.systemLanguage){
 			case SystemLanguage.German:
-				PlayerPrefs.SetInt("Language", 1);
+				PlayerPrefs.SetInt("Language", (int)Languages.DE);
 			break;
 			case SystemLanguage.English:
-				PlayerPrefs.SetInt("Language", 0);
+				PlayerPrefs.SetInt("Language", (int)Languages.EN);
 			break;
 			case SystemLanguage.Russian:
-				PlayerPrefs.SetInt("Language", 2);
+				PlayerPrefs.SetInt("Language", (int)Languages.RU);
 			break;
 			case SystemLanguage.Spanish:
-				PlayerPrefs.SetInt("Language", 3);
+				PlayerPrefs.SetInt("Language", (int)Languages.ES);
 			break;
 			case SystemLanguage.French:
-				PlayerPrefs.SetInt("Language", 4);
+				PlayerPrefs.SetInt("Language", (int)Languages.FR);
 			break;
 			case SystemLanguage.Italian:
-				PlayerPrefs.SetInt("Language", 5);
+				PlayerPrefs.SetInt("Language", (int)Languages.IT);
 			break;
 			case SystemLanguage.Dutch:
-				PlayerPrefs.SetInt("Language", 6);
+				PlayerPrefs.SetInt("Language", (int)Languages.NL);
 			break;
 			case SystemLanguage.Polish:
-				PlayerPrefs.SetInt("Language", 7);
+				PlayerPrefs.SetInt("Language", (int)Languages.PL);
 			break;
 			case SystemLanguage.Portuguese:
-				PlayerPrefs.SetInt("Language", 8);
+				PlayerPrefs.SetInt("Language", (int)Languages.PT);
 			break;
 			case SystemLanguage.Swedish:
-				PlayerPrefs.SetInt("Language", 10);
+				PlayerPrefs.SetInt("Language", (int)Languages.SE);
 			break;
 			default:
-				PlayerPrefs.SetInt("Language", 0);
+				PlayerPrefs.SetInt("Language", (int)Languages.EN);
 			break;
 		}
 	}

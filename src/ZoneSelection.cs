@@ -139,14 +139,14 @@ public class ZoneSelection : MonoBehaviour {
             {
                 // The resting State of each case (3, 6, 9, 12, 15, 18) has no case in Update, so
                 // nothing further animates until nextZone.
-                case 1:
+                case (int)Zones.TUTORIAL:
                     currentZone = Zones.TUTORIAL;
                     renderer.material.SetTexture("_TexMat1", StateTexture3);
                     renderer.material.SetFloat("_Blend", 1);
                     State = 3;
                     colliderTutorial.SetActiveRecursively(true);
                     break;
-                case 2:
+                case (int)Zones.WALD:
                     currentZone = Zones.WALD;
                     colliderWald.SetActiveRecursively(true);
                     colliderTutorial.SetActiveRecursively(true);
@@ -155,7 +155,7 @@ public class ZoneSelection : MonoBehaviour {
                     renderer.material.SetFloat("_Blend", 0);
                     State = 6;
                     break;
-                case 3:
+                case (int)Zones.WUESTE:
                     currentZone = Zones.WUESTE;
                     colliderWald.SetActiveRecursively(true);
                     colliderTutorial.SetActiveRecursively(true);
@@ -167,7 +167,7 @@ public class ZoneSelection : MonoBehaviour {
                     renderer.material.SetTexture("_TexMat1", StateTexture5);
                     State = 9;
                     break;
-                case 4:
+                case (int)Zones.MINE:
                     currentZone = Zones.MINE;
                     colliderWald.SetActiveRecursively(true);
                     colliderTutorial.SetActiveRecursively(true);
@@ -178,7 +178,7 @@ public class ZoneSelection : MonoBehaviour {
                     renderer.material.SetTexture("_TexMat2", StateTexture6);
                     State = 12;
                     break;
-                case 5:
+                case (int)Zones.EIS:
                     currentZone = Zones.EIS;
                     colliderWald.SetActiveRecursively(true);
                     colliderTutorial.SetActiveRecursively(true);
@@ -190,7 +190,7 @@ public class ZoneSelection : MonoBehaviour {
                     renderer.material.SetTexture("_TexMat1", StateTexture7);
                     State = 15;
                     break;
-                case 6:
+                case (int)Zones.KLO:
                     currentZone = Zones.KLO;
                     colliderWald.SetActiveRecursively(true);
                     colliderTutorial.SetActiveRecursively(true);
