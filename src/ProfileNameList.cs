@@ -6,7 +6,7 @@ public class ProfileNameList : MonoBehaviour {
 
 	void Awake(){
 		// Fills the list with two fixed entries on load.
-		UIListItem item1 = list.CreateItem(itemObj, "Test");
-		UIListItem item2 = list.CreateItem(itemObj, "AllDone");
+		list.CreateItem(itemObj, "Test");
+		list.CreateItem(itemObj, "AllDone");
 	}
 }

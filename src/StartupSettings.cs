@@ -142,7 +142,7 @@ public class StartupSettings : MonoBehaviour {
 		int width = PlayerPrefs.GetInt("Width");
 		int height = PlayerPrefs.GetInt("Height");
 		int refreshRate = PlayerPrefs.GetInt("RefreshRate");
-		Screen.SetResolution(width, height, fullscreen, refreshRate);;
+		Screen.SetResolution(width, height, fullscreen, refreshRate);
 	}
 	
 	
