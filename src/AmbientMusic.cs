@@ -370,11 +370,11 @@ public class AmbientMusic : MonoBehaviour {
 			dataPath = Directory.GetCurrentDirectory()+"/";
 		} else {
 			// Keeps the path up to the .app bundle: "/Apps/Game.app/Contents" becomes "/Apps/".
-			string[] stuff = dataPath.Split ('/');
+			string[] parts = dataPath.Split ('/');
 			dataPath = string.Empty;
-			for (int i = 0; i < stuff.Length; i++) {
-				if(stuff[i].EndsWith(".app")) break;
-				dataPath = dataPath + stuff[i]+"/";
+			for (int i = 0; i < parts.Length; i++) {
+				if(parts[i].EndsWith(".app")) break;
+				dataPath = dataPath + parts[i]+"/";
 			}
 		}
 		string folder = PlayerPrefs.GetString ("MusicFolder");

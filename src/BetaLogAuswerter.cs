@@ -132,9 +132,9 @@ public class BetaLogAuswerter : MonoBehaviour {
 
 		string[] userFiles = Directory.GetFiles ("BetaTestFiles","*.log"); //Liest alle Log-Dateien aus dem Ordner
 
-		foreach (string levelnames_ in levelnames) {
+		foreach (string levelname in levelnames) {
 			BetaLevelSheet temp = new BetaLevelSheet();
-			temp.level=levelnames_;
+			temp.level=levelname;
 			temp.ReadUserFiles(userFiles);
 			auswertungen.Add(temp);
 		}

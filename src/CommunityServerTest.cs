@@ -41,8 +41,8 @@ public class CommunityServerTest : MonoBehaviour
         // create server
         CommunityServer cs = CommunityServer.CommunityServerInstance();
 
-        dGetLevelInfoFinish dgll = new dGetLevelInfoFinish(LevelInfoResult);
-        cs.GetLevelInfo(dgll, levelid);
+        dGetLevelInfoFinish dgli = new dGetLevelInfoFinish(LevelInfoResult);
+        cs.GetLevelInfo(dgli, levelid);
 
     }
 

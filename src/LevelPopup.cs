@@ -261,8 +261,8 @@ public class LevelPopup : MonoBehaviour
 	{		
 		if(Shadow != null)
 		{
-			Vector3 shadowPOs = new Vector3(transform.position.x - 0.1f,transform.position.y - 1, transform.position.z + 1.5f);
-			shadow = (GameObject)Instantiate(Shadow, shadowPOs, Quaternion.identity);
+			Vector3 shadowPos = new Vector3(transform.position.x - 0.1f,transform.position.y - 1, transform.position.z + 1.5f);
+			shadow = (GameObject)Instantiate(Shadow, shadowPos, Quaternion.identity);
 			shadow.renderer.material.SetColor("_Color", new Color(0.5f, 0.5f, 0.5f, 1.0f));
 			if(isBonusLevel == true)
 			{
@@ -736,8 +736,8 @@ public class LevelPopup : MonoBehaviour
 		Rect position = new Rect(Position.x+180, Position.y + 170, 305, 170);
 		GUI.DrawTexture(position, energyTutorial);
 		
-		string i9n = Localizer.GetTextByIdentifier("#TUT#ENERGY", Localizer.IntToLang(PlayerPrefs.GetInt("Language")));
-		GUI.Label(new Rect(position.x + position.width*0.11f,position.y + position.height*0.35f, 235, 120), i9n
+		string tutorialText = Localizer.GetTextByIdentifier("#TUT#ENERGY", Localizer.IntToLang(PlayerPrefs.GetInt("Language")));
+		GUI.Label(new Rect(position.x + position.width*0.11f,position.y + position.height*0.35f, 235, 120), tutorialText
 			, EnergyTextText);
 	}
 	

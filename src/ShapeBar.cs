@@ -32,9 +32,9 @@ public class ShapeBar : MonoBehaviour {
 		{
 			if(dS.type == sType)
 			{
-				foreach(Slugball sbGO in dS.drawnSlugballs)
+				foreach(Slugball slugball in dS.drawnSlugballs)
 				{
-					sbGO.renderer.material.SetColor("_SlugColor", color);
+					slugball.renderer.material.SetColor("_SlugColor", color);
 				}
 				dS.Halo.renderer.material.SetColor("_Color", color);
 			}
@@ -51,9 +51,9 @@ public class ShapeBar : MonoBehaviour {
 		{
 			if(dS.type == sType)
 			{
-				foreach(Slugball sbGO in dS.drawnSlugballs)
+				foreach(Slugball slugball in dS.drawnSlugballs)
 				{
-					sbGO.State = SlugballState.EMPTY;
+					slugball.State = SlugballState.EMPTY;
 				}
 				// Runs once per matching shape, after its balls are set back to EMPTY.
 				slugballManager.UpdateAll();

@@ -181,25 +181,25 @@ public partial class SlugballManager : MonoBehaviour
     {
         // Starts at -1 so that a level without a shape list can never match the count of used-up
         // shapes, which starts at 0.
-        int shapedes = -1;
-        int shapescount = 0;
+        int shapeTypes = -1;
+        int usedUpTypes = 0;
         // An empty but non-null shape list gives 0 == 0, so such a level counts as won straight
         // away.
         if(this.levelBuilder.shapesInLevel != null) {
-            shapedes = this.levelBuilder.shapesInLevel.Length;
+            shapeTypes = this.levelBuilder.shapesInLevel.Length;
         }
 
         if(this.levelBuilder.shapesInLevel != null) {
             foreach(Shapes shapes in this.levelBuilder.shapesInLevel) {
                 if(shapes.shapeQuantity == 0) {
-                    shapescount++;
+                    usedUpTypes++;
                 }
             }
         }
 
         // A win needs every shape type at quantity 0. Without a ProfileManager found in Awake, no
         // win is ever recorded.
-        if((shapescount == shapedes) && (this.won == false) && (this.profileManager != null)) {
+        if((usedUpTypes == shapeTypes) && (this.won == false) && (this.profileManager != null)) {
 
             Profile profile = this.profileManager.getActiveProfile();
             // play sound or video first
