@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 21: the game's CommunityServer, through the engine's WWW, against the server stand-in on a free loopback port.
+/// The game's CommunityServer, through the engine's WWW, against the server stand-in on a free loopback port.
 /// </summary>
 public class CommunityServerTests : GameTest
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12-14: start-up settings, the options menu, localised texts. The menu scene is built as the
+/// Start-up settings, the options menu, localised texts. The menu scene is built as the
 /// scene file joined it: StartupSettings, the menu music, the camera manager, the menu buttons and
 /// the options panel (inactive until MenuButtons.Options brings it in).
 /// </summary>
@@ -80,7 +80,7 @@ public class OptionsTests : GameTest
 		Click(100, 245 + 20 * row + 10);    // list 40 px below the header, grid 15 px in
 	}
 
-	// ---- job 12 ----
+	// ---- start-up settings ----
 
 	[Fact]
 	public void FirstStartWritesDefaultsAndTheSystemLanguage()
@@ -98,7 +98,7 @@ public class OptionsTests : GameTest
 		Assert.True(Screen.fullScreen);
 	}
 
-	// ---- job 13 ----
+	// ---- options menu ----
 
 	[Fact]
 	public void OptionsSaveAtOnceAcceptScreenChangesAndBackHandsBackToTheMenu()
@@ -137,7 +137,7 @@ public class OptionsTests : GameTest
 		Assert.Equal(2.55f, cam.transform.position.x, 2);
 	}
 
-	// ---- job 14 ----
+	// ---- localised texts ----
 
 	[Fact]
 	public void LocalizerTestLogsTheGermanTextOfWhatIsTyped()

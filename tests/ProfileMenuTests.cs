@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9-11, 23, 24: profiles, main menu, demo trial, intro/credits/outro, energy view. The menu scene
+/// Profiles, main menu, demo trial, intro/credits/outro, energy view. The menu scene
 /// is built as the scene file joined it: profile manager, cameras, music, zone map, energy views,
 /// the profile screen (panel with list, name entry and buttons; signs beside it), camera manager,
 /// start menu buttons, tutorial intro and credits.

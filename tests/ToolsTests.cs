@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 (menu music), 22 (beta tools), 25 (debug console) and 26 (scene decorations).</summary>
+/// <summary>Menu music, beta tools, the debug console and the scene decorations.</summary>
 public class ToolsTests : GameTest
 {
 	static bool Near(float a, float b, float eps = 0.01f) => Mathf.Abs(a - b) <= eps;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4, 6, 7, 17 and 20: winning a level, the preloader and timer, the tutorial pages, the way
+/// Winning a level, the preloader and timer, the tutorial pages, the way
 /// back to the map and the level ambience, with the rules they rest on.
 /// </summary>
 public class WinTests : GameTest

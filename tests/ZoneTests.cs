@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 15, 16 and 18: the zone map, the level popups and the level browser, with the rules they
+/// The zone map, the level popups and the level browser, with the rules they
 /// rest on: the tutorial chain, the bonus level, RSA and the .qbl name reader.
 /// </summary>
 public class ZoneTests : GameTest
