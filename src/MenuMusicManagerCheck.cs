@@ -30,37 +30,37 @@ public class MenuMusicManagerCheck : MonoBehaviour {
 		using System.IO.StreamReader sourceIN = new System.IO.StreamReader("LogFile_base.log");
 		
 		while(sourceIN.Peek() >= 0) {
-			string input0 = sourceIN.ReadLine();
-			string input1 = sourceIN.ReadLine();
+			string header1 = sourceIN.ReadLine();
+			string header2 = sourceIN.ReadLine();
 			// The value is the second space-separated token. float.Parse follows the current
 			// culture. A short last record gives a null line and the Split throws.
-			float input2 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input3 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input4 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input5 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input6 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input7 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input8 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			float input9 = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
-			string input10 = sourceIN.ReadLine();
-			string input11 = sourceIN.ReadLine();
+			float mainTheme = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float world = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float tutorial = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float wald = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float wueste = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float mine = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float eis = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			float klo = float.Parse(sourceIN.ReadLine().Split(' ')[1]);
+			string trailer1 = sourceIN.ReadLine();
+			string trailer2 = sourceIN.ReadLine();
 
 			currentTask = string.Empty;
 
-			currentTask += input0 + "\n";
-			currentTask += input1 + "\n";
-			currentTask += "MainTheme: " + input2 + "\n";
-			currentTask += "World: " + input3 + "\n";
-			currentTask += "Tutorial: " + input4 + "\n";
-			currentTask += "Wald: " + input5 + "\n";
-			currentTask += "Wüste: " + input6 + "\n";
-			currentTask += "Mine: " + input7 + "\n";
-			currentTask += "Eis: " + input8 + "\n";
-			currentTask += "Klo: " + input9 + "\n";
-			currentTask += input10 + "\n";
-			currentTask += input11 + "\n";
+			currentTask += header1 + "\n";
+			currentTask += header2 + "\n";
+			currentTask += "MainTheme: " + mainTheme + "\n";
+			currentTask += "World: " + world + "\n";
+			currentTask += "Tutorial: " + tutorial + "\n";
+			currentTask += "Wald: " + wald + "\n";
+			currentTask += "Wüste: " + wueste + "\n";
+			currentTask += "Mine: " + mine + "\n";
+			currentTask += "Eis: " + eis + "\n";
+			currentTask += "Klo: " + klo + "\n";
+			currentTask += trailer1 + "\n";
+			currentTask += trailer2 + "\n";
 
-			if(input2 + input3 + input4 +input5 + input6 + input7 + input8 + input9 > 1.0F) {
+			if(mainTheme + world + tutorial +wald + wueste + mine + eis + klo > 1.0F) {
 				errors++;
 			}
 			current++;
