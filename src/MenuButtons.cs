@@ -39,17 +39,16 @@ public class MenuButtons : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This is started by its name in StartGame, so renaming it means changing that string. The
-	/// StartCoroutine call inside takes an IEnumerator and so uses the MonoBehaviour overload.
+	/// This is started by its name in StartGame, so renaming it means changing that string.
 	/// </summary>
-	IEnumerator StartCoroutine() {
+	IEnumerator StartGameCoroutine() {
 		yield return StartCoroutine(cameraAnimationManager.Profile(FadeType.TO));
 	}
 
 	public void StartGame() {
 		// An expired demo loads the "Demo" scene instead of the profile screen.
 		if(!demo.bIsExpired) {
-			StartCoroutine("StartCoroutine");
+			StartCoroutine("StartGameCoroutine");
 		} else {
 			Application.LoadLevel("Demo");
 		}
